@@ -655,7 +655,7 @@ public partial class GameManager : MonoBehaviour
 
 		if ( cType == "pop" && !result)
 		{
-			NotiTextPopUp(192, meterArr);
+			NotiTextPopUp(192, meterArr, ButtonTag.PopUpCloseNoAction);
 		}
 
 		return result;

@@ -4,8 +4,6 @@ using ScottGarland;
 
 public partial class GameManager : MonoBehaviour
 {
-    public UISprite[] sprite_sword;
-
     /// <summary>
     /// 뷰 갱신
     /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using ScottGarland;
-using Facebook.MiniJSON;
 
 public partial class GameManager : MonoBehaviour {
 

@@ -1,13 +1,10 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.UI;
 using ScottGarland;
 
 public partial class GameManager : MonoBehaviour {
 	#region Skill
-	private BigInteger list_skill1_coin;
 	#endregion
 
 	/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 using System.Collections;
 using System.Collections.Generic;
 using System;
@@ -7,100 +6,7 @@ using System.Text;
 
 public partial class GameManager : MonoBehaviour
 {
-    public Animation animation_Player;
-
-    public PlayerEquipment pEquipment;
-
-    public UpdateProgressBar[] updateProgBar;
-
-    [SerializeField]
-    private UILabel[] label_skill_bottom_onoff;
-
-    public bool MapMove = false;
-
-    public bool updateActionPause = false;
-
-    public GameObject[] ETC_GAMEOBJECT;
-
-    public Animation[] ETC_ANIMATION;
-
-    public MonsterObjectMng now_MonsterObjMng;
-    public static GameObject OBJ_Notic;
-
-    private GameObject popup_Relice_Reb_Point;
-    private GameObject popup_Juven_Rwd_Point;
-    private UILabel Label_Relice_text;
-    private UILabel Label_Deco_text;
-
-    private GameObject pocketeCntffect;
-
-    private GameObject object_boss_direct;
-
-    public bool mBossUpdate = false;
-
-    public bool mBossAttackStart = false;
-
-    private float bossAttackTime = 0;
-
-    public static Transform swordUiBoxPnt;
-    public static Transform swordUIBoxPopUpParent;
-
-
-    /// <summary>
-    /// 아이템 : 공격력 +500%
-    /// </summary>
-    private float itemAttackPowerX5;
-
-    private ButtonMng rbt_roulette_ok;
-    private UISprite rbt_roulette_ok_icon;
-    private UISprite rbt_roulette_ok_bg;
-
-    private UILabel label_City1OnOff;
-
-    private GameObject rebConfPopUp;
-    public static Roulette _roulette;
-    public static GameObject Tap_Roulette;
-
-
-
-    private UISprite Juven_Icon;
-    private UILabel JuvenPotionReward;
-    private UILabel JuvenInText;
-
-    private UISprite sprite_Rebirth;
-    private UILabel label_Rebirth;
-    private UILabel Label_Reb_mainTxt;
-    private GameObject rebirthsuccessPopup;
-    public bool rebirthTime;
-
-    public GameObject fistReb_stpck;
-    public static RebirthInit equipInit_relic;
-    public KANGTA_State K_s = KANGTA_State.OFF;
-    public GRIGI_State G_s = GRIGI_State.OFF;
-
-    List<InPocket> create_defalt_pocket;
-
-    List<InPocket> create_boss_pocket;
-
-    List<int> tempNowFourMonster;
-
-    /// <summary>
-    /// 아이템 : 공격속도
-    /// </summary>
-    private float itemAttackSpd;
-
-    private float itemAttackPowerX2;
-
-    private UILabel[] rbt_reward_pnt;
-    private UILabel[] rbt_reward_deco_nt;
-
-
-    Dictionary<int, int> temp_rebirth;
-
-    List<int> tempKey;
-    public static StringBuilder sb;
     public static GameManager gm;
-    public static List<GameObject> obj_Optimization;
 
     public void RecoveryInfo()
     {

@@ -64,7 +64,7 @@ public partial class GameManager : MonoBehaviour {
 		switch(errn){
 			case 1:
 				NotiTextPopUp (25, null, ButtonTag.PopUpCloseNoAction, true);
-				POPUP_CLOSE(obj_Recommender, 0f);
+				POPUP_CLOSE(obj_Recommender, 0);
 				NetworkManager.Instance.MailBoxListSender();
 				break;
 			case -85:
@@ -582,7 +582,7 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	public void LoadingClose(){
-		POPUP_CLOSE (ETC_GAMEOBJECT [2], 0f);
+		POPUP_CLOSE (ETC_GAMEOBJECT [2], 0);
 	}
 
 	public void LoadingOpen(string type){
@@ -687,7 +687,7 @@ public partial class GameManager : MonoBehaviour {
 		// starts the tutorial.
 		GameDatabase.GetInstance().gInfoValue.PSD_Save(300, 150, 300, 0, true, true);
 		FirstUserTuto();
-		POPUP_CLOSE(popup_fur, 0f);
+		POPUP_CLOSE(popup_fur, 0);
 	}
 
 	private void FirstUserTuto(){

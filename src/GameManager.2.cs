@@ -4,13 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using System.Linq;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Toon;
-using TNetSdkNS;
-using GooglePlayGames;
-using UnityEngine.SocialPlatforms;
-using IFacebook;
 using ScottGarland;
 
 public partial class GameManager : MonoBehaviour
@@ -18,8 +12,6 @@ public partial class GameManager : MonoBehaviour
     public static StringBuilder sb = new StringBuilder();
 
     public static void StringBuilderRemove() { sb.Remove(0, sb.Length); }
-
-    public static GameManager gm = new GameManager();
 
     public static SwordDataMng sDM = new SwordDataMng();
 

@@ -11,7 +11,7 @@ public partial class GameManager : MonoBehaviour
     /// first switch; the other switches run for any close_type. Any early return leaves the popup
     /// in popupLIST and still shown, so the close is cancelled.
     /// </summary>
-    public void POPUP_CLOSE(GameObject obj, int close_type)                                                          //팝업"Test",0은 클릭snd x, 1은 클릭snd o 확인버튼일경우
+    public void POPUP_CLOSE(GameObject obj, int close_type = 0)                                                          //팝업"Test",0은 클릭snd x, 1은 클릭snd o 확인버튼일경우
 	{
 		// Set by the second switch. Listed popups are destroyed on close instead of being hidden.
 		bool resource_unload = false;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using PlayerPrefsWrapper;
 
 public partial class GameManager : MonoBehaviour {
 
@@ -38,7 +37,7 @@ public partial class GameManager : MonoBehaviour {
         GameObject QuestTap = Instantiate(GameDatabase.LoadResourcesPrefab("tap_quest_list")) as GameObject;
         QuestTap.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(QuestTap);
-        this.popup_quest = QuestTap;
+        popup_quest = QuestTap;
         NGUITools.SetActive(popup_quest, false);
 
         Transform[] tempts = QuestTap.GetComponentsInChildren<Transform>();
@@ -46,10 +45,10 @@ public partial class GameManager : MonoBehaviour {
         {
             if (tex.name == "ScrollView-Panel_quest")
             {
-                this.popup_questInit = tex.GetComponent<QuestInit>();
+                popup_questInit = tex.GetComponent<QuestInit>();
             }
             if (tex.name == "ScrollView-Panel_day_quest")
-                this.popup_day_questInit = tex.GetComponent<DayQuestInit>();
+                popup_day_questInit = tex.GetComponent<DayQuestInit>();
         }
         NGUITools.SetActive(popup_questInit.gameObject, true);
         NGUITools.SetActive(popup_day_questInit.gameObject, false);
@@ -84,7 +83,7 @@ public partial class GameManager : MonoBehaviour {
         GameObject MakingTap = Instantiate(GameDatabase.LoadResourcesPrefab("tap_making_list")) as GameObject;
         MakingTap.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(MakingTap);
-        this.making_popup = MakingTap.GetComponent<MakingPopUp>();
+        making_popup = MakingTap.GetComponent<MakingPopUp>();
 
          Transform[] make_trans = MakingTap.GetComponentsInChildren<Transform>();
          GameObject make_high_eff = null;
@@ -92,16 +91,16 @@ public partial class GameManager : MonoBehaviour {
         {
             if (pnt.name == "ScrollView-Making")
             {
-                this.making_popup.m_init = pnt.GetComponent<MakingInit>();
+                making_popup.m_init = pnt.GetComponent<MakingInit>();
                 // An index of -1 marks that no making entry is selected yet.
-                this.making_popup.m_init.making_sm.idx = -1;
+                making_popup.m_init.making_sm.idx = -1;
             }
             if (pnt.name == "effect_explosion")
                 obj_Optimization.Add(pnt.gameObject);
             if (pnt.name == "making_high_ston_result")
                 make_high_eff = pnt.gameObject;
         }
-        this.making_list = MakingTap;
+        making_list = MakingTap;
 
 		// make_high_eff stays null if the prefab has no child named making_high_ston_result, and
 		// is only passed to SetActive here.
@@ -109,7 +108,7 @@ public partial class GameManager : MonoBehaviour {
         NGUITools.SetActive(making_list, false);
 
         GameObject FingerPrefab = Instantiate(GameDatabase.LoadResourcesPrefab("object_Button_MagicFinger")) as GameObject;
-        this.fingerMV = FingerPrefab.GetComponent<FingerMainViewSort>();
+        fingerMV = FingerPrefab.GetComponent<FingerMainViewSort>();
         FingerPrefab.transform.parent = swordUiBoxPnt.parent.transform;
         PrefabCreatePRSDefalt(FingerPrefab);
         
@@ -153,7 +152,7 @@ public partial class GameManager : MonoBehaviour {
         AFamilyPrefab.transform.parent = gamebox.transform;
         PrefabCreatePRSDefalt(AFamilyPrefab);
 
-        this.aFmy_chrt_mng = AFamilyPrefab.GetComponent<aFamilyCharacterMng>();
+        aFmy_chrt_mng = AFamilyPrefab.GetComponent<aFamilyCharacterMng>();
         // Runs after the family character manager is created and before any family UI opens, so
         // family damage values exist when first shown.
         GameDatabase.GetInstance().gInfoValue.SettingFamilyDamage();
@@ -161,7 +160,7 @@ public partial class GameManager : MonoBehaviour {
         GameObject PopUpTalkPrefab = Instantiate(GameDatabase.LoadResourcesPrefab("tap_option_talklist")) as GameObject;
         PopUpTalkPrefab.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(PopUpTalkPrefab);
-        this.object_PopUpTalk = PopUpTalkPrefab;
+        object_PopUpTalk = PopUpTalkPrefab;
         NGUITools.SetActive(object_PopUpTalk, false);
 
         // The synopsis popup is created only when the flag is set, and is shown at once rather
@@ -192,7 +191,7 @@ public partial class GameManager : MonoBehaviour {
         option_main.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt(option_main);
         this.object_Option = option_main;
-        this.optionTap = option_main.GetComponent<OptionTap>();
+        optionTap = option_main.GetComponent<OptionTap>();
 
         Transform[] option_main_trans = option_main.GetComponentsInChildren<Transform>();
         foreach (Transform pnt in option_main_trans)
@@ -253,42 +252,42 @@ public partial class GameManager : MonoBehaviour {
         GameObject equipTapPrefab = Instantiate(GameDatabase.LoadResourcesPrefab("tap_equipment_list")) as GameObject;
         equipTapPrefab.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(equipTapPrefab);
-        this.equipTapObject = equipTapPrefab;
+        equipTapObject = equipTapPrefab;
 
         Transform[] etmp = equipTapPrefab.GetComponentsInChildren<Transform>();
         foreach (Transform pnt in etmp)
         {
             if (pnt.name == "ScrollView-equip-Panel_equip")
             {
-                this.uipanel_equipTap_equip = pnt.GetComponent<UIPanel>();
+                uipanel_equipTap_equip = pnt.GetComponent<UIPanel>();
                 // Alpha is forced to 1 so each sub-panel is fully visible once activated, whatever
                 // alpha the prefab was saved with.
-                this.uipanel_equipTap_equip.alpha = 1.0f;
-                this.equipInit_equip = pnt.GetComponent<EquipmentInit>();
+                uipanel_equipTap_equip.alpha = 1.0f;
+                equipInit_equip = pnt.GetComponent<EquipmentInit>();
             }
             if (pnt.name == "ScrollView-equip-Panel_skill")
             {
-                this.uipanel_equipTap_skill = pnt.GetComponent<UIPanel>();
-                this.uipanel_equipTap_skill.alpha = 1.0f;
-                this.equipInit_skill = pnt.GetComponent<EquipmentTapSkillInit>();
+                uipanel_equipTap_skill = pnt.GetComponent<UIPanel>();
+                uipanel_equipTap_skill.alpha = 1.0f;
+                equipInit_skill = pnt.GetComponent<EquipmentTapSkillInit>();
             }
             if (pnt.name == "ScrollView-equip-Panel_afamily")
             {
-                this.uipanel_equipTap_family = pnt.GetComponent<UIPanel>();
-                this.uipanel_equipTap_family.alpha = 1.0f;
-                this.equipInit_family = pnt.GetComponent<EquipmentTap_aFamilyInit>();
+                uipanel_equipTap_family = pnt.GetComponent<UIPanel>();
+                uipanel_equipTap_family.alpha = 1.0f;
+                equipInit_family = pnt.GetComponent<EquipmentTap_aFamilyInit>();
             }
             if (pnt.name == "ScrollView-equip-Panel_ever")
             {
-                this.uipanel_equipTap_everlasting = pnt.GetComponent<UIPanel>();
-                this.uipanel_equipTap_everlasting.alpha = 1.0f;
-                this.equipInit_everl = pnt.GetComponent<EverlastingStatsInit>();
+                uipanel_equipTap_everlasting = pnt.GetComponent<UIPanel>();
+                uipanel_equipTap_everlasting.alpha = 1.0f;
+                equipInit_everl = pnt.GetComponent<EverlastingStatsInit>();
             }
             if(pnt.name == "ScrollView-equip-Panel_relic")
             {
-                this.uipanel_equipTap_relic = pnt.GetComponent<UIPanel>();
-                this.uipanel_equipTap_relic.alpha = 1.0f;
-                this.equipInit_relic = pnt.GetComponent<RebirthInit>();
+                uipanel_equipTap_relic = pnt.GetComponent<UIPanel>();
+                uipanel_equipTap_relic.alpha = 1.0f;
+                equipInit_relic = pnt.GetComponent<RebirthInit>();
             }
         }
 
@@ -341,7 +340,7 @@ public partial class GameManager : MonoBehaviour {
         treasurePop2.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt(treasurePop2);
         Transform[] vtm = treasurePop2.GetComponentsInChildren<Transform>();
-        this.treasure_AllReward = treasurePop2.GetComponent<TreasureAllReward>();
+        treasure_AllReward = treasurePop2.GetComponent<TreasureAllReward>();
         foreach (Transform tpn in vtm)
         {
             // Contains is used rather than equality, so any child whose name includes one of these
@@ -363,7 +362,7 @@ public partial class GameManager : MonoBehaviour {
         GameObject bossKillReward = Instantiate(GameDatabase.LoadResourcesPrefab("popup_BossKillReward") ) as GameObject;
         bossKillReward.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt(bossKillReward);
-        this.bosskill_reward = bossKillReward.GetComponent<BossKillRewardBox>();
+        bosskill_reward = bossKillReward.GetComponent<BossKillRewardBox>();
         NGUITools.SetActive(bosskill_reward.gameObject, false);
 
         GameObject bossKillVideoRandomBox = Instantiate(GameDatabase.LoadResourcesPrefab("popup_BossKillVideoRandomBox")) as GameObject;
@@ -384,7 +383,7 @@ public partial class GameManager : MonoBehaviour {
             if (trBx.name == "obj_explosion")
                 obj_Optimization.Add(trBx.gameObject);
         }
-        this.bosskill_VidoeReward = bossKillVideoRandomBox;
+        bosskill_VidoeReward = bossKillVideoRandomBox;
         NGUITools.SetActive(bosskill_VidoeReward.gameObject, false);
         // These arrays are sized by TreasureCnt; the numbered lookups below write into them by
         // running counters, so the prefab must not hold more numbered children than TreasureCnt.
@@ -456,8 +455,8 @@ public partial class GameManager : MonoBehaviour {
         if (obj_upgradeResultPop == null)
         {
             GameObject upgradeResultPopUpPrefab = Instantiate(GameDatabase.LoadResourcesPrefab("tap_sword_upgrade_result")) as GameObject;
-            this.obj_upgradeResultPop = upgradeResultPopUpPrefab;
-            this.tdoe_upgradeResultPop = upgradeResultPopUpPrefab.GetComponent<TimeDelayObjectEnable>();
+            obj_upgradeResultPop = upgradeResultPopUpPrefab;
+            tdoe_upgradeResultPop = upgradeResultPopUpPrefab.GetComponent<TimeDelayObjectEnable>();
             upgradeResultPopUpPrefab.transform.parent = swordUiBoxPnt.transform;
             // A z of -1000 puts the popup in front of other NGUI widgets under the same parent,
             // instead of the default placement from PrefabCreatePRSDefalt.
@@ -555,8 +554,8 @@ public partial class GameManager : MonoBehaviour {
         GameObject noticPopUp = Instantiate(GameDatabase.LoadResourcesPrefab("popup_notice")) as GameObject;
         noticPopUp.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt(noticPopUp);
-        this.OBJ_Notic = noticPopUp;
-        this._notic = noticPopUp.GetComponent<Notic>();
+        OBJ_Notic = noticPopUp;
+        _notic = noticPopUp.GetComponent<Notic>();
         Transform[] temptx = noticPopUp.GetComponentsInChildren<Transform>();
         foreach(Transform pnt in temptx)
         {
@@ -671,18 +670,18 @@ public partial class GameManager : MonoBehaviour {
         GameObject ADSPre = Instantiate(GameDatabase.LoadResourcesPrefab("tap_ads_list")) as GameObject;
         ADSPre.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(ADSPre);
-        this.object_PopUpAds = ADSPre;
+        object_PopUpAds = ADSPre;
         Transform[] temptr = ADSPre.GetComponentsInChildren<Transform>();
         foreach (Transform pnt in temptr)
         {
             if (pnt.name == "ScrollView-Panel_Video")
-                this.aInit = pnt.GetComponent<ADSInit>();
+                aInit = pnt.GetComponent<ADSInit>();
             if(pnt.name == "ScrollView-Panel_InApp")
-                this.aInit_cash = pnt.GetComponent<ADSInit>();
+                aInit_cash = pnt.GetComponent<ADSInit>();
             if(pnt.name == "ScrollView-Panel_Material_box")
-                this.material_boxInit = pnt.GetComponent<MaterialBoxInit>();
+                material_boxInit = pnt.GetComponent<MaterialBoxInit>();
             if(pnt.name == "ScrollView-Panel_expendables")
-                this.expendInit = pnt.GetComponent<ExpendablesShopInit>();
+                expendInit = pnt.GetComponent<ExpendablesShopInit>();
         }
         NGUITools.SetActive(ADSPre, false);
 
@@ -799,13 +798,13 @@ public partial class GameManager : MonoBehaviour {
         GameObject cityPre = Instantiate(GameDatabase.LoadResourcesPrefab("tap_City")) as GameObject;
         cityPre.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(cityPre);
-        this.CityMng = cityPre.GetComponent<CityManager>();
+        CityMng = cityPre.GetComponent<CityManager>();
         NGUITools.SetActive(CityMng.gameObject, false);
 
         GameObject JryTapobj = Instantiate(GameDatabase.LoadResourcesPrefab("tap_jewelry")) as GameObject;
         JryTapobj.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(JryTapobj);
-        this.JryTap = JryTapobj;
+        JryTap = JryTapobj;
 
 
         Transform[] tempt_jtap = JryTapobj.GetComponentsInChildren<Transform>();
@@ -831,11 +830,11 @@ public partial class GameManager : MonoBehaviour {
                 JewelryTap_In_BtnLab[2] = pnt.GetComponent<UILabel>();
 
             if (pnt.name == "ScrollView-Panel-JewelryTap")
-                this.jryInit = pnt.GetComponent<JewelryInit>();
+                jryInit = pnt.GetComponent<JewelryInit>();
             if (pnt.name == "ScrollView-Panel-JewelryCombTap")
-                this.jryCombInit = pnt.GetComponent<JewelryCombinationInit>();
+                jryCombInit = pnt.GetComponent<JewelryCombinationInit>();
             if (pnt.name == "ScrollView-Panel-JewelryFree")
-                this.jryPurchaseInit = pnt.GetComponent<JewelryPurchaseInit>();
+                jryPurchaseInit = pnt.GetComponent<JewelryPurchaseInit>();
         }
         // tap_dg_choice is only assigned further down, so on the first run this call gets whatever
         // the field held before; the choice popup is hidden again once it is created.
@@ -849,44 +848,44 @@ public partial class GameManager : MonoBehaviour {
         GameObject jry_wearing = Instantiate( GameDatabase.LoadResourcesPrefab( "popup_jewelry_select_wearing" ) ) as GameObject;
         jry_wearing.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt( jry_wearing );
-        this.Jry_Sword_Wearing = jry_wearing;
+        Jry_Sword_Wearing = jry_wearing;
 
         Transform[] jry_wearing_trans = jry_wearing.GetComponentsInChildren<Transform>();
         foreach(Transform pnt in jry_wearing_trans)
         {
             if( pnt.name == "ScrollView-Panel" )
-                this.Jry_Sword_Init = pnt.GetComponent<JewelrySwordInit>();
+                Jry_Sword_Init = pnt.GetComponent<JewelrySwordInit>();
         }
         NGUITools.SetActive(Jry_Sword_Wearing.gameObject, false);
 
         GameObject jry_sword_vacate = Instantiate(GameDatabase.LoadResourcesPrefab("popup_jewelry_sword_vacate")) as GameObject;
         jry_sword_vacate.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt(jry_sword_vacate);
-        this.Jry_Sword_Vacate = jry_sword_vacate.GetComponent<SwordJewelryVacate>();
+        Jry_Sword_Vacate = jry_sword_vacate.GetComponent<SwordJewelryVacate>();
         NGUITools.SetActive(Jry_Sword_Vacate.gameObject, false);
 
         GameObject sword_hole_add = Instantiate(GameDatabase.LoadResourcesPrefab("popup_jewelry_sword_zero_hole")) as GameObject;
         sword_hole_add.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt(sword_hole_add);
-        this.Sword_HoleAdd = sword_hole_add.GetComponent<SwordHoleAddTap>();
+        Sword_HoleAdd = sword_hole_add.GetComponent<SwordHoleAddTap>();
         NGUITools.SetActive(Sword_HoleAdd.gameObject, false);
 
         GameObject dayDungeonPopUpChoicePrefab = Instantiate(GameDatabase.LoadResourcesPrefab("popup_day_dungeon_choice")) as GameObject;
         dayDungeonPopUpChoicePrefab.transform.parent = swordUIBoxPopUpParent.transform;
         PrefabCreatePRSDefalt(dayDungeonPopUpChoicePrefab);
-        this.tap_dg_choice = dayDungeonPopUpChoicePrefab;
+        tap_dg_choice = dayDungeonPopUpChoicePrefab;
         NGUITools.SetActive(tap_dg_choice, false);
 
         GameObject dayDungeonTapPrefab = Instantiate(GameDatabase.LoadResourcesPrefab("tap_day_dungeon_list")) as GameObject;
         dayDungeonTapPrefab.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(dayDungeonTapPrefab);
-        this.tap_dg_list = dayDungeonTapPrefab;
+        tap_dg_list = dayDungeonTapPrefab;
         Transform[] tdtList = dayDungeonTapPrefab.GetComponentsInChildren<Transform>();
         foreach (Transform pnt in tdtList)
         {
             if(pnt.name == "ScrollView-Panel")
             {
-                this.day_DglevelInit = pnt.GetComponent<DayDungeonLevelInit>();
+                day_DglevelInit = pnt.GetComponent<DayDungeonLevelInit>();
                 break;
             }
         }

@@ -3,10 +3,7 @@ using System.Collections;
 using System.Text;
 using System.Collections.Generic;
 using System;
-using LitJson;
 using Boomlagoon.JSON;
-using GooglePlayGames.BasicApi;
-using GooglePlayGames;
 using ScottGarland;
 
 public partial class GameManager : MonoBehaviour
@@ -141,7 +138,7 @@ public partial class GameManager : MonoBehaviour
         if (obj_Cupon == null)
         {
             GameObject cOB = Instantiate(GameDatabase.LoadPrefab("popup_coupon")) as GameObject;
-            cOB.transform.parent = this.swordUIBoxPopUpParent.transform;
+            cOB.transform.parent = swordUIBoxPopUpParent.transform;
             PrefabCreatePRSDefalt(cOB);
             obj_Cupon = cOB;
         }

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ScottGarland;
-using AssemblyCSharp;
 
 
 public partial class GameManager : MonoBehaviour {
@@ -908,10 +907,8 @@ public partial class GameManager : MonoBehaviour {
 	}
 	
 	
-	GameObject meter_story;
 	
 	
-	private StoryToonMng m_storyToonMng;
 	
 
 	private float mBossFailPSdropMinus;
@@ -922,7 +919,6 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 
-	private int oneLineMaxDropPs = 0;
 	public int mOneLineMaxDropPs
 	{
 		get { return oneLineMaxDropPs;}
@@ -930,7 +926,6 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 
-	private int bossFailPsDropMinus = 0;
 	public int mBossFailPsDropMinus
 	{
 		get { return bossFailPsDropMinus;}
@@ -1015,7 +1010,6 @@ public partial class GameManager : MonoBehaviour {
 		}
 	}
 
-	private bool DayResult = false;
 
 	private void DayDungeonEndPopUp(bool b){
 		
@@ -1126,7 +1120,6 @@ public partial class GameManager : MonoBehaviour {
 		StartCoroutine(DayDungeonEnd());
 	}
 
-	private int FieldSaveTreasureBoxRating = 0;
 	public int m_FieldSaveTreasureBoxRating
 	{
 		get { return FieldSaveTreasureBoxRating;}
@@ -1204,19 +1197,16 @@ public partial class GameManager : MonoBehaviour {
 	}
 	
 	
-	private int mDay_dg_nowType = 0;
 	public int day_dg_nowLv
 	{
 		get { return mDay_dg_nowType;}
 		set { mDay_dg_nowType = value;}
 	}
-	private int mDay_dg_monster_num = 0;
 	public int day_dg_monster_num
 	{
 		get { return mDay_dg_monster_num;}
 		set { mDay_dg_monster_num = value;}
 	}
-	private int mDay_dungeon_killCount = 0;
 	public int day_dungeon_killCount
 	{
 		get { return mDay_dungeon_killCount;}

@@ -4,6 +4,7 @@ using ScottGarland;
 
 
 public partial class GameManager : MonoBehaviour {
+	public const int ZERO = 0, ONE = 1, TWO = 2, THREE = 3, FOUR = 4, FIVE = 5, SIX = 6, SEVEN = 7, TEN = 10;
 	
 	//##################################################################################################################
 
@@ -714,11 +715,6 @@ public partial class GameManager : MonoBehaviour {
     #endregion
 
 	#region >>> "몬스터 죽음으로 아이템 드롭 관련 변수 Ston + Potion "
-	/// <summary>
-	/// This is a float fraction, not a count, so it should stay separate from the int
-	/// bossFailPsDropMinus declared further down.
-	/// </summary>
-	float mBossFailPSdropMinus=0.337f;
 	#endregion
 
 	#region >>> "01월 29일 스크립트 합친 후 발생 된 오류 중에 그 중에 하나 CT "

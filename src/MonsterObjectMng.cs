@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using HighPerfSpriteMng;
 using ScottGarland;
 
 public class MonsterObjectMng : MonoBehaviour

@@ -19,6 +19,7 @@ public class NetworkBase : MonoBehaviour
     public const string m_connUrl = "http://203.0.113.10/protocol.php";
     
     // 데이터 수신후 어떤 함수를 호출할 것인지에 대한 인자
+    public delegate void TReceiveJson(Boomlagoon.JSON.JSONObject json);
     private TReceiveJson m_jsonFunc;
     
     // 에러 발생 카운트 (3회에러시 Fail 루틴 수행)

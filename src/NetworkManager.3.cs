@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
-using Ionic.Zlib;
 using System.Reflection;
 
 public partial class NetworkManager : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using System.Text;
 using System;
 using Boomlagoon.JSON;
@@ -8,6 +7,7 @@ using System.Security.Cryptography;
 using UnityEngine.SceneManagement;
 using System.Reflection;
 using Prime31;
+using TReceiveJson = NetworkBase.TReceiveJson;
 
 public partial class NetworkManager : MonoBehaviour
 {

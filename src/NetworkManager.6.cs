@@ -2,14 +2,10 @@ using UnityEngine;
 using System.Reflection;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
-using Rivalry;
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using UnityEngine.SceneManagement;
+using TReceiveJson = NetworkBase.TReceiveJson;
 
 public partial class NetworkManager : MonoBehaviour {
-
-    public enum SaveState { None = 0, AllSataSave };
 
     /// <summary>
     /// Runs for every pair of old jewel and sword status row. A jewel is written into every slot

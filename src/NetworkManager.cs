@@ -4,13 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Boomlagoon.JSON;
-using UnityEngine.Advertisements;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
-using UnityEngine.SocialPlatforms;
 
 public partial class NetworkManager : MonoBehaviour {
 	

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using ScottGarland;
-using Prime31;
 
 /// <summary>
 /// Flies a UI object (coin, skill, reward or capture ball) to a target with iTween, then finishes
