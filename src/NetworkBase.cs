@@ -17,6 +17,8 @@ public class NetworkBase : MonoBehaviour
 	// Test 용 URL
     public const string m_appVer  = "http://203.0.113.10/khcInit_japan/a_khcinit_170929_1.json.txt";
     public const string m_connUrl = "http://203.0.113.10/protocol.php";
+    // The server's address: the GAME_SERVER_URL environment variable, else the fixed one.
+    public static string ConnUrl { get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? m_connUrl; } }
     
     // 데이터 수신후 어떤 함수를 호출할 것인지에 대한 인자
     public delegate void TReceiveJson(Boomlagoon.JSON.JSONObject json);
@@ -92,7 +94,7 @@ public class NetworkBase : MonoBehaviour
 
         Dictionary<string, string> hTable = HashtableToDictionary < string, string>( NetworkManager.Instance.SessionCookie );
         
-        WWW www = new WWW(m_connUrl, form.data, hTable);
+        WWW www = new WWW(ConnUrl, form.data, hTable);
         
         if(FailOk)
             yield break;
