@@ -697,7 +697,7 @@ public partial class GameManager : MonoBehaviour {
 		gm.POPUP_OPEN(tuto);
 	}
 
-	public void NotiTextPopUp(int etc_str_num, string[] inputStr, ButtonTag bTag, bool bg = true){
+	public void NotiTextPopUp(int etc_str_num, string[] inputStr = null, ButtonTag bTag = ButtonTag.PopUpCloseNoAction, bool bg = true){
 		StringBuilderRemove();
 		string temp_notiText = GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[etc_str_num].Replace("\\n", "\n");
 		string temp_resultText = GameDatabase.GetInstance().StringChangeInput(temp_notiText, inputStr);
