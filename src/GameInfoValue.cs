@@ -327,7 +327,7 @@ public class GameInfoValue
 
 	/// <summary>
 	/// Sword damage of kind 0 (the field sword, by sword level) or 1 (the day-dungeon sword: the
-	/// same times "dg_sword_buf" at its level), raised by the companion set bonus 2.
+	/// same raised by "dg_sword_buf" percent at its level), raised by the companion set bonus 2.
 	/// </summary>
 	public void SettingSwordDamage(int kind)
 	{
@@ -335,7 +335,7 @@ public class GameInfoValue
 		float x = 1f + aFamilySetDatabase.LoadSetAbility(2);
 		if (kind == 1)
 		{
-			x *= TableFloat("dg_sword_buf", Slot("userData16", 7));
+			x *= 1f + TableFloat("dg_sword_buf", Slot("userData16", 7)) * 0.01f;
 		}
 		swordMinDmg[kind] = (long)(TableLong("sword_min_dmg", level) * x);
 		swordMaxDmg[kind] = (long)(TableLong("sword_max_dmg", level) * x);
@@ -405,7 +405,7 @@ public class GameInfoValue
 		mCriticalDmg = TableFloat("equip_ability_1", equipLevel[1]) + aFamilyDatabase.ability_idx_6_1 + aFamilyDatabase.ability_idx_9_1 + aFamilySetDatabase.LoadSetAbility(4);
 	}
 
-	/// <summary>Auto attacks a second, from the gloves ("equip_ability_2").</summary>
+	/// <summary>Seconds between auto attacks, from the gloves ("equip_ability_2").</summary>
 	public void AutoAttackSpeed()
 	{
 		mAutoAttackSpd = TableFloat("equip_ability_2", equipLevel[2]);
