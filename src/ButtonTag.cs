@@ -157,6 +157,14 @@ public enum CostumeTag
 	HideOff,
 	HideOn,
 	TapArrowAbility,
+	TapArrowInfo,
+	Buy1,
+	Buy2,
+	BuyOk,
+	Wear,
+	Release,
+	ChoAbilityUse,
+	ChoAbilityShake,
 }
 
 /// <summary>CostumeTapInfo.CostumeBuyButton(int, bool): which buy button to refresh.</summary>

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using ScottGarland;
 
 /// <summary>
-/// A button of the costume tab (CostumeTapInfo): the type tabs, buy, buy confirm, wear, release,
-/// hide, the page arrows and the option (cho) abilities of the selected piece. costumTag picks the
-/// job; etcNumber is the type of a tab button and the buy kind (1 gold and materials, 2 the
-/// piece's currency) of the buy confirm button. ButtonOff greys the button and makes it ignore taps.
+/// A button of the costume tab (CostumeTapInfo): the type tabs (its costButton, by type), and by
+/// costumTag buy, buy confirm, wear, release, hide, the page arrows and the option (cho) abilities
+/// of the selected piece. etcNumber is the buy kind (1 gold and materials, 2 the piece's currency)
+/// the buy confirm button (costumeOkBtn) is given. ButtonOff greys the button and makes it ignore
+/// taps.
 /// </summary>
 public class CostumeButton : MonoBehaviour
 {
@@ -44,12 +45,17 @@ public class CostumeButton : MonoBehaviour
 		int num = cti.nowSelectNumber;
 		string db = cti.constDataName[tap];
 
+		// The type tabs are CostumeTapInfo.costButton, in type order.
+		int tab = System.Array.IndexOf(cti.costButton, this);
+		if (tab >= 0)
+		{
+			cti.nowSelectTap = tab;
+			cti.OnStart();
+			return;
+		}
+
 		switch (costumTag)
 		{
-		case CostumeTag.CostumeTap:
-			cti.nowSelectTap = etcNumber;
-			cti.OnStart();
-			break;
 		case CostumeTag.TapArrowAbility:
 		case CostumeTag.TapArrowInfo:
 			cti.cbt.CostumeButtonTapChange(costumTag);
