@@ -31,8 +31,8 @@ public class GPGSMng : Singleton<GPGSMng>
 	[SerializeField] SignTextFieldPanel pop_signUp;
 	public IntroButton btn_signUpOk;
 
-	// The Google project number push messages come from.
-	public string gcmSenderId;
+	// The Google project number push messages come from (the app's own, not known here).
+	const string GcmSenderId = "";
 
 	void Awake()
 	{
@@ -116,7 +116,7 @@ public class GPGSMng : Singleton<GPGSMng>
 	public void GCMPush()
 	{
 		if (PlayerPrefs.GetInt("option_push") == (int)PushOption.Push)
-			GoogleCloudMessaging.register(gcmSenderId);
+			GoogleCloudMessaging.register(GcmSenderId);
 	}
 
 	void PushRegistered(string registrationId)

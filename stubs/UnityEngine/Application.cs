@@ -37,6 +37,10 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { EngineLoop.RequestScene(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return EngineLoop.RequestScene(name); }
 
+		// Nothing is opened: the address is recorded.
+		public static readonly System.Collections.Generic.List<string> openedUrls = new System.Collections.Generic.List<string>();
+		public static void OpenURL(string url) { openedUrls.Add(url); }
+
 		// Sends OnApplicationQuit and saves PlayerPrefs; EngineLoop.QuitRequested tells the host.
 		public static void Quit()
 		{
