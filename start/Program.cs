@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+// The host's part of the game, as Unity plays it on a phone: the server stand-in on this machine,
+// the Intro scene's objects, the engine loop, the Game scene's objects when the code loads it, and
+// the player's clicks as typed lines. After each line the labels whose text changed are printed.
+static class Program
+{
+	const string Help = "lines: click <object> | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | type <object> <text> | wait <seconds> | back | labels | quit";
+
+	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
+	static readonly Dictionary<ButtonTag, ButtonMng> madeButtons = new Dictionary<ButtonTag, ButtonMng>();
+	static string scene = "";
+
+	// The first argument, if any, is the nickname a new player signs up with.
+	static void Main(string[] args)
+	{
+		string nickname = args.Length > 0 ? args[0] : "Player";
+		if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.GetFullPath("PlayerData"));
+		if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", new GameServer.Server().Start());
+		Console.WriteLine("server: " + Environment.GetEnvironmentVariable("GAME_SERVER_URL"));
+		Console.WriteLine("player data: " + Application.persistentDataPath);
+
+		Scenes.Hook();
+		EngineLoop.StartScene("Intro");
+		StartUp(nickname);
+		Console.WriteLine(Help);
+
+		string line;
+		while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length > 0 && !line.StartsWith("#") && !Run(line))
+				break;
+		}
+		EngineLoop.Quit();
+	}
+
+	// The Intro until the Game scene (a minute of game time at most), answering its popups as a
+	// new player does: the agreement, then the sign-up with a nickname; then a few seconds of Game.
+	static void StartUp(string nickname)
+	{
+		for (float t = 0f; t < 60f && scene != "Game" && !EngineLoop.QuitRequested; t += 0.5f)
+		{
+			Step(0.5f);
+			if (GameObject.Find("pop_agree") != null)
+				Run("click btn_agreeOk");
+			else if (GameObject.Find("pop_signUp") != null)
+			{
+				Run("type lab_field1 " + nickname);
+				Run("click btn_signUpOk");
+			}
+		}
+		Step(3f);
+	}
+
+	// One typed line; false for quit.
+	static bool Run(string line)
+	{
+		Console.WriteLine("> " + line);
+		string[] w = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+		string rest = w.Length > 1 ? w[1].Trim() : "";
+		float seconds;
+		switch (w[0].ToLowerInvariant())
+		{
+			case "click":
+				GameObject go = GameObject.Find(rest);
+				if (go == null)
+					Console.WriteLine("  no active object named " + rest);
+				else
+					Click(go);
+				break;
+			case "button":
+				Button(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+				break;
+			case "type":
+				string[] nt = rest.Split(' ', 2);
+				GameObject field = GameObject.Find(nt[0]);
+				UILabel label = field == null ? null : field.GetComponent<UILabel>();
+				if (label == null)
+					Console.WriteLine("  no active label named " + nt[0]);
+				else
+					label.text = nt.Length > 1 ? nt[1] : "";
+				Step(0f);
+				break;
+			case "wait":
+				if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					Step(seconds);
+				else
+					Console.WriteLine("  wait <seconds>");
+				break;
+			case "back":
+				EngineLoop.PressKey(KeyCode.Escape);
+				Step(0.5f);
+				break;
+			case "labels":
+				foreach (UILabel l in Labels())
+					Console.WriteLine("  " + Path(l) + ": \"" + l.text + "\"");
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("  " + Help);
+				break;
+		}
+		return true;
+	}
+
+	// A click on a button of that tag: one on the screen, else one made for it (as a button
+	// carrying the tag would be), with the numbers and text the code puts on such a button.
+	static void Button(string[] a)
+	{
+		ButtonTag tag;
+		if (a.Length == 0 || !Enum.TryParse(a[0], true, out tag) || !Enum.IsDefined(typeof(ButtonTag), tag))
+		{
+			Console.WriteLine("  unknown ButtonTag " + (a.Length > 0 ? a[0] : ""));
+			return;
+		}
+		ButtonMng button = null;
+		foreach (GameObject root in EngineLoop.Roots)
+			foreach (ButtonMng b in root.GetComponentsInChildren<ButtonMng>())
+				if (button == null && b.bt == tag)
+					button = b;
+		if (button == null && !(madeButtons.TryGetValue(tag, out button) && button != null))
+		{
+			GameObject go = new GameObject("button " + tag);
+			go.SetActive(false);
+			button = go.AddComponent<ButtonMng>();
+			button.bt = tag;
+			Scenes.Fill(button);
+			go.SetActive(true);
+			madeButtons[tag] = button;
+		}
+		if (a.Length > 1)
+			button.etcNumber = int.Parse(a[1], CultureInfo.InvariantCulture);
+		if (a.Length > 2)
+			button.etcNumber2 = int.Parse(a[2], CultureInfo.InvariantCulture);
+		if (a.Length > 3)
+			button.etcString = a[3];
+		Click(button.gameObject);
+	}
+
+	// NGUI's camera sends OnClick to the object under the finger.
+	static void Click(GameObject go)
+	{
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Step(0.5f);
+	}
+
+	// Lets game time pass, then prints the scene if it changed and the labels whose text changed.
+	static void Step(float seconds)
+	{
+		EngineLoop.Advance(seconds);
+		if (seconds <= 0f)
+			EngineLoop.Frame();
+		string now = SceneManager.GetActiveScene().name;
+		if (now != scene)
+		{
+			scene = now;
+			Console.WriteLine("scene: " + scene);
+		}
+		foreach (UILabel l in Labels())
+		{
+			string old;
+			if (!shown.TryGetValue(l, out old) || old != l.text)
+			{
+				if (old != null || l.text != "")
+					Console.WriteLine("  " + Path(l) + ": \"" + l.text + "\"" + (l.gameObject.activeInHierarchy ? "" : " (hidden)"));
+				shown[l] = l.text;
+			}
+		}
+		foreach (UILabel l in new List<UILabel>(shown.Keys))
+			if (l == null)
+				shown.Remove(l);
+		Console.Out.Flush();
+	}
+
+	// The labels of the scene and of the kept objects, shown or not (placeholder prefabs aside).
+	static List<UILabel> Labels()
+	{
+		List<UILabel> all = new List<UILabel>();
+		foreach (GameObject root in EngineLoop.Roots)
+			if (root.activeSelf)
+				all.AddRange(root.GetComponentsInChildren<UILabel>(true));
+		return all;
+	}
+
+	static string Path(Component c)
+	{
+		string path = c.name;
+		for (Transform t = c.transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path;
+	}
+}
