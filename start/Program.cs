@@ -22,7 +22,7 @@ static class Program
 		if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.GetFullPath("PlayerData"));
 		if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", new GameServer.Server().Start());
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", new GameServer.Server { DataFile = System.IO.Path.Combine(Application.persistentDataPath, "Server.json") }.Start());
 		Console.WriteLine("server: " + Environment.GetEnvironmentVariable("GAME_SERVER_URL"));
 		Console.WriteLine("player data: " + Application.persistentDataPath);
 

@@ -58,6 +58,9 @@ namespace GameServer
 
 		public string Url { get; private set; }
 
+		// When set, the players are read from this file at Start and written to it after each request.
+		public string DataFile;
+
 		// Starts listening on 127.0.0.1 (port 0: a free one) and returns the protocol.php URL.
 		public string Start(int port = 0)
 		{
@@ -68,6 +71,8 @@ namespace GameServer
 				port = ((IPEndPoint)probe.LocalEndpoint).Port;
 				probe.Stop();
 			}
+			if (DataFile != null && File.Exists(DataFile))
+				Load();
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			listener.Start();
@@ -75,9 +80,50 @@ namespace GameServer
 			return Url = "http://127.0.0.1:" + port + "/protocol.php";
 		}
 
+		class Saved
+		{
+			public Dictionary<string, string> Member { get; set; }
+			public Dictionary<string, Dictionary<string, string>> Objs { get; set; }
+			public Dictionary<string, List<Dictionary<string, string>>> Rows { get; set; }
+			public Dictionary<string, string> Rank { get; set; }
+			public string LastLogin { get; set; }
+			public string TodayDay { get; set; }
+			public int Paid { get; set; }
+		}
+
+		void Save()
+		{
+			var all = players.ToDictionary(kv => kv.Key, kv => new Saved { Member = kv.Value.Member, Objs = kv.Value.Objs,
+				Rows = kv.Value.Rows.ToDictionary(r => r.Key.Group + "|" + r.Key.List, r => r.Value), Rank = kv.Value.Rank,
+				LastLogin = kv.Value.LastLogin, TodayDay = kv.Value.TodayDay, Paid = kv.Value.Paid });
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(DataFile)));
+			File.WriteAllText(DataFile, JsonSerializer.Serialize(all));
+		}
+
+		void Load()
+		{
+			var tables = rowCmds.Values.Select(v => v.table).Distinct().ToList();
+			foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, Saved>>(File.ReadAllText(DataFile)))
+			{
+				Player p = new Player(kv.Key, 0);
+				foreach (var m in kv.Value.Member) p.Member[m.Key] = m.Value;
+				foreach (var o in kv.Value.Objs) p.Objs[o.Key] = o.Value;
+				foreach (var r in kv.Value.Rows) p.Rows[tables.First(t => t.Group + "|" + t.List == r.Key)] = r.Value;
+				foreach (var k in kv.Value.Rank) p.Rank[k.Key] = k.Value;
+				p.LastLogin = kv.Value.LastLogin; p.TodayDay = kv.Value.TodayDay; p.Paid = kv.Value.Paid;
+				players[kv.Key] = p;
+			}
+		}
+
 		public void Stop()
 		{
 			listener.Close();
+		}
+
+		// What the server keeps for a player (null if unknown), for the tests to read.
+		public Player PlayerOf(string id)
+		{
+			lock (players) return players.TryGetValue(id, out Player p) ? p : null;
 		}
 
 		// Only a test's own call makes the next receipt check (InappPay step 2) succeed.
@@ -112,7 +158,11 @@ namespace GameServer
 			JsonObject reply;
 			string newSession = null;
 			lock (players)
+			{
 				reply = data == null ? new JsonObject { ["result"] = -1 } : Answer(Parse(data), ctx.Request.Cookies["PHPSESSID"]?.Value, out newSession);
+				if (DataFile != null)
+					Save();
+			}
 			if (newSession != null)
 				ctx.Response.Headers.Add("Set-Cookie", "PHPSESSID=" + newSession + "; path=/");
 			byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString(JsonOut));

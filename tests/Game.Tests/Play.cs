@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Plays the game as the start does: the server stand-in on this machine, the Intro scene, the
+// player's clicks, the Game scene. Each test makes its own (a new device, a new server).
+sealed class Play : IDisposable
+{
+	public readonly GameServer.Server Server;
+	public readonly string UserId;
+
+	public Play(GameServer.Server server = null, string userId = "tester")
+	{
+		Server = server ?? new GameServer.Server();
+		UserId = userId;
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url ?? Server.Start());
+		Environment.SetEnvironmentVariable("GAME_USER_ID", userId);
+	}
+
+	// A new player on a new device, signed up and in the Game scene.
+	public static Play NewPlayer(string nickname = "Tester")
+	{
+		Fresh.Launch();
+		Play play = new Play();
+		play.Enter(nickname);
+		return play;
+	}
+
+	public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+	// Starts the game at its Intro and answers its popups as a new player does, until the Game scene.
+	public void Enter(string nickname = "Tester")
+	{
+		Application.logMessageReceived += (m, st, t) => System.IO.File.AppendAllText("/tmp/testlog.txt", t + ": " + m + "\n" + st + "\n");
+		Scenes.Hook();
+		EngineLoop.StartScene("Intro");
+		for (float t = 0f; t < 60f && Scene != "Game"; t += 0.5f)
+		{
+			EngineLoop.Advance(0.5f);
+			if (GameObject.Find("pop_agree") != null)
+				Click(GameObject.Find("btn_agreeOk"));
+			else if (GameObject.Find("pop_signUp") != null)
+			{
+				GameObject.Find("lab_field1").GetComponent<UILabel>().text = nickname;
+				Click(GameObject.Find("btn_signUpOk"));
+			}
+		}
+		Assert.Equal("Game", Scene);
+		EngineLoop.Advance(1f);
+	}
+
+	public static void Wait(float seconds)
+	{
+		EngineLoop.Advance(seconds);
+	}
+
+	// NGUI's camera sends OnClick to the object under the finger.
+	public static void Click(GameObject go)
+	{
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		EngineLoop.Advance(0.5f);
+	}
+
+	// A click on a button carrying the tag, with the numbers and text the code puts on it.
+	public static ButtonMng Click(ButtonTag tag, int etcNumber = 0, int etcNumber2 = 0, string etcString = "", GameObject getObject = null)
+	{
+		GameObject go = new GameObject("button " + tag);
+		go.SetActive(false);
+		ButtonMng button = go.AddComponent<ButtonMng>();
+		Scenes.Fill(button);
+		button.bt = tag;
+		button.etcNumber = etcNumber;
+		button.etcNumber2 = etcNumber2;
+		button.etcString = etcString;
+		if (getObject != null)
+			button.getObject = getObject;
+		go.SetActive(true);
+		Click(go);
+		return button;
+	}
+
+	public static string Data(string table, int index)
+	{
+		return GameDatabase.GetInstance().DictionaryGetData(table, index);
+	}
+
+	public void Dispose()
+	{
+		Server.Stop();
+	}
+}

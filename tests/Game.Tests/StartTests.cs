@@ -1,0 +1,19 @@
+using UnityEngine;
+using Xunit;
+
+// Job 1, the start: the Intro signs a player in (a new one agrees and signs up), loads the
+// player's data from the server and enters the Game scene.
+public class StartTests
+{
+	[Fact]
+	public void NewPlayerSignsUpAndEntersTheGame()
+	{
+		using (Play play = Play.NewPlayer("Tester"))
+		{
+			Assert.NotNull(GameManager.gm);
+			Assert.Equal("Tester", LoginData.getInstance().mNickname);
+			Assert.Equal("Tester", play.Server.PlayerOf(NetworkManager.Instance.UserId()).Member["mi_name"]);
+			Assert.Equal("1", Play.Data("userData0", 0));
+		}
+	}
+}
