@@ -32,7 +32,6 @@ sealed class Play : IDisposable
 	// Starts the game at its Intro and answers its popups as a new player does, until the Game scene.
 	public void Enter(string nickname = "Tester")
 	{
-		Application.logMessageReceived += (m, st, t) => System.IO.File.AppendAllText("/tmp/testlog.txt", t + ": " + m + "\n" + st + "\n");
 		Scenes.Hook();
 		EngineLoop.StartScene("Intro");
 		for (float t = 0f; t < 60f && Scene != "Game"; t += 0.5f)
