@@ -16,4 +16,20 @@ public class StartTests
 			Assert.Equal("1", Play.Data("userData0", 0));
 		}
 	}
+
+	[Fact]
+	public void ReturningPlayerOnANewDeviceGetsBackWhatTheServerKept()
+	{
+		using (Play first = Play.NewPlayer("Tester"))
+		{
+			NetworkManager.Instance.DayItemInsert(2, "7");
+			Play.Wait(1f);
+
+			Fresh.Launch();
+			Play again = new Play(first.Server, first.UserId);
+			again.Enter();
+			Assert.Equal("Tester", LoginData.getInstance().mNickname);
+			Assert.Equal("7", GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[2].Obj["i_cnt"].Str);
+		}
+	}
 }
