@@ -38,7 +38,6 @@ public partial class GameManager : MonoBehaviour {
         QuestTap.transform.parent = swordUiBoxPnt.transform;
         PrefabCreatePRSDefalt(QuestTap);
         popup_quest = QuestTap;
-        NGUITools.SetActive(popup_quest, false);
 
         Transform[] tempts = QuestTap.GetComponentsInChildren<Transform>();
         foreach (Transform tex in tempts)

@@ -9,7 +9,7 @@ public class PlayerEquipment : MonoBehaviour
 	public UISprite pHead;
 	/// <summary>hat, armor, gloves, shoes.</summary>
 	[SerializeField]
-	private UISprite[] pCostume;
+	private UISprite[] pCostume = new UISprite[4];
 
 	static readonly string[] part = { "hat", "armor", "gloves", "shoes" };
 	static readonly string[] dataName = { "userData17", "userData18", "userData19", "userData20" };

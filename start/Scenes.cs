@@ -10,8 +10,9 @@ using UnityEngine.SceneManagement;
 // The objects the game's scenes hold, made as Unity makes them when it loads a scene: the scene's
 // components on objects named as the code finds them, and every reference the scene would fill
 // (a serialized field of a Unity object type, or an array or List of them, still null) filled with
-// a blank object, the blank components' own references too, down to MaxDepth. No scene or prefab
-// is written: what a blank object lacks shows up where the code reads it.
+// a blank object, the blank components' own references too, down to MaxDepth; the placeholder
+// prefabs get the children the code looks up in their copies. All of it is read from the game's
+// sources. No scene or prefab is written: what a blank object lacks shows up where the code reads it.
 public static class Scenes
 {
 	// How many levels of blank components get their own references filled.
@@ -23,7 +24,12 @@ public static class Scenes
 	static readonly Action<Scene, LoadSceneMode> onLoaded = (scene, mode) => Build(scene.name);
 	static Dictionary<string, int> arrayLengths;
 	static Dictionary<string, bool> opened;
+	static HashSet<string> ownerLinks;
+	static Dictionary<string, List<string[]>> walked;
+	static readonly HashSet<string> sizing = new HashSet<string>();
 	static Dictionary<string, string> sources;
+	static readonly Dictionary<Type, string> ofClass = new Dictionary<Type, string>();
+	static readonly Dictionary<string, List<string>> facts = new Dictionary<string, List<string>>();
 
 	// Builds each scene SceneManager loads ("Intro", "Game"). Call again after EngineLoop.Reset.
 	public static void Hook()
@@ -44,21 +50,25 @@ public static class Scenes
 	public static GPGSMng BuildIntro()
 	{
 		held.Clear();
-		FillPrefabs();
+		FillPrefabs(false);
 		return Place<GPGSMng>("GPGSMng");
 	}
 
 	// The Game scene: the objects the code finds by name (with the component it takes from them),
-	// SoundMgr, and GameManager.
+	// under NGUI's UI Root (the code reaches a found object's parent), SoundMgr, and GameManager.
 	public static GameManager BuildGame()
 	{
 		held.Clear();
-		FillPrefabs();
+		FillPrefabs(true);
+		Transform ui = new GameObject("UI Root").transform;
 		foreach (Match m in Regex.Matches(AllSources(), "GameObject\\.Find\\(\"([^\"]+)\"\\)(?:\\.GetComponent<(\\w+)>\\(\\))?"))
 		{
 			GameObject go = GameObject.Find(m.Groups[1].Value);
 			if (go == null)
+			{
 				go = new GameObject(m.Groups[1].Value);
+				go.transform.SetParent(ui, false);
+			}
 			Type t = m.Groups[2].Success ? FindType(m.Groups[2].Value) : null;
 			if (t != null && go.GetComponent(t) == null)
 			{
@@ -84,7 +94,8 @@ public static class Scenes
 		return c;
 	}
 
-	// Fills the component's null references as the scene would.
+	// Fills the component's null references as the scene would, and the empty slots of an array
+	// the code gives a size (new UILabel[3]).
 	public static void Fill(Component c)
 	{
 		Fill(c, 0);
@@ -94,19 +105,48 @@ public static class Scenes
 	{
 		for (Type t = c.GetType(); t != null && t.Namespace != "UnityEngine" && t != typeof(object); t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (Serialized(f) && f.GetValue(c) == null)
+				if (Serialized(f) && !SetToOwner(f))
 				{
-					object v = Value(f.FieldType, f.Name, c, depth);
-					if (v != null)
+					object v = f.GetValue(c);
+					Array slots = v as Array;
+					if (v == null && (v = Value(f.FieldType, f.Name, c, depth)) != null)
 						f.SetValue(c, v);
+					else if (slots != null && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetElementType()))
+						for (int i = 0; i < slots.Length; i++)
+							if (slots.GetValue(i) == null)
+								slots.SetValue(Blank(f.FieldType.GetElementType(), f.Name + "[" + i + "]", c, depth), i);
 				}
 	}
 
 	static bool Serialized(FieldInfo f)
 	{
-		if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false))
+		if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
 			return false;
 		return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+	}
+
+	// A reference the code points at its owner at run time (aInfo[i].owner = this, on a field of
+	// the owner's) is left empty: the owner sets it, a blank there would be a stray second owner.
+	static bool SetToOwner(FieldInfo f)
+	{
+		if (ownerLinks == null)
+		{
+			ownerLinks = new HashSet<string>();
+			BindingFlags b = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			foreach (KeyValuePair<string, string> s in Sources())
+			{
+				Type owner = FindType(Regex.Match(s.Key, "^\\w+").Value);
+				foreach (Match m in Regex.Matches(s.Value, "(\\w+)(?:\\[[^\\]]*\\])?\\.(\\w+)\\s*=\\s*this\\s*;"))
+				{
+					FieldInfo holder = owner == null ? null : owner.GetField(m.Groups[1].Value, b);
+					Type t = holder == null ? null : holder.FieldType.IsArray ? holder.FieldType.GetElementType() : holder.FieldType;
+					FieldInfo link = t == null ? null : t.GetField(m.Groups[2].Value, b);
+					if (link != null)
+						ownerLinks.Add(link.DeclaringType.FullName + "." + link.Name);
+				}
+			}
+		}
+		return ownerLinks.Contains(f.DeclaringType.FullName + "." + f.Name);
 	}
 
 	// What Unity puts in a serialized field left empty: a blank object for a reference, "" for a
@@ -124,7 +164,7 @@ public static class Scenes
 		if (element != null)
 		{
 			bool reference = typeof(UnityEngine.Object).IsAssignableFrom(element);
-			int n = reference ? ArrayLength(name, 1) : type.IsArray ? ArrayLength(name, 0) : 0;
+			int n = reference || type.IsArray ? Math.Max(ArrayLength(name, reference ? 1 : 0), LoopLength(name, owner)) : 0;
 			IList list = type.IsArray ? Array.CreateInstance(element, n) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < n; i++)
 			{
@@ -141,6 +181,7 @@ public static class Scenes
 
 	// A blank object for a reference of that type, made under the owner's object: a GameObject, a
 	// Transform, a component on its own object (or the one the scene holds once), or an asset.
+	// The object also carries what the owner's code takes from it (city_bMng[i].GetComponent<CityState>()).
 	static UnityEngine.Object Blank(Type type, string name, Component owner, int depth)
 	{
 		if (type.IsAbstract || type.ContainsGenericParameters || type == typeof(UnityEngine.Object) || type == typeof(Component)
@@ -170,6 +211,12 @@ public static class Scenes
 				MakeTemplate(panel, owner.GetType(), depth + 1);
 			if (depth + 1 <= MaxDepth)
 				Fill(c, depth + 1);
+		}
+		foreach (string taken in Facts(owner.GetType(), "\\b(?<key>\\w+)(?:\\[[^\\]]*\\])?(?:\\.gameObject|\\.transform)?\\.GetComponent<(?<value>\\w+)>", Regex.Match(name, "^\\w+").Value))
+		{
+			Type t = FindType(taken);
+			if (t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && go.GetComponent(t) == null && depth + 1 <= MaxDepth)
+				Fill(go.AddComponent(t), depth + 1);
 		}
 		go.SetActive(!StartsClosed(name));
 		return result;
@@ -291,6 +338,64 @@ public static class Scenes
 		return arrayLengths.TryGetValue(name, out n) ? n : otherwise;
 	}
 
+	// The length of an array the code walks in a loop (for (int i = 0; i < n; i++) … name[i] …,
+	// or i <= n … name[i - 1]) or indexes by a value it caps (if (lv >= n) lv = n; … name[lv]):
+	// n is a number the code writes or reaches (16, GameDatabase.GetInstance().gInfoValue.
+	// MaxOoraSelect), or in the owner's own code one of its fields (unLockMeter.Length, or the
+	// length that field is given, if not filled yet); an array the owner sizes from this one
+	// (city_state = new CityState[city_bMng.Length]) counts too. -1 if none.
+	static int LoopLength(string name, Component owner)
+	{
+		if (walked == null)
+		{
+			walked = new Dictionary<string, List<string[]>>();
+			foreach (KeyValuePair<string, string> s in Sources())
+			{
+				string text = s.Value;
+				List<string[]> spans = new List<string[]>();
+				foreach (Match m in Regex.Matches(text, "for\\s*\\(\\s*int\\s+(\\w+)\\s*=[^;]+;\\s*\\1\\s*(<=?)\\s*([^;]+?)\\s*;[^)]*\\)\\s*"))
+				{
+					int start = m.Index + m.Length;
+					int end = start < text.Length && text[start] == '{' ? BlockEnd(text, start + 1) : text.IndexOf(';', start);
+					spans.Add(new[] { m.Groups[1].Value, m.Groups[2].Value, m.Groups[3].Value, text.Substring(start, Math.Max(end, start) - start) });
+				}
+				foreach (Match m in Regex.Matches(text, "if\\s*\\(\\s*(\\w+)\\s*>=?\\s*((?:[\\w.]|\\(\\))+)\\s*\\)\\s*\\{?\\s*\\1\\s*=\\s*\\2\\s*;"))
+					spans.Add(new[] { m.Groups[1].Value, "<=", m.Groups[2].Value, text });
+				foreach (string[] span in spans)
+					foreach (Match index in Regex.Matches(span[3], "\\b(\\w+)\\s*\\[\\s*" + span[0] + "\\s*(?:([-+])\\s*(\\d+)\\s*)?\\]"))
+					{
+						int offset = !index.Groups[2].Success ? 0 : int.Parse(index.Groups[3].Value) * (index.Groups[2].Value == "-" ? -1 : 1);
+						List<string[]> uses;
+						if (!walked.TryGetValue(index.Groups[1].Value, out uses))
+							walked[index.Groups[1].Value] = uses = new List<string[]>();
+						uses.Add(new[] { Regex.Match(s.Key, "^\\w+").Value, span[2], (offset + (span[1] == "<=" ? 1 : 0)).ToString() });
+					}
+			}
+		}
+		int n = -1;
+		foreach (string sized in Facts(owner.GetType(), "\\b(?<value>\\w+)\\s*=\\s*new\\s+[\\w.]+\\s*\\[\\s*(?:this\\.)?(?<key>\\w+)\\.Length\\s*\\]", name))
+			if (sized != name)
+				n = Math.Max(n, Math.Max(ArrayLength(sized, -1), LoopLength(sized, owner)));
+		List<string[]> found;
+		if (walked.TryGetValue(name, out found))
+			foreach (string[] use in found)
+			{
+				Match own = Regex.Match(use[1], "^(?:this\\.)?(\\w+)(?:\\.(Length|Count))?$");
+				FieldInfo f = use[0] == owner.GetType().Name && own.Success && own.Groups[1].Value != name
+					? owner.GetType().GetField(own.Groups[1].Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+				object v = f == null ? null : f.GetValue(owner);
+				int bound = v is int ? (int)v : v is ICollection ? ((ICollection)v).Count : f == null ? Evaluate(use[1]) : -1;
+				if (v == null && f != null && f.FieldType.IsArray && sizing.Add(f.Name))
+				{
+					bound = Math.Max(ArrayLength(f.Name, -1), LoopLength(f.Name, owner));
+					sizing.Remove(f.Name);
+				}
+				if (bound >= 0)
+					n = Math.Max(n, bound + int.Parse(use[2]));
+			}
+		return n;
+	}
+
 	// A constant index: a number, or (int)SomeEnum.Value; -1 for anything else.
 	static int Index(string text)
 	{
@@ -308,17 +413,182 @@ public static class Scenes
 	}
 
 	// The placeholder prefabs GameDatabase makes for the game's components get their references
-	// filled too, as a prefab holds them; copies of them then carry their own.
-	static void FillPrefabs()
+	// filled too, as a prefab holds them; copies of them then carry their own. In the Game scene
+	// each prefab also gets the children the code looks up in its copies (PrefabChildren).
+	static void FillPrefabs(bool children)
 	{
 		FieldInfo f = typeof(GameDatabase).GetField("prefabComponent", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
 		IDictionary map = f == null ? null : f.GetValue(null) as IDictionary;
-		if (map == null)
+		if (map != null)
+			foreach (string name in map.Keys)
+				foreach (Component c in GameDatabase.LoadResourcesPrefab(name).GetComponents<Component>())
+					if (!(c is Transform))
+						Fill(c, 0);
+		if (!children)
 			return;
-		foreach (string name in map.Keys)
-			foreach (Component c in GameDatabase.LoadResourcesPrefab(name).GetComponents<Component>())
-				if (!(c is Transform))
-					Fill(c, 0);
+		foreach (KeyValuePair<string, List<Child>> p in PrefabChildren())
+		{
+			Transform prefab = GameDatabase.LoadResourcesPrefab(p.Key).transform;
+			foreach (Child c in p.Value)
+			{
+				if (c.InCopy && (c.Types.Count == 0 || prefab.GetComponent(c.Types[0]) != null))
+					continue;
+				int from = Math.Max(c.From, 0), to = c.From < 0 ? 1 : Math.Max(from + 1, Count(c));
+				for (int i = from; i < to; i++)
+				{
+					string name = c.From < 0 ? c.Name : c.Name + i;
+					Transform t = prefab.Find(name);
+					if (t == null)
+					{
+						t = new GameObject(name).transform;
+						t.SetParent(prefab, false);
+					}
+					foreach (Type type in c.Types)
+						if (t.GetComponent(type) == null)
+							Fill(t.gameObject.AddComponent(type), 1);
+				}
+			}
+		}
+	}
+
+	// A child the code looks up in a prefab's copy: by its name, or numbered (Name + From, Name +
+	// From + 1 ... as a counter steps through them, as many as the array it fills holds), with
+	// the components the code takes from it; or one holding the component the code takes from
+	// anywhere in the copy (InCopy, named after it, unless the prefab itself has it). Children
+	// are active: the code's lookups (GetComponentsInChildren) see only active ones.
+	class Child
+	{
+		public string Name, Target, Limit, Loop;
+		public int From = -1;
+		public bool InCopy;
+		public List<Type> Types = new List<Type>();
+	}
+
+	static Dictionary<string, List<Child>> prefabChildren;
+
+	// Each load of a prefab (GameDatabase.LoadResourcesPrefab("name"), LoadPrefab, LoadMapPrefab
+	// ...) is followed, in the block holding it and until the next load, by the lookups of its
+	// copy's children: x.name == "child", x.name.Contains("child"), or "child" + counter; the child
+	// carries what the code takes from x there (x.GetComponent<T>(), the type a foreach walks),
+	// and a copy.GetComponentInChildren<T>() gets a child carrying T.
+	static Dictionary<string, List<Child>> PrefabChildren()
+	{
+		if (prefabChildren != null)
+			return prefabChildren;
+		prefabChildren = new Dictionary<string, List<Child>>();
+		Dictionary<string, string> named = new Dictionary<string, string>();
+		foreach (Match m in Regex.Matches(SourceOf(typeof(GameDatabase)), "GameObject (\\w+)\\(\\)\\s*\\{\\s*return LoadResourcesPrefab\\(\"([^\"]+)\"\\)"))
+			named[m.Groups[1].Value] = m.Groups[2].Value;
+		foreach (string text in Sources().Values)
+		{
+			List<Match> loads = new List<Match>();
+			foreach (Match m in Regex.Matches(text, "(?:(\\w+)\\s*=[^;=]*?)?GameDatabase\\.(Load\\w*)\\(\\s*(?:\"([^\"]+)\")?\\s*\\)"))
+				if (m.Groups[3].Success || named.ContainsKey(m.Groups[2].Value))
+					loads.Add(m);
+			for (int l = 0; l < loads.Count; l++)
+			{
+				Match load = loads[l];
+				string prefab = load.Groups[3].Success ? load.Groups[3].Value : named[load.Groups[2].Value];
+				int end = Math.Min(BlockEnd(text, load.Index), l + 1 < loads.Count ? loads[l + 1].Index : text.Length);
+				string scope = text.Substring(load.Index, end - load.Index);
+				List<Child> list;
+				if (!prefabChildren.TryGetValue(prefab, out list))
+					prefabChildren[prefab] = list = new List<Child>();
+				if (load.Groups[1].Success)
+					foreach (Match m in Regex.Matches(scope, "\\b" + load.Groups[1].Value + "\\.GetComponentInChildren<(\\w+)>"))
+						Add(list, m.Groups[1].Value, -1, m.Groups[1].Value).InCopy = true;
+				MatchCollection checks = Regex.Matches(scope, "\\b(\\w+)(?:\\[\\w+\\])?\\.name(?:\\s*==\\s*|\\.Contains\\(\\s*)(?:[\\w.]*\\bsb\\.Append\\(\\s*)?\"([^\"]+)\"\\s*\\)?\\s*(?:(?:\\+|\\.Append\\()\\s*(\\w+))?");
+				for (int k = 0; k < checks.Count; k++)
+				{
+					Match check = checks[k];
+					string x = check.Groups[1].Value, counter = check.Groups[3].Value;
+					int bodyEnd = Math.Min(check.Index + BlockEnd(scope.Substring(check.Index), 0), k + 1 < checks.Count ? checks[k + 1].Index : scope.Length);
+					string body = scope.Substring(check.Index, bodyEnd - check.Index);
+					Match from = Regex.Match(scope, "\\bint\\s+" + counter + "\\s*=\\s*(\\d+)");
+					Child c = Add(list, check.Groups[2].Value, counter == "" ? -1 : from.Success ? int.Parse(from.Groups[1].Value) : 0, null);
+					if (counter != "")
+					{
+						Match target = Regex.Match(body, "(\\w+)\\s*(?:\\[\\s*" + counter + "\\s*\\]\\s*=[^=]|\\.Add\\()");
+						Match limit = Regex.Match(body, "\\b" + counter + "\\s*>=\\s*(\\w+)");
+						c.Target = target.Success ? target.Groups[1].Value : null;
+						c.Limit = limit.Success ? limit.Groups[1].Value : null;
+						foreach (Match loop in Regex.Matches(scope.Substring(0, check.Index), "for\\s*\\(\\s*int\\s+(\\w+)\\s*=\\s*\\d+\\s*;\\s*\\1\\s*<\\s*(\\d+)\\s*;[^)]*\\)\\s*\\{"))
+							if (BlockEnd(scope, loop.Index + loop.Length) > check.Index)
+								c.Loop = loop.Groups[2].Value;
+					}
+					foreach (Match m in Regex.Matches(body, "\\b" + x + "(?:\\[\\w+\\])?\\.GetComponent(?:InChildren)?<(\\w+)>"))
+						Add(list, c.Name, c.From, m.Groups[1].Value);
+					Match each = Regex.Match(scope, "foreach\\s*\\(\\s*(\\w+)\\s+" + x + "\\s+in\\b");
+					if (each.Success)
+						Add(list, c.Name, c.From, each.Groups[1].Value);
+				}
+			}
+		}
+		return prefabChildren;
+	}
+
+	// The child of that name in the list (made if new), with the component type of that name added.
+	static Child Add(List<Child> list, string name, int from, string type)
+	{
+		Child c = list.Find(e => e.Name == name && e.From == from);
+		if (c == null)
+			list.Add(c = new Child { Name = name, From = from });
+		Type t = type == null ? null : FindType(type);
+		if (t != null && typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && !t.IsAbstract && !c.Types.Contains(t))
+			c.Types.Add(t);
+		return c;
+	}
+
+	// How many numbered children a counter steps through: the length the code gives the array it
+	// fills (new T[n], or a count read through the game's objects: GameDatabase.GetInstance()...),
+	// else the highest index read on it plus one, or the turns of the loop it steps in; no more
+	// than where the code stops the counter.
+	static int Count(Child c)
+	{
+		int n = c.From + 1;
+		Match made = c.Target == null ? Match.Empty : Regex.Match(AllSources(), "\\b" + c.Target + "\\s*=\\s*new\\s+[\\w.]+\\s*\\[([^\\]]+)\\]");
+		if (made.Success)
+			n = Evaluate(made.Groups[1].Value);
+		else
+			n = Math.Max(c.Target == null ? n : ArrayLength(c.Target, n), c.Loop == null ? n : Evaluate(c.Loop));
+		if (c.Limit != null)
+			n = Math.Min(n, Evaluate(c.Limit));
+		return n;
+	}
+
+	// A number the code writes (5), or reads through a chain of static and instance members
+	// without arguments (GameDatabase.GetInstance().gInfoValue.TreasureCnt); -1 for anything else.
+	static int Evaluate(string text)
+	{
+		int n;
+		string[] parts = text.Trim().Split('.');
+		if (int.TryParse(parts[0], out n))
+			return parts.Length == 1 ? n : -1;
+		object o = null;
+		Type t = FindType(parts[0]);
+		for (int i = 1; i < parts.Length && t != null; i++)
+		{
+			string name = parts[i].Trim();
+			BindingFlags b = (o == null ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+			FieldInfo f = t.GetField(name, b);
+			PropertyInfo p = t.GetProperty(name, b);
+			MethodInfo m = name.EndsWith("()") ? t.GetMethod(name.Substring(0, name.Length - 2).Trim(), b, null, Type.EmptyTypes, null) : null;
+			o = f != null ? f.GetValue(o) : p != null ? p.GetValue(o) : m != null ? m.Invoke(o, null) : null;
+			t = o == null ? null : o.GetType();
+		}
+		return o is int ? (int)o : -1;
+	}
+
+	// The end of the block holding the text at that index.
+	static int BlockEnd(string text, int index)
+	{
+		int depth = 0;
+		for (int i = index; i < text.Length; i++)
+			if (text[i] == '{')
+				depth++;
+			else if (text[i] == '}' && --depth < 0)
+				return i;
+		return text.Length;
 	}
 
 	// A type of the game or of the stand-ins by its name, or its dotted path (GameManager.Kind).
@@ -360,10 +630,34 @@ public static class Scenes
 	// The files of a class: Name.cs and its parts Name.2.cs ...
 	static string SourceOf(Type t)
 	{
-		string text = "";
-		foreach (KeyValuePair<string, string> s in Sources())
-			if (s.Key == t.Name + ".cs" || (s.Key.StartsWith(t.Name + ".") && Regex.IsMatch(s.Key.Substring(t.Name.Length), "^\\.\\d+\\.cs$")))
-				text += s.Value + "\n";
+		string text;
+		if (!ofClass.TryGetValue(t, out text))
+		{
+			text = "";
+			foreach (KeyValuePair<string, string> s in Sources())
+				if (s.Key == t.Name + ".cs" || (s.Key.StartsWith(t.Name + ".") && Regex.IsMatch(s.Key.Substring(t.Name.Length), "^\\.\\d+\\.cs$")))
+					text += s.Value + "\n";
+			ofClass[t] = text;
+		}
 		return text;
+	}
+
+	// What a class's own code says of a name: each "value" a pattern finds with that "key"
+	// (name.GetComponent<T>() gives T), read once per class and pattern.
+	static List<string> Facts(Type t, string pattern, string key)
+	{
+		string at = t.FullName + "\n" + pattern + "\n";
+		List<string> found;
+		if (!facts.ContainsKey(at))
+		{
+			facts[at] = null;
+			foreach (Match m in Regex.Matches(SourceOf(t), pattern))
+			{
+				if (!facts.TryGetValue(at + m.Groups["key"].Value, out found))
+					facts[at + m.Groups["key"].Value] = found = new List<string>();
+				found.Add(m.Groups["value"].Value);
+			}
+		}
+		return facts.TryGetValue(at + key, out found) ? found : new List<string>();
 	}
 }
