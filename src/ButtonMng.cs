@@ -211,6 +211,8 @@ public class ButtonMng : MonoBehaviour {
 			gm.DungeonTapOpen();
 			break;
 		case ButtonTag.DayDungeonListTap:
+			// The choice popup gives way to the dungeon's list (DayDungeonStart closes only the list).
+			gm.POPUP_CLOSE(GameManager.tap_dg_choice, 0);
 			gm.DayDungeonListTap(n);
 			break;
 		case ButtonTag.DayDungeonInNotic:

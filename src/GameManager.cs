@@ -397,8 +397,8 @@ public partial class GameManager : MonoBehaviour {
 	#endregion
 	
 	#region >>> \"캐릭터 탭 돌보기 튜토리얼"
-	bool mafigFingerCorutin = true;
-	bool mindFingerCorutin = true;
+	bool mafigFingerCorutin = false;
+	bool mindFingerCorutin = false;
 	#endregion
 	
 	#region >>> \"마지막으로 접속한 시간"

@@ -21,7 +21,9 @@ public enum SwordReinforceState
 	NONE,
 	Progress,
 	RF_FALSE,
-	RF_TRUE,
+	// SowrdReinforceStart goes on only in RF_TRUE, and SwordReinStateNone puts NONE back after
+	// each roll: idle and a success are one state.
+	RF_TRUE = NONE,
 }
 
 public enum InAppExpendState_0

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using ScottGarland;
 
-public class OoraPropertyApply : MonoBehaviour
+public class OoraPropertyApply : MonoBehaviour, System.IComparable<OoraPropertyApply>
 {
 	int atnCnt;
 	[SerializeField] Transform this_trn;
@@ -24,6 +24,11 @@ public class OoraPropertyApply : MonoBehaviour
 	{
 		get{ return atnCnt;}
 		set{ atnCnt = value;}
+	}
+
+	public int CompareTo(OoraPropertyApply other)
+	{
+		return onNum.CompareTo(other.onNum);
 	}
 
 	void OnEnable()

@@ -212,7 +212,7 @@ public static class Scenes
 			if (depth + 1 <= MaxDepth)
 				Fill(c, depth + 1);
 		}
-		foreach (string taken in Facts(owner.GetType(), "\\b(?<key>\\w+)(?:\\[[^\\]]*\\])?(?:\\.gameObject|\\.transform)?\\.GetComponent<(?<value>\\w+)>", Regex.Match(name, "^\\w+").Value))
+		foreach (string taken in Facts(owner.GetType(), "\\b(?<key>\\w+)\\s*(?:\\[[^\\]]*\\])?(?:\\.gameObject|\\.transform)?\\.GetComponent<(?<value>\\w+)>", Regex.Match(name, "^\\w+").Value))
 		{
 			Type t = FindType(taken);
 			if (t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && go.GetComponent(t) == null && depth + 1 <= MaxDepth)
@@ -361,7 +361,22 @@ public static class Scenes
 				}
 				foreach (Match m in Regex.Matches(text, "if\\s*\\(\\s*(\\w+)\\s*>=?\\s*((?:[\\w.]|\\(\\))+)\\s*\\)\\s*\\{?\\s*\\1\\s*=\\s*\\2\\s*;"))
 					spans.Add(new[] { m.Groups[1].Value, "<=", m.Groups[2].Value, text });
+				// A counter wrapped at n (if (atk_snd_num >= 20) atk_snd_num = 0;) indexes below n.
+				foreach (Match m in Regex.Matches(text, "if\\s*\\(\\s*(\\w+)\\s*>=\\s*((?:[\\w.]|\\(\\))+)\\s*\\)\\s*\\{?\\s*\\1\\s*=\\s*0\\s*;"))
+					spans.Add(new[] { m.Groups[1].Value, "<", m.Groups[2].Value, text });
 				foreach (string[] span in spans)
+				{
+					// A field given the loop's index (list[j].moveposNum = j) indexes arrays elsewhere
+					// (idlePos[this.moveposNum]): they are walked as far.
+					foreach (Match field in Regex.Matches(span[3], "\\.(\\w+)\\s*=\\s*" + span[0] + "\\s*;"))
+						foreach (string t in Sources().Values)
+							foreach (Match index in Regex.Matches(t, "\\b(\\w+)\\s*\\[\\s*(?:this\\.)?" + field.Groups[1].Value + "\\s*\\]"))
+							{
+								List<string[]> uses;
+								if (!walked.TryGetValue(index.Groups[1].Value, out uses))
+									walked[index.Groups[1].Value] = uses = new List<string[]>();
+								uses.Add(new[] { Regex.Match(s.Key, "^\\w+").Value, span[2], span[1] == "<=" ? "1" : "0" });
+							}
 					foreach (Match index in Regex.Matches(span[3], "\\b(\\w+)\\s*\\[\\s*" + span[0] + "\\s*(?:([-+])\\s*(\\d+)\\s*)?\\]"))
 					{
 						int offset = !index.Groups[2].Success ? 0 : int.Parse(index.Groups[3].Value) * (index.Groups[2].Value == "-" ? -1 : 1);
@@ -370,6 +385,7 @@ public static class Scenes
 							walked[index.Groups[1].Value] = uses = new List<string[]>();
 						uses.Add(new[] { Regex.Match(s.Key, "^\\w+").Value, span[2], (offset + (span[1] == "<=" ? 1 : 0)).ToString() });
 					}
+				}
 			}
 		}
 		int n = -1;

@@ -1,0 +1,94 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 14, the city: floors (the server's city rows c_idx, c_city the building, c_level), building
+// on a floor, upgrading, collecting a building's production; buying floors, finishing at once and
+// demolishing are priced by hidden values.
+public class CityTests
+{
+	// A button of the city screen, carrying what the screen puts on it.
+	static void City(CityButtonTag tag, int cIdx = 0, int cCity = 0, int cLevel = 0)
+	{
+		CityButtonMng b = new GameObject("city " + tag).AddComponent<CityButtonMng>();
+		b.city_bt = tag;
+		b.city_idx = b.cIdx = cIdx;
+		b.cCity = cCity;
+		b.cLevel = cLevel;
+		Play.Click(b.gameObject);
+	}
+
+	static GameInfoValue Player()
+	{
+		Kept.ClosePopups();
+		GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
+		info.PSD_Save(500, 500, 0, 0, false);
+		Play.Click(ButtonTag.CityTapIn);
+		return info;
+	}
+
+	// A new player owns floor 1; a first building costs 100 potions and 50 stones. Building 5 then
+	// produces a free expendable (userData21 4), collected once its time (city_ability_4, minutes) runs.
+	[Fact]
+	public void ABuildingOnTheFirstFloorCostsPotionsAndStonesAndItsProductionIsCollected()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameInfoValue info = Player();
+			City(CityButtonTag.CityBuildingCreateTap);
+			Assert.Equal("buildingCreateList", GameManager.popupLIST.Last().name);
+			City(CityButtonTag.CityBuildingCreateNoti, 1, 5);
+			City(CityButtonTag.CityBuildingCreate, 1, 5);
+			Assert.Equal(new[] { 400, 450 }, new[] { info.PotionAll(), info.StonAll() });
+			Assert.Equal(new[] { "5", "1" }, new[] { Kept.Row(play, "city", "c_idx", "1")["c_city"], Kept.Row(play, "city", "c_idx", "1")["c_level"] });
+			Assert.True(GameManager.CityMng.city_state[1].nowCity);
+			Assert.Equal("Lv1", GameManager.CityMng.city_state[1].lab_level.text);
+
+			City(CityButtonTag.CityFreeItemGet, 1);
+			Assert.Equal("1", Play.Data("userData21", 4));
+			long next = NetworkManager.Instance.mSvTime + 60 * long.Parse(info.GetTxtFileData("city_ability_4")[0]);
+			Assert.Equal(next.ToString(), Kept.Row(play, "city", "c_idx", "1")["c_time"]);
+		}
+	}
+
+	// Building 13 raises everlasting stat 4 to its level; its levels cost decoration points
+	// (everlasting_up_point by level), not hidden prices. Without the potions nothing is built.
+	[Fact]
+	public void TheEverlastingBuildingIsUpgradedForDecorationPointsAndNotBuiltWithoutPotions()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameInfoValue info = Player();
+			info.PSD_Counsume(450, 0, 0, 0);
+			City(CityButtonTag.CityBuildingCreate, 1, 13);
+			Assert.Equal("0", Kept.Row(play, "city", "c_idx", "1")["c_city"]);
+			Assert.True(GameManager.OBJ_Notic.activeSelf);
+
+			info.PSD_Save(450, 0, 0, 0, false);
+			City(CityButtonTag.CityBuildingCreate, 1, 13);
+			GameDatabase.GetInstance().DictionarySetData("userData0", 28, "100");
+			City(CityButtonTag.CityIdx, 1);
+			City(CityButtonTag.CityBuildingUpgradeTap, 1);
+			CityButtonMng up = GameManager.CityMng.GetComponentsInChildren<CityButtonMng>(true).Single(b => b.city_bt == CityButtonTag.CityBuildingUpgrade);
+			Play.Click(up.gameObject);
+			Assert.Equal((100 - int.Parse(info.GetTxtFileData("everlasting_up_point")[1])).ToString(), Play.Data("userData0", 28));
+			Assert.Equal("2", Kept.Row(play, "city", "c_idx", "1")["c_level"]);
+			Assert.Equal("2", Play.Data("userData16", 4));
+		}
+	}
+
+	// A floor's price (city_floor_price, which also prices a demolition) is hidden: buying stops where it is read.
+	[Fact]
+	public void BuyingAFloorStopsAtItsHiddenPrice()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameInfoValue info = Player();
+			string thrown = null;
+			Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception) thrown = s; };
+			City(CityButtonTag.CityBuyTapFloorBuy);
+			Assert.Contains("CityManager.BuyFloor", thrown);
+			Assert.Single(Kept.Rows(play, "city"));
+		}
+	}
+}

@@ -1,0 +1,145 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Job 9, crafting: the aura recipes (userData12 records "owned,designs,materials…"), the design
+// shop, the high-grade stones, the auras equipped in the slots and triggered on the field.
+public class CraftingTests
+{
+	static GameDatabase Stocked(int designs, int materials)
+	{
+		GameDatabase db = GameDatabase.GetInstance();
+		db.DictionarySetData("userData12", 0, "0," + designs + ",0,0,0,0,");
+		for (int m = 0; m < 4; m++)
+			db.DictionarySetData("userData13", m, materials.ToString());
+		db.MakingCountRefresh();
+		db.gInfoValue.PSD_Save(0, 1000, 0, 0, false);
+		db.DictionarySetData("userData0", 5, "10000000");
+		return db;
+	}
+
+	// mk_0: one design and 5 of each material; mk_price_ston 10 stones, mk_price 100000 gold; mk_percent 60.
+	[Fact]
+	public void CraftingSpendsTheCostsWinOrLoseAndKeepsTheAurasMade()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameDatabase db = Stocked(20, 100);
+			Play.Click(ButtonTag.MakingTap);
+			HashSet<bool> outcomes = new HashSet<bool>();
+			int crafts = 0, made = 0;
+			while (outcomes.Count < 2 && crafts < 20)
+			{
+				int count = int.Parse(Play.Data("userData0", 23));
+				Play.Click(ButtonTag.Making_Start, 0);
+				crafts++;
+				bool won = int.Parse(Play.Data("userData0", 23)) == count + 1;
+				made += won ? 1 : 0;
+				outcomes.Add(won);
+			}
+			Assert.Equal(2, outcomes.Count);
+			string left = (100 - 5 * crafts).ToString();
+			Assert.Equal(made + "," + (20 - crafts) + "," + left + "," + left + "," + left + "," + left + ",", Play.Data("userData12", 0));
+			Assert.Equal(left, Play.Data("userData13", 3));
+			Assert.Equal(1000 - 10 * crafts, db.gInfoValue.StonAll());
+			Assert.Equal((10000000 - 100000 * crafts).ToString(), Play.Data("userData0", 5));
+			Assert.True(GameManager.popup_MakingResult.activeSelf);
+			Assert.Equal(Play.Data("userData12", 0), Kept.Row(play, "aurora", "a_idx", "0")["a_value"]);
+			Assert.Equal(left, Kept.Row(play, "item", "i_idx", "3")["i_num"]);
+		}
+	}
+
+	// A craft with no design is refused before any cost; high-grade stones (mk_ston_mate2: 1500 stones
+	// give 100, mk_ston_mate1: one ancient coin) need the stones, not the coins.
+	[Fact]
+	public void CraftsAreRefusedWithoutADesignAndHighStonesWithoutTheStones()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameDatabase db = Stocked(0, 100);
+			string record = Play.Data("userData12", 0);
+			Play.Click(ButtonTag.MakingTap);
+			Play.Click(ButtonTag.Making_Start, 0);
+			Assert.Equal(record, Play.Data("userData12", 0));
+			Assert.Equal(1000, db.gInfoValue.StonAll());
+
+			Play.Click(ButtonTag.MakingListPanel, 3);
+			Play.Click(ButtonTag.MakingHighSton, 0);
+			Assert.Equal(new[] { "1000", "0", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
+			db.gInfoValue.PSD_Save(0, 1000, 0, 0, false);
+			Play.Click(ButtonTag.MakingHighSton, 0);
+			Assert.Equal(new[] { "500", "100", "-1" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
+		}
+	}
+
+	// The shop row asks first; its OK pays the potions and adds the design (mk_design_getcnt), then
+	// stops where it refreshes the shop's rows: GameManager.mkshopInit is never set.
+	[Fact]
+	public void BuyingADesignPaysPotionsAndAddsTheDesign()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameDatabase db = Stocked(0, 0);
+			db.gInfoValue.PSD_Save(100, 0, 0, 0, false);
+			string thrown = null;
+			Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception) thrown = s; };
+			Play.Click(ButtonTag.BuyMakingDesign, 0, 50);
+			Assert.True(GameManager.OBJ_Notic.activeSelf);
+			Play.Click(GameManager.notic_ok_button.gameObject);
+			Assert.Equal(50, db.gInfoValue.PotionAll());
+			Assert.Equal("0,1,0,0,0,0,", Play.Data("userData12", 0));
+			Assert.Contains("GameManager.MakingMetarialBuy", thrown);
+		}
+	}
+
+	// An owned aura goes in the first empty slot; on the field the slot's chance (mk_atvPerc, rolled
+	// each second) starts it: ten poison hits on the front monster, then it ends. The aura
+	// objects' numbers are editor values, given here as the prefab names them ([Poison]Oora_n).
+	[Fact]
+	public void AnEquippedAuraTriggersOnTheFieldPoisonsTenTimesAndEnds()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameDatabase.GetInstance().DictionarySetData("userData12", 0, "1,0,0,0,0,0,");
+			Play.Click(ButtonTag.MakingTap);
+			Play.Click(ButtonTag.MakingListPanel, 2);
+			GameManager.making_popup.ms_init.now_mSelectNum = 1;   // as the aura's cell click does
+			Play.Click(ButtonTag.Oora_Select);
+			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("OoraSlot0"));
+			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.making_list);
+			Kept.ClosePopups();
+
+			MakingInData auras = GameManager.gm.making_InDt;
+			for (int i = 0; i < 8; i++)
+				auras.op.oora_ppty_apply[i].AurasNum = i + 1;
+			for (int t = 0; t < 120 && auras.op.oora_on.Count == 0; t++)
+				Play.Wait(1f);
+			OoraPropertyApply aura = Assert.Single(auras.op.oora_on);
+			Assert.Same(auras.op.oora_ppty_apply[0], aura);
+			MonsterObjectMng monster = GameManager.gm.now_MonsterObjMng;
+			ScottGarland.BigInteger hp = monster.enemy_hp;
+			Play.Wait(12f);
+			Assert.Empty(auras.op.oora_on);
+			Assert.False(aura.gameObject.activeSelf);
+			Assert.Equal(hp - AttackDps.DpsAuroraDamage() * 10, monster.enemy_hp);
+		}
+	}
+
+	// When one of several auras showing ends, the rest are laid out again in order of their number.
+	[Fact]
+	public void AurasLeftShowingAreLaidOutInOrderOfTheirNumber()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			OoraPercent op = GameManager.gm.making_InDt.op;
+			foreach (int n in new[] { 3, 2, 0 })
+			{
+				op.oora_ppty_apply[n].onNum = n;
+				op.oora_on.Add(op.oora_ppty_apply[n]);
+			}
+			GameManager.gm.making_InDt.OoraOffActive(3);
+			Assert.Equal(new[] { op.oora_ppty_apply[0], op.oora_ppty_apply[2] }, op.oora_on);
+			Assert.Equal(op.oora_on_position[1], op.oora_ppty_apply[2].transform.localPosition);
+		}
+	}
+}

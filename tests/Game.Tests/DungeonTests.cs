@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Jobs 18 and 19, the dungeons: the boss dungeon entered with a key against the clock, and the day
+// dungeon entered through the server, fought and rewarded. The helpers serve the other job files too.
+public class DungeonTests
+{
+	// A field the scene or the code fills, private to its class.
+	internal static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+	}
+
+	// A new player's first popups (the tutorial, the first-login gift) closed by their close buttons, granting nothing.
+	internal static void CloseStartPopups()
+	{
+		while (GameManager.popupLIST.Count > 0)
+			Play.Click(ButtonTag.PopUpCloseNoAction, getObject: GameManager.popupLIST[GameManager.popupLIST.Count - 1]);
+	}
+
+	// The exceptions the engine logs from here on (Unity logs those thrown in its callbacks), with their stacks.
+	internal static List<string> Exceptions()
+	{
+		List<string> seen = new List<string>();
+		Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) seen.Add(message + "\n" + stack); };
+		return seen;
+	}
+
+	static GameObject Popup(string field) { return Field<GameObject>(GameManager.gm, field); }
+
+	static void KillFrontMonster()
+	{
+		GameManager.gm.now_MonsterObjMng.enemy_hp = 1;
+		Play.Click(ButtonTag.ScreenAttack);
+		Play.Wait(2f);
+	}
+
+	[Fact]
+	public void BossDungeonSpendsAKeyKeepsTheRoundsRewardAndEndsWhenTheTimeIsUp()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameManager gm = GameManager.gm;
+			CloseStartPopups();
+			List<string> exceptions = Exceptions();
+			GameDatabase.GetInstance().DictionarySetData("userData0", 41, "4");	// the round's fifth monster is next
+
+			Play.Click(ButtonTag.DungeonInKeyCheckPopUp);
+			Assert.True(Popup("bd_inKeyCheckpopup").activeSelf);
+			Assert.Equal("(0/3)", Field<UILabel>(gm, "bd_inKeyCnt").text);	// a new player's three event keys
+			ButtonMng ok = Field<ButtonMng[]>(gm, "bd_inKey_btn")[0];
+			Assert.Equal(ButtonTag.BossDungeonIn, ok.bt);
+			Play.Click(ok.gameObject);
+			Assert.Equal("2", Play.Data("userData0", 37));
+			Play.Wait(3f);
+			Assert.Equal(GameType.BossDungeon, gm.gType);
+
+			KillFrontMonster();
+			Assert.Equal(DataTests.Table("bd_deco_reward")[0], Play.Data("userData0", 38));
+			Assert.Equal(DataTests.Table("bd_reli_reward")[0], Play.Data("userData0", 39));
+			Assert.Contains(Popup("bd_reward_popup"), GameManager.popupLIST);
+			Play.Click(ButtonTag.BossDungeonPlayReward);
+			Assert.Equal(GameType.BossDungeon, gm.gType);
+
+			Play.Wait(Field<int>(gm, "bd_time") + 2f);
+			Assert.Equal(GameType.GamePause, gm.gType);
+			Assert.True(Popup("bd_End_AllReward_popup").activeSelf);
+			// The end's diamond box draws its count between hidden bounds: it stops there.
+			Assert.Contains(exceptions, e => e.Contains("'MQ=='") && e.Contains("GameManager.DiaBoxOpen"));
+
+			Play.Click(ButtonTag.CloseOkOneButton, getObject: Popup("bd_End_AllReward_popup"));
+			Play.Wait(2f);
+			Assert.Equal(GameType.BasicGame, gm.gType);
+		}
+	}
+
+	[Fact]
+	public void BossDungeonWithNoKeyCannotBeEnteredAndABoughtKeyIsSpentWhenNoEventKeyIsLeft()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameManager gm = GameManager.gm;
+			CloseStartPopups();
+			GameDatabase.GetInstance().DictionarySetData("userData0", 37, "0");
+
+			Play.Click(ButtonTag.DungeonInKeyCheckPopUp);
+			ButtonMng ok = Field<ButtonMng[]>(gm, "bd_inKey_btn")[0];
+			Assert.Equal(ButtonTag.None, ok.bt);
+			Assert.Equal(DataTests.Table("etc_string")[336], Field<UILabel>(gm, "bd_inKeyNotic").text);
+			Play.Click(ok.gameObject);
+			Assert.Equal(GameType.BasicGame, gm.gType);
+
+			GameDatabase.GetInstance().gInfoValue.CounsumeItemPlus(0, 1);
+			Play.Click(ButtonTag.DungeonInKeyCheckPopUp);
+			Assert.Equal("(1/0)", Field<UILabel>(gm, "bd_inKeyCnt").text);
+			Play.Click(ok.gameObject);
+			Assert.Equal(0, GameDatabase.GetInstance().gInfoValue.CounsumItemCount(0));
+			Assert.Equal("0", Play.Data("userData0", 37));
+			Assert.Equal(GameType.GamePause, gm.gType);
+		}
+	}
+
+	[Fact]
+	public void DayDungeonEnteredThroughTheServerPaysItsRewardAndRaisesTheClearedLevel()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameManager gm = GameManager.gm;
+			CloseStartPopups();
+			List<string> exceptions = Exceptions();
+			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
+
+			Play.Click(ButtonTag.DungeonTapOpen);
+			Assert.True(GameManager.tap_dg_choice.activeSelf);
+			Play.Click(ButtonTag.DayDungeonListTap, 0);
+			Assert.False(GameManager.tap_dg_choice.activeSelf);
+			Assert.True(GameManager.tap_dg_list.activeSelf);
+			Assert.Equal(1, GameManager.day_DglevelInit.DayDg_LvNumber);
+			Play.Click(ButtonTag.DayDungeonIn);
+			Play.Wait(3f);
+			Assert.Equal("0", play.Server.PlayerOf(play.UserId).Member["mi_heart_num"]);
+			Assert.Equal(0, (int)info.DayDungeonCurrent["in_cnt"].Number);
+			Assert.Equal(GameType.DayDungeon, gm.gType);
+			// The fight's time limit is a hidden value: the dungeon goes on without its countdown.
+			Assert.Contains(exceptions, e => e.Contains("'=AjN'") && e.Contains("GameManager.GameTypeDayDungeon"));
+
+			for (int i = 0; i < 6; i++)
+				KillFrontMonster();
+			Assert.Contains(Popup("pu_day_clear_reward"), GameManager.popupLIST);
+			Assert.Equal(DataTests.Table("etc_string")[87], Field<UILabel>(gm, "lab_day_clear_title_txt").text);
+			ButtonMng take = Field<ButtonMng>(gm, "bm_DayDgItemReward");
+			take.bt = ButtonTag.CloseOkOneButton;	// the reward popup's OK, as the prefab sets it
+			Play.Click(take.gameObject);
+			Play.Wait(3f);
+			Assert.Equal(GameType.BasicGame, gm.gType);
+			Assert.Equal(DataTests.Table("dayDg_rwd_item_cnt")[0], info.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[0].Obj["i_cnt"].Str);
+			Assert.Equal(1, (int)info.DayDungeonCurrent["day0"].Obj["clear_level"].Number);
+		}
+	}
+
+	[Fact]
+	public void DayDungeonQuitPaysNothingAndAnEntryWithNoneLeftIsRefused()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameManager gm = GameManager.gm;
+			CloseStartPopups();
+			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
+			Play.Click(ButtonTag.DungeonTapOpen);
+			Play.Click(ButtonTag.DayDungeonListTap, 0);
+			Play.Click(ButtonTag.DayDungeonIn);
+			Play.Wait(3f);
+
+			Play.Click(ButtonTag.DayDungeonFailNoti);
+			Assert.Equal(ButtonTag.DayDungeonQuit, GameManager.notic_ok_button.bt);
+			Play.Click(GameManager.notic_ok_button.gameObject);
+			GameObject failed = gm.ETC_GAMEOBJECT[5];
+			Assert.True(failed.activeSelf);
+			failed.name = "bossattacktime_fail";	// as the scene names it: POPUP_CLOSE goes on by the name
+			Play.Click(ButtonTag.CloseOkOneButton, getObject: failed);
+			Play.Wait(3f);
+			Assert.Equal(GameType.BasicGame, gm.gType);
+			Assert.Equal("0", info.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[0].Obj["i_cnt"].Str);
+			Assert.Equal(0, (int)info.DayDungeonCurrent["day0"].Obj["clear_level"].Number);
+
+			Play.Click(ButtonTag.DayDungeonIn);
+			Play.Wait(2f);
+			Assert.Equal(DataTests.Table("etc_string")[105], GameManager.lab_conf_info.text);
+			Assert.False(GameManager.tap_dg_list.activeSelf);
+			Assert.Equal(GameType.BasicGame, gm.gType);
+		}
+	}
+}

@@ -1,0 +1,124 @@
+using ScottGarland;
+using UnityEngine;
+using Xunit;
+
+// Jobs 2 and 3, the fight on the field: taps damage the front monster and pay their damage in
+// gold, a kill moves the field on; the boss at the end of a map is fought against a countdown.
+public class FieldTests
+{
+	// A new player who has closed the welcome popups as the player does (the first-login reward,
+	// then the tutorials): the field is in play. The other fight tests start here too.
+	internal static Play Field()
+	{
+		Play play = Play.NewPlayer();
+		Play.Click(ButtonTag.FirstUserRewardClose);
+		while (GameManager.popupLIST.Count > 0)
+			Play.Click(ButtonTag.PopUpCloseNoAction, getObject: GameManager.popupLIST[GameManager.popupLIST.Count - 1]);
+		return play;
+	}
+
+	internal static void SwordLevel(int level)
+	{
+		GameDatabase.GetInstance().DictionarySetData("userData0", 0, level.ToString());
+	}
+
+	internal static long Long(BigInteger n)
+	{
+		return long.Parse(n.ToString());
+	}
+
+	[Fact]
+	public void TapsHitTheFrontMonsterForTheirDamageInGoldAndItsKillMovesTheFieldOnAMetre()
+	{
+		using (Play play = Field())
+		{
+			GameManager gm = GameManager.gm;
+			// Hits of 232 to 348: taps kill the first monster (1575); the next one's arrival, when the
+			// four monsters each strike once, kills none.
+			SwordLevel(33);
+			MonsterObjectMng first = gm.now_MonsterObjMng;
+			BigInteger hp = first.enemy_hp, gold = GameManager.GetAllMoney();
+
+			Play.Click(ButtonTag.ScreenAttack);
+			long hit = Long(hp - first.enemy_hp);
+			Assert.InRange(hit, 232, 348);
+			Assert.Equal(Long(gold) + hit, Long(GameManager.GetAllMoney()));
+			Assert.Equal("1", Play.Data("userData11", 0));
+
+			for (int i = 0; i < 10 && gm.now_MonsterObjMng == first; i++)
+				Play.Click(ButtonTag.ScreenAttack);
+			Assert.NotSame(first, gm.now_MonsterObjMng);
+			Assert.Equal("1", Play.Data("userData0", 20));
+			Assert.Equal("1", Play.Data("userData11", 20));
+			Assert.Equal(1, NetworkManager.Instance.mi_meter);
+			Assert.Equal(17, GameDatabase.GetInstance().UserDicCount("userData2"));
+		}
+	}
+
+	[Fact]
+	public void ATapWhileAPopupIsOpenIsCountedButDealsNoDamage()
+	{
+		using (Play play = Field())
+		{
+			BigInteger hp = GameManager.gm.now_MonsterObjMng.enemy_hp;
+			Play.Click(ButtonTag.HelpOpen);
+			Play.Click(ButtonTag.ScreenAttack);
+			Assert.Equal("1", Play.Data("userData11", 0));
+			Assert.Equal(hp, GameManager.gm.now_MonsterObjMng.enemy_hp);
+		}
+	}
+
+	// The boss comes at the end of the map's monsters, or at once through the direct-boss button.
+	// BossKillSuccessPopUp counts the kill and pays the rebirth point; its popup's OK reaches
+	// BossSuccess only by the popup's scene name ("bossattacktime_success", POPUP_CLOSE), which
+	// the host's blank ETC_GAMEOBJECT[4] lacks.
+	[Fact]
+	public void TheFirstTapOnTheBossStartsA20SecondCountdownAndAKillInTimeCountsIt()
+	{
+		using (Play play = Field())
+		{
+			GameManager gm = GameManager.gm;
+			SwordLevel(70);		// hits of 7897 to 11846 on the boss's 22800
+			Play.Click(ButtonTag.BossDirectStart);
+			Play.Wait(1f);
+			Assert.Equal(20, gm.now_MonsterObjMng.enemy_num);
+			BigInteger hp = gm.now_MonsterObjMng.enemy_hp;
+
+			Play.Click(ButtonTag.ScreenAttack);
+			Assert.Equal(hp, gm.now_MonsterObjMng.enemy_hp);
+			Assert.Equal(20f, gm.GetBossRemainderTime());
+			Play.Wait(2f);		// the first boss's collection popup holds the countdown while it shows
+
+			for (int i = 0; i < 4 && gm.now_MonsterObjMng.enemy_num == 20; i++)
+				Play.Click(ButtonTag.ScreenAttack);
+			Assert.Equal("1", Play.Data("userData0", (int)ENUM_DATA_USERDATA0.BossKill));
+			Assert.Equal(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("rebirth_boss_kill_Point")[0], Play.Data("userData0", (int)ENUM_DATA_USERDATA0.RebPoint));
+			Assert.InRange(gm.GetBossRemainderTime(), 10f, 20f);
+			Assert.Contains(gm.ETC_GAMEOBJECT[(int)ENUM_ETC_OBJ.BossKillRebPopGame], GameManager.popupLIST);
+		}
+	}
+
+	// As with the kill, the fail popup's OK reaches BossFail only by its scene name
+	// ("bossattacktime_fail"), which the host's blank ETC_GAMEOBJECT[5] lacks.
+	[Fact]
+	public void TheCountdownRunningOutOpensTheFailPopupAndTapsNoLongerHurtTheBoss()
+	{
+		using (Play play = Field())
+		{
+			GameManager gm = GameManager.gm;
+			Play.Click(ButtonTag.BossDirectStart);
+			Play.Wait(1f);
+			Play.Click(ButtonTag.ScreenAttack);
+			Play.Wait(2f + 20f);
+
+			Assert.Contains(gm.ETC_GAMEOBJECT[5], GameManager.popupLIST);
+			Assert.Equal(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[110].Replace("\\n", "\n"), gm.label_SwordView[18].text);
+			Assert.Equal(-1f, gm.GetBossRemainderTime());
+
+			Play.Click(ButtonTag.CloseOkOneButton, getObject: gm.ETC_GAMEOBJECT[5]);
+			BigInteger hp = gm.now_MonsterObjMng.enemy_hp;
+			Play.Click(ButtonTag.ScreenAttack);
+			Assert.Equal(hp, gm.now_MonsterObjMng.enemy_hp);
+		}
+	}
+}

@@ -1,0 +1,117 @@
+using System.Reflection;
+using ScottGarland;
+using UnityEngine;
+using Xunit;
+
+// Job 21, the time rewards: the first login's gift, the offline reward on the next start, the
+// timed gift's countdown and the review reward at 80 m.
+public class TimeRewardTests
+{
+	static BigInteger Gold() { return new BigInteger(Play.Data("userData0", 5)); }
+	static int[] Items() { GameInfoValue i = GameDatabase.GetInstance().gInfoValue; return new[] { i.PotionAll(), i.StonAll(), i.DiamondAll() }; }
+	static bool Open(string popup) { return GameManager.popupLIST.Exists(p => p.name == popup + "(Clone)"); }
+
+	// The player quits, and the next start is `hours` later.
+	static GameManager StartAgainAfter(Play first, double hours)
+	{
+		GameManager.gm.SendMessage("OnApplicationQuit");
+		long quit = long.Parse(PlayerPrefs.GetString("LongTimeReward"));
+		PlayerPrefs.SetString("LongTimeReward", (quit - (long)(hours * 3600)).ToString());
+		Fresh.Relaunch();
+		new Play(first.Server, first.UserId).Enter();
+		return GameManager.gm;
+	}
+
+	[Fact]
+	public void FirstLoginGiftIsShownThenGrantedOnCloseAndTheTutorialFollows()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameManager gm = GameManager.gm;
+			Assert.True(Open("popup_FirstUserReward"));
+			Assert.Equal(new BigInteger(10000), Gold());
+			Play.Click(ButtonTag.FirstUserReward);
+			Assert.True(DungeonTests.Field<GameObject>(gm, "popup_fur_reward").activeSelf);
+			Assert.Equal(new[] { 0, 0, 0 }, Items());
+			Play.Click(ButtonTag.FirstUserRewardClose);
+			Assert.Equal(new[] { 300, 150, 300 }, Items());
+			Assert.False(Open("popup_FirstUserReward"));
+			Assert.True(Open("tutorial_first_in_game"));
+		}
+	}
+
+	[Fact]
+	public void OfflineRewardPaysThePriceForEachWholeHourAwayAtMostADay()
+	{
+		using (Play first = Play.NewPlayer())
+		{
+			GameManager gm = StartAgainAfter(first, 3.01);
+			Assert.True(Open("popup_longtimereward"));
+			BigInteger gold = Gold();
+			GameObject popup = DungeonTests.Field<GameObject>(gm, "object_LongTimePop");
+			popup.GetComponent<ButtonMng>().bt = ButtonTag.LongTimeReward;	// as the prefab sets it
+			Play.Click(popup);
+			Assert.Equal(gold + gm.RewardBonusGold() * 3, Gold());
+			Assert.Equal("", PlayerPrefs.GetString("LongTimeReward"));
+			Assert.False(Open("popup_longtimereward"));
+
+			gm = StartAgainAfter(first, 30);
+			Assert.Equal((gm.RewardBonusGold() * 24).ToString(), DungeonTests.Field<GameObject>(gm, "object_LongTimePop").GetComponent<ButtonMng>().getObject.name);
+
+			gm = StartAgainAfter(first, 0.9);
+			Assert.False(Open("popup_longtimereward"));
+			Assert.Equal("", PlayerPrefs.GetString("LongTimeReward"));
+		}
+	}
+
+	[Fact]
+	public void TimedGiftShowsAfterItsCountdownAndTheAngelFingerClaimsIt()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameManager gm = GameManager.gm;
+			DungeonTests.CloseStartPopups();
+			GameObject get = DungeonTests.Field<GameObject>(gm, "object_getButton");
+			Assert.StartsWith("04:5", DungeonTests.Field<UILabel>(gm, "label_timeReward").text);	// retime_300: five minutes
+			Assert.False(get.activeSelf);
+			Play.Wait(300f);
+			Assert.True(get.activeSelf);
+
+			bool potion = DungeonTests.Field<UISprite>(gm, "sprite_timeReward").spriteName == "main-copy_06";
+			int[] before = Items();
+			Singleton<GPGSMng>.GetInstance.uADMng.ShowAd("buff_angel");	// the angel finger, for an ad
+			Play.Wait(1f);
+			Assert.Equal(potion ? new[] { before[0] + 1, before[1], before[2] } : new[] { before[0], before[1] + 1, before[2] }, Items());
+			Assert.False(get.activeSelf);
+			Assert.StartsWith("04:5", DungeonTests.Field<UILabel>(gm, "label_timeReward").text);
+		}
+	}
+
+	[Fact]
+	public void ReviewRewardAt80MetersIsOfferedOnceAndPaysItsItems()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			GameManager gm = GameManager.gm;
+			DungeonTests.CloseStartPopups();
+			MethodInfo meterCheck = typeof(GameManager).GetMethod("MeterCheck", BindingFlags.Instance | BindingFlags.NonPublic);
+			GameDatabase.GetInstance().DictionarySetData("userData1", 1, "4");	// the fifth map's first monster: 80 m
+			meterCheck.Invoke(gm, null);	// as a kill checks the distance
+			Assert.Equal("80", Play.Data("userData11", 20));
+			Assert.True(Open("popup_review_gps_reward"));
+			Assert.Equal("1", Play.Data("userData0", 14));
+
+			BigInteger gold = Gold();
+			int[] items = Items();
+			int tickets = NetworkManager.Instance.mi_fmy_ticket_p;
+			Play.Click(ButtonTag.ReviewForntReward, getObject: DungeonTests.Field<GameObject>(gm, "review_gps_rwd"));
+			Assert.Equal(gold + gm.RewardBonusGold() * 50, Gold());
+			Assert.Equal(new[] { items[0] + 300, items[1] + 150, items[2] + 50 }, Items());
+			Assert.Equal(tickets + 1, NetworkManager.Instance.mi_fmy_ticket_p);
+			Assert.False(Open("popup_review_gps_reward"));
+
+			meterCheck.Invoke(gm, null);
+			Assert.False(Open("popup_review_gps_reward"));
+		}
+	}
+}
