@@ -397,8 +397,11 @@ public static class Scenes
 			foreach (string[] use in found)
 			{
 				Match own = Regex.Match(use[1], "^(?:this\\.)?(\\w+)(?:\\.(Length|Count))?$");
+				// Or the length of an array of the owner reached through another object (making_popup.panel_making.Length).
+				Match other = Regex.Match(use[1], "^\\w+\\.(\\w+)\\.(Length|Count)$");
 				FieldInfo f = use[0] == owner.GetType().Name && own.Success && own.Groups[1].Value != name
-					? owner.GetType().GetField(own.Groups[1].Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+					? owner.GetType().GetField(own.Groups[1].Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					: other.Success && other.Groups[1].Value != name ? owner.GetType().GetField(other.Groups[1].Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
 				object v = f == null ? null : f.GetValue(owner);
 				int bound = v is int ? (int)v : v is ICollection ? ((ICollection)v).Count : f == null ? Evaluate(use[1]) : -1;
 				if (v == null && f != null && f.FieldType.IsArray && sizing.Add(f.Name))
