@@ -564,6 +564,12 @@ public class ButtonMng : MonoBehaviour {
 		case ButtonTag.WordMapOpen:
 			gm.WordMapOpen();
 			break;
+		case ButtonTag.ShowAd:
+			GPGSMng.GetInstance.uADMng.ShowAd(s);
+			break;
+		case ButtonTag.GooglaLeaderBoardSend:
+			gm.GooglaLeaderBoardSend(true);
+			break;
 		case ButtonTag.HelpOpen:
 			gm.HelpOpen();
 			break;

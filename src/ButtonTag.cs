@@ -135,6 +135,9 @@ public enum ButtonTag
 	Story_Skip,
 	TapBossCollection,
 	WordMapOpen,
+	// A video button: etcString names the reward (GameManager.ShowAdsFinished).
+	ShowAd,
+	GooglaLeaderBoardSend,
 }
 
 public enum CityButtonTag

@@ -248,6 +248,7 @@ public partial class GameManager : MonoBehaviour
         // Skills start one second after the rest of the setup.
         Invoke("SkillStart", Time.timeScale * 1f);
         StartCoroutine(PetAttackTime());
+        AutoAttackInvok();
 
         // Clicks are enabled only after every coroutine and timer above is started.
         C_s = ClickState.ON;

@@ -20,7 +20,7 @@ public class CityTests
 
 	static GameInfoValue Player()
 	{
-		Kept.ClosePopups();
+		Play.ClosePopups();
 		GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 		info.PSD_Save(500, 500, 0, 0, false);
 		Play.Click(ButtonTag.CityTapIn);

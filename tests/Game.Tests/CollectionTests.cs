@@ -12,7 +12,7 @@ public class CollectionTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Kept.ClosePopups();
+			Play.ClosePopups();
 			GameDatabase.GetInstance().gInfoValue.PSD_Save(10, 0, 0, 0, false);
 			Play.Click(ButtonTag.ItemAttackSpdUp);
 			Assert.Equal(new[] { "1", "1" }, new[] { Play.Data("userData5", 1), Play.Data("userData6", 1) });

@@ -14,7 +14,7 @@ public class CompanionTests
 
 	static void CompanionPage(Play play, bool owned)
 	{
-		Kept.ClosePopups();
+		Play.ClosePopups();
 		if (owned)
 		{
 			Kept.Table(play, "family").Add(new Dictionary<string, string> { ["f_idx"] = "0", ["f_level"] = "1", ["f_p_level"] = "1", ["f_count"] = "1", ["f_use"] = "0" });

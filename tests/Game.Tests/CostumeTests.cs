@@ -33,7 +33,7 @@ public class CostumeTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Kept.ClosePopups();
+			Play.ClosePopups();
 			Play.Click(ButtonTag.KHCRoomListTapOpen);
 			Assert.Equal("1", Play.Data("userData17", 30));
 			Select(30);
@@ -56,7 +56,7 @@ public class CostumeTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Kept.ClosePopups();
+			Play.ClosePopups();
 			GameDatabase.GetInstance().DictionarySetData("userData0", 5, "100000000000");
 			Play.Click(ButtonTag.KHCRoomListTapOpen);
 			string thrown = null;

@@ -22,7 +22,7 @@ public class CouponTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			Play.Click(ButtonTag.CuponTapOpen);
 			GameObject coupon = DungeonTests.Field<GameObject>(GameManager.gm, "obj_Cupon");
 			Assert.True(coupon.activeSelf);
@@ -39,7 +39,7 @@ public class CouponTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			Play.Click(ButtonTag.RecommenderPopUp);
 			GameObject popup = DungeonTests.Field<GameObject>(GameManager.gm, "obj_Recommender");
 			Assert.True(popup.activeSelf);
@@ -62,7 +62,7 @@ public class CouponTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			int opened = Application.openedUrls.Count;
 			PlayerPrefs.SetString("share", "1");	// the last share's wait is over
 			Play.Click(ButtonTag.FriendLink);

@@ -107,7 +107,7 @@ public class CraftingTests
 			Play.Click(ButtonTag.Oora_Select);
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("OoraSlot0"));
 			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.making_list);
-			Kept.ClosePopups();
+			Play.ClosePopups();
 
 			MakingInData auras = GameManager.gm.making_InDt;
 			for (int i = 0; i < 8; i++)

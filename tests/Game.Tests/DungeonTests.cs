@@ -14,12 +14,6 @@ public class DungeonTests
 	}
 
 	// A new player's first popups (the tutorial, the first-login gift) closed by their close buttons, granting nothing.
-	internal static void CloseStartPopups()
-	{
-		while (GameManager.popupLIST.Count > 0)
-			Play.Click(ButtonTag.PopUpCloseNoAction, getObject: GameManager.popupLIST[GameManager.popupLIST.Count - 1]);
-	}
-
 	// The exceptions the engine logs from here on (Unity logs those thrown in its callbacks), with their stacks.
 	internal static List<string> Exceptions()
 	{
@@ -43,7 +37,7 @@ public class DungeonTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			CloseStartPopups();
+			Play.ClosePopups();
 			List<string> exceptions = Exceptions();
 			GameDatabase.GetInstance().DictionarySetData("userData0", 41, "4");	// the round's fifth monster is next
 
@@ -82,7 +76,7 @@ public class DungeonTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			CloseStartPopups();
+			Play.ClosePopups();
 			GameDatabase.GetInstance().DictionarySetData("userData0", 37, "0");
 
 			Play.Click(ButtonTag.DungeonInKeyCheckPopUp);
@@ -108,7 +102,7 @@ public class DungeonTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			CloseStartPopups();
+			Play.ClosePopups();
 			List<string> exceptions = Exceptions();
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 
@@ -146,7 +140,7 @@ public class DungeonTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			CloseStartPopups();
+			Play.ClosePopups();
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			Play.Click(ButtonTag.DungeonTapOpen);
 			Play.Click(ButtonTag.DayDungeonListTap, 0);

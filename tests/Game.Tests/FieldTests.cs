@@ -12,8 +12,7 @@ public class FieldTests
 	{
 		Play play = Play.NewPlayer();
 		Play.Click(ButtonTag.FirstUserRewardClose);
-		while (GameManager.popupLIST.Count > 0)
-			Play.Click(ButtonTag.PopUpCloseNoAction, getObject: GameManager.popupLIST[GameManager.popupLIST.Count - 1]);
+		Play.ClosePopups();
 		return play;
 	}
 
@@ -52,6 +51,19 @@ public class FieldTests
 			Assert.Equal("1", Play.Data("userData11", 20));
 			Assert.Equal(1, NetworkManager.Instance.mi_meter);
 			Assert.Equal(17, GameDatabase.GetInstance().UserDicCount("userData2"));
+		}
+	}
+
+	[Fact]
+	public void TheAutoAttackStrikesTheFrontMonsterOnItsOwn()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			Play.Click(ButtonTag.FirstUserRewardClose);
+			Play.ClosePopups(holdAutoAttack: false);
+			BigInteger hp = GameManager.gm.now_MonsterObjMng.enemy_hp;
+			Play.Wait(2f * GameDatabase.GetInstance().gInfoValue.mAutoAttackSpd);
+			Assert.True(GameManager.gm.now_MonsterObjMng.enemy_hp < hp);
 		}
 	}
 

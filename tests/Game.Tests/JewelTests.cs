@@ -37,7 +37,7 @@ public class JewelTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Kept.ClosePopups();
+			Play.ClosePopups();
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			info.PSD_Save(0, 0, 1000, 0, false);
 			Play.Click(ButtonTag.JewelryTapOpen);
@@ -79,7 +79,7 @@ public class JewelTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Kept.ClosePopups();
+			Play.ClosePopups();
 			NewJewelryDataBase.nJewelryData[1].Obj["s_level1"] = "7";
 			NewJewelryDataBase.nJewelryData[3].Obj["s_level2"] = "2";
 			Play.Click(ButtonTag.JewelryTapOpen);

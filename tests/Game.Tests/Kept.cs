@@ -26,11 +26,4 @@ static class Kept
 	{
 		return Rows(play, group).Single(r => r.TryGetValue(key, out string v) && v == value);
 	}
-
-	// A new player's welcome popups (tutorial, first-user reward …) pause the field: closed as their buttons do.
-	public static void ClosePopups()
-	{
-		foreach (GameObject p in GameManager.popupLIST.ToArray().Reverse())
-			Play.Click(ButtonTag.PopUpCloseNoAction, getObject: p);
-	}
 }

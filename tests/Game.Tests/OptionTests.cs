@@ -14,7 +14,7 @@ public class OptionTests
 		using (Play first = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			Play.Click(ButtonTag.OptionTapOpen);
 			Assert.True(DungeonTests.Field<GameObject>(gm, "object_Option").activeSelf);
 			Assert.Equal(Etc(271), gm.text_optionSound.text);
@@ -41,7 +41,7 @@ public class OptionTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			Play.Click(ButtonTag.OptionTapOpen);
 			Assert.Equal(new[] { 1, 1 }, new[] { info.Option_AutoSkill, info.Option_AutoSkillChange });	// a new player's: on

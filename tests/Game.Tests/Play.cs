@@ -79,6 +79,16 @@ sealed class Play : IDisposable
 		return button;
 	}
 
+	// Closes the popups a new player meets (the tutorials), as the player does, and holds back the
+	// auto attack (GameManager.AutoAttackInvok) so that what a test counts comes from its own clicks.
+	public static void ClosePopups(bool holdAutoAttack = true)
+	{
+		if (holdAutoAttack)
+			GameManager.gm.CancelInvoke("AutoInvokAttack");
+		while (GameManager.popupLIST.Count > 0)
+			Click(ButtonTag.PopUpCloseNoAction, getObject: GameManager.popupLIST[GameManager.popupLIST.Count - 1]);
+	}
+
 	public static string Data(string table, int index)
 	{
 		return GameDatabase.GetInstance().DictionaryGetData(table, index);

@@ -17,7 +17,7 @@ public class RankTests
 	{
 		using (Play first = Play.NewPlayer("First"))
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			AtMeters(60);
 			Play.Click(ButtonTag.RankDataList);
 			Play.Wait(2f);
@@ -35,7 +35,7 @@ public class RankTests
 			Fresh.Launch();
 			Play second = new Play(first.Server, "second");
 			second.Enter("Second");
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			AtMeters(40);
 			Play.Click(ButtonTag.RankDataList);
 			Play.Wait(2f);
@@ -55,7 +55,7 @@ public class RankTests
 			Assert.Equal(DataTests.Table("g_ach_id_4")[0], Social.reportedProgress[progress].Key);	// the first login
 			Assert.Equal(100.0, Social.reportedProgress[progress].Value);
 
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			AtMeters(60);
 			int shown = Social.leaderboardUICount;
 			scores = Social.reportedScores.Count;

@@ -16,7 +16,7 @@ public class RebirthTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Kept.ClosePopups();
+			Play.ClosePopups();
 			GameDatabase db = GameDatabase.GetInstance();
 			db.DictionarySetData("userData0", 0, "15");
 			Play.Click(ButtonTag.RecoveryConfirmPopUp);
@@ -44,7 +44,7 @@ public class RebirthTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Kept.ClosePopups();
+			Play.ClosePopups();
 			GameDatabase db = GameDatabase.GetInstance();
 			db.DictionarySetData("userData0", 1, "99");
 			db.gInfoValue.PSD_Save(0, 1000, 0, 0, false);

@@ -25,7 +25,7 @@ public class RewardTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			BigInteger gold = Gold();
 			int potions = Potions(), stones = Stones();
 			BigInteger price = GameManager.gm.RewardBonusGold();	// the reinforcement price of the sword's level
@@ -54,7 +54,7 @@ public class RewardTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			BigInteger gold = Gold();
 			BigInteger price = GameManager.gm.RewardBonusGold();	// the reinforcement price of the sword's level
 			BossKillRewardBox box = OpenBossKillBox();
@@ -75,7 +75,7 @@ public class RewardTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			GameObject field = DungeonTests.Field<GameObject>(gm, "random_treasure");
 			DungeonTests.Field<TreasureRandom>(gm, "random_treasure_sc").boxType = true;	// a video box
 			BigInteger bonus = gm.RewardBonusGold();

@@ -20,7 +20,7 @@ public class SaveTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			Play.Wait(31f);
 			Play.Click(ButtonTag.OptionTapOpen);
 			GameDatabase.GetInstance().DictionarySetData("userData0", 3, "43");
@@ -37,7 +37,7 @@ public class SaveTests
 	{
 		using (Play first = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			GameDatabase.GetInstance().gInfoValue.PSD_Save(7, 0, 0, 0, false);
 			GameManager gm = GameManager.gm;
 			gm.SendMessage("OnApplicationPause", true);	// the player leaves the app
@@ -67,7 +67,7 @@ public class SaveTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			List<string> log = new List<string>();
 			Application.logMessageReceived += (message, stack, type) => log.Add(message);
 			play.Server.Stop();

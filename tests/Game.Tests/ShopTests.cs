@@ -41,7 +41,7 @@ public class ShopTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			SceneReceiptSender();
 			int consumed = GoogleIAB.consumeRequests.Count;
 			GoogleIAB.SimulatePurchaseSucceededForTest("token", "signature");
@@ -58,7 +58,7 @@ public class ShopTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			SceneReceiptSender();
 			int asked = GoogleIAB.purchaseRequests.Count, consumed = GoogleIAB.consumeRequests.Count;
 			Buy(PurchaseTypeTag.Cash, Diamonds110);
@@ -78,7 +78,7 @@ public class ShopTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			string[] etc = DataTests.Table("etc_string");
 			Buy(PurchaseTypeTag.G_Cash_Dia, "magic1day");
 			Assert.Equal(ButtonTag.MagicFingerDiaBuy, GameManager.notic_ok_button.bt);
@@ -108,7 +108,7 @@ public class ShopTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			Play.Click(ButtonTag.InAppExpendPopUpList, 0);
 			Assert.True(DungeonTests.Field<ConsumeBuyList>(GameManager.gm, "InAppPopUp_expend0").gameObject.activeSelf);
 			Play.Click(ButtonTag.ConsumeBuyMecanicConfirm, etcString: "com.mobs.sword_bossdungeonkey_5");

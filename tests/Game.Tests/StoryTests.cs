@@ -36,7 +36,7 @@ public class StoryTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			StoryPictures();
 			string[] pages = DataTests.Table("story_1");
 			MethodInfo meterCheck = typeof(GameManager).GetMethod("MeterCheck", Private);
@@ -69,7 +69,7 @@ public class StoryTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			StoryPictures();
 			PlayerPrefs.SetInt("storyOpenChapter", 1);
 			Play.Click(ButtonTag.OptionMeterStoryChoiceView, 500);

@@ -70,7 +70,7 @@ public class TimeRewardTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			GameObject get = DungeonTests.Field<GameObject>(gm, "object_getButton");
 			Assert.StartsWith("04:5", DungeonTests.Field<UILabel>(gm, "label_timeReward").text);	// retime_300: five minutes
 			Assert.False(get.activeSelf);
@@ -93,7 +93,7 @@ public class TimeRewardTests
 		using (Play play = Play.NewPlayer())
 		{
 			GameManager gm = GameManager.gm;
-			DungeonTests.CloseStartPopups();
+			Play.ClosePopups();
 			MethodInfo meterCheck = typeof(GameManager).GetMethod("MeterCheck", BindingFlags.Instance | BindingFlags.NonPublic);
 			GameDatabase.GetInstance().DictionarySetData("userData1", 1, "4");	// the fifth map's first monster: 80 m
 			meterCheck.Invoke(gm, null);	// as a kill checks the distance
