@@ -118,7 +118,8 @@ public class CraftingTests
 			Assert.Same(auras.op.oora_ppty_apply[0], aura);
 			MonsterObjectMng monster = GameManager.gm.now_MonsterObjMng;
 			ScottGarland.BigInteger hp = monster.enemy_hp;
-			Play.Wait(12f);
+			for (int t = 0; t < 24 && auras.op.oora_on.Count > 0; t++)
+				Play.Wait(0.5f);
 			Assert.Empty(auras.op.oora_on);
 			Assert.False(aura.gameObject.activeSelf);
 			Assert.Equal(hp - AttackDps.DpsAuroraDamage() * 10, monster.enemy_hp);

@@ -19,6 +19,8 @@ static class Fresh
 	public static void Launch()
 	{
 		EngineLoop.Reset();
+		// The same rolls each run, so that what a test sees doesn't hang on chance.
+		UnityEngine.Random.InitState(1);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		Restart(typeof(GameManager).Assembly);
 	}
