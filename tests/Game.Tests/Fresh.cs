@@ -23,6 +23,11 @@ static class Fresh
 		UnityEngine.Random.InitState(1);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		Restart(typeof(GameManager).Assembly);
+		// No test reaches the game's fixed server address: without a server stand-in the requests go
+		// to a closed port of this machine.
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		if (server == null || !server.StartsWith("http://127.0.0.1:"))
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9/protocol.php");
 	}
 
 	// A new launch of the same device: the statics start again, PlayerPrefs stay.
