@@ -24,7 +24,7 @@ public class CouponTests
 		{
 			Play.ClosePopups();
 			Play.Click(ButtonTag.CuponTapOpen);
-			GameObject coupon = DungeonTests.Field<GameObject>(GameManager.gm, "obj_Cupon");
+			GameObject coupon = Play.Field<GameObject>(GameManager.gm, "obj_Cupon");
 			Assert.True(coupon.activeSelf);
 			Play.Click(ButtonTag.CouponCheckSender, getObject: Typed("ABCD-1234"));
 			Play.Wait(1f);
@@ -41,7 +41,7 @@ public class CouponTests
 		{
 			Play.ClosePopups();
 			Play.Click(ButtonTag.RecommenderPopUp);
-			GameObject popup = DungeonTests.Field<GameObject>(GameManager.gm, "obj_Recommender");
+			GameObject popup = Play.Field<GameObject>(GameManager.gm, "obj_Recommender");
 			Assert.True(popup.activeSelf);
 			Play.Click(ButtonTag.IntroducerSender, getObject: Typed("Friend"));
 			Play.Wait(1f);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,12 +6,6 @@ using Xunit;
 // dungeon entered through the server, fought and rewarded. The helpers serve the other job files too.
 public class DungeonTests
 {
-	// A field the scene or the code fills, private to its class.
-	internal static T Field<T>(object owner, string name)
-	{
-		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
-	}
-
 	// A new player's first popups (the tutorial, the first-login gift) closed by their close buttons, granting nothing.
 	// The exceptions the engine logs from here on (Unity logs those thrown in its callbacks), with their stacks.
 	internal static List<string> Exceptions()
@@ -22,7 +15,7 @@ public class DungeonTests
 		return seen;
 	}
 
-	static GameObject Popup(string field) { return Field<GameObject>(GameManager.gm, field); }
+	static GameObject Popup(string field) { return Play.Field<GameObject>(GameManager.gm, field); }
 
 	static void KillFrontMonster()
 	{
@@ -43,8 +36,8 @@ public class DungeonTests
 
 			Play.Click(ButtonTag.DungeonInKeyCheckPopUp);
 			Assert.True(Popup("bd_inKeyCheckpopup").activeSelf);
-			Assert.Equal("(0/3)", Field<UILabel>(gm, "bd_inKeyCnt").text);	// a new player's three event keys
-			ButtonMng ok = Field<ButtonMng[]>(gm, "bd_inKey_btn")[0];
+			Assert.Equal("(0/3)", Play.Field<UILabel>(gm, "bd_inKeyCnt").text);	// a new player's three event keys
+			ButtonMng ok = Play.Field<ButtonMng[]>(gm, "bd_inKey_btn")[0];
 			Assert.Equal(ButtonTag.BossDungeonIn, ok.bt);
 			Play.Click(ok.gameObject);
 			Assert.Equal("2", Play.Data("userData0", 37));
@@ -58,7 +51,7 @@ public class DungeonTests
 			Play.Click(ButtonTag.BossDungeonPlayReward);
 			Assert.Equal(GameType.BossDungeon, gm.gType);
 
-			Play.Wait(Field<int>(gm, "bd_time") + 2f);
+			Play.Wait(Play.Field<int>(gm, "bd_time") + 2f);
 			Assert.Equal(GameType.GamePause, gm.gType);
 			Assert.True(Popup("bd_End_AllReward_popup").activeSelf);
 			// The end's diamond box draws its count between hidden bounds: it stops there.
@@ -80,15 +73,15 @@ public class DungeonTests
 			GameDatabase.GetInstance().DictionarySetData("userData0", 37, "0");
 
 			Play.Click(ButtonTag.DungeonInKeyCheckPopUp);
-			ButtonMng ok = Field<ButtonMng[]>(gm, "bd_inKey_btn")[0];
+			ButtonMng ok = Play.Field<ButtonMng[]>(gm, "bd_inKey_btn")[0];
 			Assert.Equal(ButtonTag.None, ok.bt);
-			Assert.Equal(DataTests.Table("etc_string")[336], Field<UILabel>(gm, "bd_inKeyNotic").text);
+			Assert.Equal(DataTests.Table("etc_string")[336], Play.Field<UILabel>(gm, "bd_inKeyNotic").text);
 			Play.Click(ok.gameObject);
 			Assert.Equal(GameType.BasicGame, gm.gType);
 
 			GameDatabase.GetInstance().gInfoValue.CounsumeItemPlus(0, 1);
 			Play.Click(ButtonTag.DungeonInKeyCheckPopUp);
-			Assert.Equal("(1/0)", Field<UILabel>(gm, "bd_inKeyCnt").text);
+			Assert.Equal("(1/0)", Play.Field<UILabel>(gm, "bd_inKeyCnt").text);
 			Play.Click(ok.gameObject);
 			Assert.Equal(0, GameDatabase.GetInstance().gInfoValue.CounsumItemCount(0));
 			Assert.Equal("0", Play.Data("userData0", 37));
@@ -123,8 +116,8 @@ public class DungeonTests
 			for (int i = 0; i < 6; i++)
 				KillFrontMonster();
 			Assert.Contains(Popup("pu_day_clear_reward"), GameManager.popupLIST);
-			Assert.Equal(DataTests.Table("etc_string")[87], Field<UILabel>(gm, "lab_day_clear_title_txt").text);
-			ButtonMng take = Field<ButtonMng>(gm, "bm_DayDgItemReward");
+			Assert.Equal(DataTests.Table("etc_string")[87], Play.Field<UILabel>(gm, "lab_day_clear_title_txt").text);
+			ButtonMng take = Play.Field<ButtonMng>(gm, "bm_DayDgItemReward");
 			take.bt = ButtonTag.CloseOkOneButton;	// the reward popup's OK, as the prefab sets it
 			Play.Click(take.gameObject);
 			Play.Wait(3f);

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -6,11 +5,6 @@ using Xunit;
 public class EngineTests
 {
 	class Probe : MonoSingletonBase<Probe> { }
-
-	static T Field<T>(object owner, string name)
-	{
-		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-	}
 
 	[Fact]
 	public void SingletonInstanceIsSetByAwake()
@@ -36,7 +30,7 @@ public class EngineTests
 		go.SetActive(false);
 		Notic notic = go.AddComponent<Notic>();
 		Scenes.Fill(notic);
-		UILabel time = Field<UILabel>(notic, "closeTimeTxt");
+		UILabel time = Play.Field<UILabel>(notic, "closeTimeTxt");
 
 		notic.closeTime = 3;
 		go.SetActive(true);

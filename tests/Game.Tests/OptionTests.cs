@@ -16,7 +16,7 @@ public class OptionTests
 			GameManager gm = GameManager.gm;
 			Play.ClosePopups();
 			Play.Click(ButtonTag.OptionTapOpen);
-			Assert.True(DungeonTests.Field<GameObject>(gm, "object_Option").activeSelf);
+			Assert.True(Play.Field<GameObject>(gm, "object_Option").activeSelf);
 			Assert.Equal(Etc(271), gm.text_optionSound.text);
 
 			Play.Click(ButtonTag.OptionSound);
@@ -49,8 +49,8 @@ public class OptionTests
 			Play.Click(ButtonTag.OptionAutoSkillChange);
 			Assert.Equal(new[] { 0, 0 }, new[] { info.Option_AutoSkill, info.Option_AutoSkillChange });
 			Assert.Equal(new[] { 0, 0 }, new[] { PlayerPrefs.GetInt("option_autoskill"), PlayerPrefs.GetInt("optuon_autoskill_change") });
-			Assert.Equal(Etc(283), DungeonTests.Field<UILabel>(gm, "text_optionAutoSkill").text);
-			Assert.Equal(Etc(285), DungeonTests.Field<UILabel>(gm, "text_optionAutoSkillChange").text);
+			Assert.Equal(Etc(283), Play.Field<UILabel>(gm, "text_optionAutoSkill").text);
+			Assert.Equal(Etc(285), Play.Field<UILabel>(gm, "text_optionAutoSkillChange").text);
 			Play.Click(ButtonTag.OptionAutoSkill);
 			Assert.Equal(1, info.Option_AutoSkill);
 
@@ -61,7 +61,7 @@ public class OptionTests
 			Assert.Equal(push, PlayerPrefs.GetInt("option_push"));
 			Assert.Equal(registered + 1, GoogleCloudMessaging.registered.Count);	// push on: registered for messages
 			Assert.Equal(cancels + 1, GoogleCloudMessaging.cancelAllCount);	// push off: every message cancelled
-			Assert.Equal(Etc(push == 1 ? 273 : 274), DungeonTests.Field<UILabel>(gm, "text_optionPush").text);
+			Assert.Equal(Etc(push == 1 ? 273 : 274), Play.Field<UILabel>(gm, "text_optionPush").text);
 
 			Assert.NotEmpty(GameManager.obj_Optimization);
 			Play.Click(ButtonTag.Optimization);

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -87,6 +88,12 @@ sealed class Play : IDisposable
 			GameManager.gm.CancelInvoke("AutoInvokAttack");
 		while (GameManager.popupLIST.Count > 0)
 			Click(ButtonTag.PopUpCloseNoAction, getObject: GameManager.popupLIST[GameManager.popupLIST.Count - 1]);
+	}
+
+	// A field the scene fills (serialized, often private), read as the game's code reads it.
+	public static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
 	}
 
 	public static string Data(string table, int index)

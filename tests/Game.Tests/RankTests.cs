@@ -5,7 +5,7 @@ using Xunit;
 // leaderboard scores and achievements reported to Play Games.
 public class RankTests
 {
-	static string Label(string name) { return DungeonTests.Field<UILabel>(RankTotalClass.total_rank_init, name).text; }
+	static string Label(string name) { return Play.Field<UILabel>(RankTotalClass.total_rank_init, name).text; }
 
 	static void AtMeters(int meters)
 	{

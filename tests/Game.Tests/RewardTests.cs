@@ -31,7 +31,7 @@ public class RewardTests
 			BigInteger price = GameManager.gm.RewardBonusGold();	// the reinforcement price of the sword's level
 			int shown = Advertisement.shownPlacements.Count;
 
-			BossKillRewardButton video = DungeonTests.Field<BossKillRewardButton>(OpenBossKillBox(), "Reward_Video");
+			BossKillRewardButton video = Play.Field<BossKillRewardButton>(OpenBossKillBox(), "Reward_Video");
 			Play.Wait(0.5f);
 			// What the box's draw gives when it offers the video (at the rule's chance): the x2 … x5 box.
 			NGUITools.SetActive(video.gameObject, true);
@@ -39,7 +39,7 @@ public class RewardTests
 			Play.Click(video.gameObject);
 			Assert.Equal(shown + 1, Advertisement.shownPlacements.Count);
 			Assert.True(GameManager.bosskill_VidoeReward.activeSelf);
-			Assert.Equal(3, DungeonTests.Field<ButtonMng>(GameManager.gm, "bk_vRweardBtn").etcNumber);
+			Assert.Equal(3, Play.Field<ButtonMng>(GameManager.gm, "bk_vRweardBtn").etcNumber);
 
 			Play.Click(ButtonTag.CloseOkOneButton, getObject: GameManager.bosskill_VidoeReward);
 			Assert.Equal(gold + price * 3, Gold());
@@ -58,7 +58,7 @@ public class RewardTests
 			BigInteger gold = Gold();
 			BigInteger price = GameManager.gm.RewardBonusGold();	// the reinforcement price of the sword's level
 			BossKillRewardBox box = OpenBossKillBox();
-			BossKillRewardButton plain = DungeonTests.Field<BossKillRewardButton>(box, "Reward_Defalt");
+			BossKillRewardButton plain = Play.Field<BossKillRewardButton>(box, "Reward_Defalt");
 			Play.Click(plain.gameObject);
 			Assert.Equal(gold, Gold());
 			Assert.True(box.gameObject.activeSelf);
@@ -76,8 +76,8 @@ public class RewardTests
 		{
 			GameManager gm = GameManager.gm;
 			Play.ClosePopups();
-			GameObject field = DungeonTests.Field<GameObject>(gm, "random_treasure");
-			DungeonTests.Field<TreasureRandom>(gm, "random_treasure_sc").boxType = true;	// a video box
+			GameObject field = Play.Field<GameObject>(gm, "random_treasure");
+			Play.Field<TreasureRandom>(gm, "random_treasure_sc").boxType = true;	// a video box
 			BigInteger bonus = gm.RewardBonusGold();
 			BigInteger gold = Gold();
 			int potions = Potions();

@@ -110,7 +110,7 @@ public class ShopTests
 		{
 			Play.ClosePopups();
 			Play.Click(ButtonTag.InAppExpendPopUpList, 0);
-			Assert.True(DungeonTests.Field<ConsumeBuyList>(GameManager.gm, "InAppPopUp_expend0").gameObject.activeSelf);
+			Assert.True(Play.Field<ConsumeBuyList>(GameManager.gm, "InAppPopUp_expend0").gameObject.activeSelf);
 			Play.Click(ButtonTag.ConsumeBuyMecanicConfirm, etcString: "com.mobs.sword_bossdungeonkey_5");
 			Assert.Equal(ButtonTag.InAppExpendablesBuy, GameManager.notic_ok_button.bt);
 			Ok();

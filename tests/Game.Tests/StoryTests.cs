@@ -27,8 +27,8 @@ public class StoryTests
 		Play.Click(go);
 	}
 
-	static StoryToonMng Story() { return DungeonTests.Field<StoryToonMng>(GameManager.gm, "m_storyToonMng"); }
-	static string Text(StoryToonMng story, string label) { return DungeonTests.Field<UILabel>(story, label).text; }
+	static StoryToonMng Story() { return Play.Field<StoryToonMng>(GameManager.gm, "m_storyToonMng"); }
+	static string Text(StoryToonMng story, string label) { return Play.Field<UILabel>(story, label).text; }
 
 	[Fact]
 	public void ChapterOpensAt200MetersPageByPageAndIsKeptAsSeenWhenClosed()
@@ -107,11 +107,11 @@ public class StoryTests
 			for (int slide = 1; slide <= 3; slide++)
 			{
 				Play.Wait(2f);	// the tap area wakes 2 s after each slide
-				Assert.True(DungeonTests.Field<BoxCollider>(synopsis, "Box_btn").enabled);
+				Assert.True(Play.Field<BoxCollider>(synopsis, "Box_btn").enabled);
 				Play.Click(tap);
-				Assert.Equal("Sinop_" + slide, DungeonTests.Field<UISprite>(synopsis, "sprite_sinop").spriteName);
+				Assert.Equal("Sinop_" + slide, Play.Field<UISprite>(synopsis, "sprite_sinop").spriteName);
 			}
-			Assert.Equal(DataTests.Table("etc_string")[451], DungeonTests.Field<UILabel>(synopsis, "lastTxt").text);
+			Assert.Equal(DataTests.Table("etc_string")[451], Play.Field<UILabel>(synopsis, "lastTxt").text);
 			Play.Wait(2f);
 			Play.Click(tap);
 			Assert.Null(GameObject.Find("popup_synopsis(Clone)"));

@@ -31,7 +31,7 @@ public class TimeRewardTests
 			Assert.True(Open("popup_FirstUserReward"));
 			Assert.Equal(new BigInteger(10000), Gold());
 			Play.Click(ButtonTag.FirstUserReward);
-			Assert.True(DungeonTests.Field<GameObject>(gm, "popup_fur_reward").activeSelf);
+			Assert.True(Play.Field<GameObject>(gm, "popup_fur_reward").activeSelf);
 			Assert.Equal(new[] { 0, 0, 0 }, Items());
 			Play.Click(ButtonTag.FirstUserRewardClose);
 			Assert.Equal(new[] { 300, 150, 300 }, Items());
@@ -48,7 +48,7 @@ public class TimeRewardTests
 			GameManager gm = StartAgainAfter(first, 3.01);
 			Assert.True(Open("popup_longtimereward"));
 			BigInteger gold = Gold();
-			GameObject popup = DungeonTests.Field<GameObject>(gm, "object_LongTimePop");
+			GameObject popup = Play.Field<GameObject>(gm, "object_LongTimePop");
 			popup.GetComponent<ButtonMng>().bt = ButtonTag.LongTimeReward;	// as the prefab sets it
 			Play.Click(popup);
 			Assert.Equal(gold + gm.RewardBonusGold() * 3, Gold());
@@ -56,7 +56,7 @@ public class TimeRewardTests
 			Assert.False(Open("popup_longtimereward"));
 
 			gm = StartAgainAfter(first, 30);
-			Assert.Equal((gm.RewardBonusGold() * 24).ToString(), DungeonTests.Field<GameObject>(gm, "object_LongTimePop").GetComponent<ButtonMng>().getObject.name);
+			Assert.Equal((gm.RewardBonusGold() * 24).ToString(), Play.Field<GameObject>(gm, "object_LongTimePop").GetComponent<ButtonMng>().getObject.name);
 
 			gm = StartAgainAfter(first, 0.9);
 			Assert.False(Open("popup_longtimereward"));
@@ -71,19 +71,19 @@ public class TimeRewardTests
 		{
 			GameManager gm = GameManager.gm;
 			Play.ClosePopups();
-			GameObject get = DungeonTests.Field<GameObject>(gm, "object_getButton");
-			Assert.StartsWith("04:5", DungeonTests.Field<UILabel>(gm, "label_timeReward").text);	// retime_300: five minutes
+			GameObject get = Play.Field<GameObject>(gm, "object_getButton");
+			Assert.StartsWith("04:5", Play.Field<UILabel>(gm, "label_timeReward").text);	// retime_300: five minutes
 			Assert.False(get.activeSelf);
 			Play.Wait(300f);
 			Assert.True(get.activeSelf);
 
-			bool potion = DungeonTests.Field<UISprite>(gm, "sprite_timeReward").spriteName == "main-copy_06";
+			bool potion = Play.Field<UISprite>(gm, "sprite_timeReward").spriteName == "main-copy_06";
 			int[] before = Items();
 			Singleton<GPGSMng>.GetInstance.uADMng.ShowAd("buff_angel");	// the angel finger, for an ad
 			Play.Wait(1f);
 			Assert.Equal(potion ? new[] { before[0] + 1, before[1], before[2] } : new[] { before[0], before[1] + 1, before[2] }, Items());
 			Assert.False(get.activeSelf);
-			Assert.StartsWith("04:5", DungeonTests.Field<UILabel>(gm, "label_timeReward").text);
+			Assert.StartsWith("04:5", Play.Field<UILabel>(gm, "label_timeReward").text);
 		}
 	}
 
@@ -104,7 +104,7 @@ public class TimeRewardTests
 			BigInteger gold = Gold();
 			int[] items = Items();
 			int tickets = NetworkManager.Instance.mi_fmy_ticket_p;
-			Play.Click(ButtonTag.ReviewForntReward, getObject: DungeonTests.Field<GameObject>(gm, "review_gps_rwd"));
+			Play.Click(ButtonTag.ReviewForntReward, getObject: Play.Field<GameObject>(gm, "review_gps_rwd"));
 			Assert.Equal(gold + gm.RewardBonusGold() * 50, Gold());
 			Assert.Equal(new[] { items[0] + 300, items[1] + 150, items[2] + 50 }, Items());
 			Assert.Equal(tickets + 1, NetworkManager.Instance.mi_fmy_ticket_p);
