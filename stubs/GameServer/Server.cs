@@ -139,9 +139,15 @@ namespace GameServer
 				HttpListenerContext ctx;
 				try { ctx = listener.GetContext(); }
 				catch (Exception) { return; }
-				try { Handle(ctx); }
-				catch (Exception) { ctx.Response.StatusCode = 500; }
-				ctx.Response.Close();
+				// A request cut off by Stop() (its listener closed) ends quietly: an exception that
+				// left this thread would end the whole process.
+				try
+				{
+					try { Handle(ctx); }
+					catch (Exception) { ctx.Response.StatusCode = 500; }
+					ctx.Response.Close();
+				}
+				catch (Exception) { }
 			}
 		}
 
