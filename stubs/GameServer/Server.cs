@@ -18,7 +18,7 @@ namespace GameServer
 	{
 		static readonly Dictionary<string, (Table table, char op)> rowCmds = new Dictionary<string, (Table, char)>();
 		static readonly Table Dungeon = Rows(new Table("dungeon", "DungeonList", "dg_idx", "dg_enter_day dg_enter_level"), "DungeonUpdate", "", "DungeonList");
-		static readonly Table Mail = Rows(new Table("receive", "ReceiveList", "r_idx", "r_recieve"), "", "", "ReceiveList");
+		static readonly Table Mail = Rows(new Table("receive", "ReceiveList", "r_idx", "r_recieve r_title r_name r_insert_date r_type r_num"), "", "", "ReceiveList");
 		static readonly JsonSerializerOptions JsonOut = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		static Server()

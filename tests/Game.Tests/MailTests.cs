@@ -1,35 +1,48 @@
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 using UnityEngine;
 using Xunit;
 
-// Job 10, mail: the mailbox list from the server (ReceiveList) and claiming a mail's rewards
-// (ReceiveGet, then MailGetRewardResult). The server stand-in holds no mail and keeps only a
-// mail's r_idx and r_recieve, so a test gives the server its row and the game the mail's
-// contents as the list reply brings them (MailBoxList).
+// Job 10, mail: the mailbox list from the server (ReceiveList, MailInit's rows) and claiming a
+// mail's rewards from its row (ReceiveGet, then MailGetRewardResult). The server stand-in makes up
+// no mail, so a test gives it the mail, as the game's server would hold it.
 public class MailTests
 {
 	static void Mail(Play play, string idx, string type, string num)
 	{
-		Kept.Table(play, "receive").Add(new Dictionary<string, string> { ["r_idx"] = idx, ["r_recieve"] = "0" });
-		MailBoxList.getInstance().GetMailBoxList().Add(JSONObject.Parse("{\"r_idx\":\"" + idx + "\",\"r_recieve\":\"0\",\"r_title\":\"Gift\",\"r_type\":\"" + type + "\",\"r_num\":\"" + num + "\"}"));
+		Kept.Table(play, "receive").Add(new Dictionary<string, string> { ["r_idx"] = idx, ["r_recieve"] = "0", ["r_title"] = "Gift",
+			["r_name"] = "GM", ["r_insert_date"] = "2026-12-14", ["r_type"] = type, ["r_num"] = num });
+	}
+
+	// The mailbox's rows, as MailInit lists them.
+	static MailInfo[] Rows()
+	{
+		return GameManager.gm.MailInitObjece().GetComponentsInChildren<MailInfo>();
+	}
+
+	// The row's claim button opens the reward popup, whose button sends the claim.
+	static void Claim(MailInfo row)
+	{
+		ButtonMng bm = Play.Field<ButtonMng>(row, "bm_GetReward");
+		Play.Click(ButtonTag.MailGetRewardPopUp, bm.etcNumber, bm.etcNumber2);
+		Play.Click(ButtonTag.MailGetRewardSender, Play.Field<ButtonMng>(GameManager.gm.mailReward, "bm").etcNumber);
+		Play.Wait(1f);
 	}
 
 	[Fact]
-	public void TheMailboxOpensFromTheServerAndAClaimedMailGivesItsRewards()
+	public void TheMailboxListsTheServersMailAndAClaimedMailGivesItsRewards()
 	{
 		using (Play play = Play.NewPlayer())
 		{
+			Mail(play, "7", "dia,s,p", "5,20,30");
 			Play.Click(ButtonTag.MailTapOpen);
 			Assert.Contains(GameManager.gm.mailObject(), GameManager.popup_Tap_LIST);
-			Assert.Empty(MailBoxList.getInstance().GetMailBoxList());
+			MailInfo row = Assert.Single(Rows());
+			Assert.EndsWith("2026-12-14", Play.Field<UILabel>(row, "lab_date").text);
+			Assert.EndsWith("x30", Play.Field<UILabel>(row, "lab_contents").text);
 
-			Mail(play, "7", "dia,s,p", "5,20,30");
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			int[] before = { info.DiamondAll(), info.StonAll(), info.PotionAll() };
-			Play.Click(ButtonTag.MailGetRewardPopUp, 0, 7);
-			Play.Click(ButtonTag.MailGetRewardSender, 7);
-			Play.Wait(1f);
+			Claim(row);
 			Assert.Equal(new[] { before[0] + 5, before[1] + 20, before[2] + 30 }, new[] { info.DiamondAll(), info.StonAll(), info.PotionAll() });
 			Assert.Empty(MailBoxList.getInstance().GetMailBoxList());
 			Assert.Empty(Kept.Table(play, "receive"));
@@ -43,13 +56,12 @@ public class MailTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			Play.Click(ButtonTag.MailTapOpen);
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			int dia = info.DiamondAll();
 			Mail(play, "7", "dia", "5");
+			Play.Click(ButtonTag.MailTapOpen);
 			Kept.Table(play, "receive").Clear();
-			Play.Click(ButtonTag.MailGetRewardSender, 7);
-			Play.Wait(1f);
+			Claim(Rows()[0]);
 			Assert.Equal(dia, info.DiamondAll());
 			Assert.Single(MailBoxList.getInstance().GetMailBoxList());
 
@@ -58,8 +70,8 @@ public class MailTests
 				for (int l = 1; l <= 10 && stacks > 0; l++, stacks--)
 					NewJewelryDataBase.nJewelryData[k].Obj["s_level" + l] = "1";
 			Mail(play, "8", "jry_4_9,dia", "1,5");
-			Play.Click(ButtonTag.MailGetRewardSender, 8);
-			Play.Wait(1f);
+			Play.Click(ButtonTag.MailTapOpen);
+			Claim(Rows()[1]);
 			Assert.True(GameManager.OBJ_Notic.activeSelf);
 			Assert.Equal(dia, info.DiamondAll());
 			Assert.Single(Kept.Table(play, "receive"));
