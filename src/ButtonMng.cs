@@ -149,6 +149,12 @@ public class ButtonMng : MonoBehaviour {
 		case ButtonTag.Reinforce_InReinforce:
 			gm.SwordReinforce();
 			break;
+		case ButtonTag.SwordPotionPlusPercentCheck:
+			gm.SwordPotionPlusPercentCheck("Button-potion-reinforce-lvpercent");
+			break;
+		case ButtonTag.SwordStonePlusPercentCheck:
+			gm.SwordStonePlusPercentCheck("Button-stone-reinforce-lvnodown");
+			break;
 		case ButtonTag.MainReinforceWaringGoGo:
 			Close(0);
 			gm.SowrdReinforceStart(true, false);

@@ -138,6 +138,9 @@ public enum ButtonTag
 	// A video button: etcString names the reward (GameManager.ShowAdsFinished).
 	ShowAd,
 	GooglaLeaderBoardSend,
+	// The reinforcement's potion and stone toggles (GameManager.SwordPotion/StonePlusPercentCheck).
+	SwordPotionPlusPercentCheck,
+	SwordStonePlusPercentCheck,
 }
 
 public enum CityButtonTag

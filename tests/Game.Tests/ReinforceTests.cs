@@ -43,7 +43,7 @@ public class ReinforceTests
 	}
 
 	[Fact]
-	public void AFailureCostsALevelUnlessAPotionIsUsedAndNoRollStartsWithoutMoreGoldThanThePrice()
+	public void AFailureCostsALevelUnlessAPotionIsUsedAStoneIsSpentTooAndNoRollStartsWithoutMoreGoldThanThePrice()
 	{
 		using (Play play = FieldTests.Field())
 		{
@@ -54,13 +54,17 @@ public class ReinforceTests
 			Assert.Equal(gold - Info.SwordReinforcePrice(40), Gold());
 			CloseResult();
 
-			GameManager.gm.SwordPotionPlusPercentCheck("Button-potion-reinforce-lvpercent");
+			Play.Click(ButtonTag.SwordPotionPlusPercentCheck);
+			Play.Click(ButtonTag.SwordStonePlusPercentCheck);
 			Assert.True(GameManager.sDM.PotionOnOff);
+			Assert.True(GameManager.sDM.StoneOnOff);
 			int potions = Info.PotionAll(), used = Info.SwordReinforcePotionSton()[0];
+			int stones = Info.StonAll(), spent = Info.SwordReinforcePotionSton()[1];
 			SetGold(Info.SwordReinforcePrice(39) + 1);
 			Reinforce(0);
 			Assert.Equal("39", Play.Data("userData0", 0));
 			Assert.Equal(potions - used, Info.PotionAll());
+			Assert.Equal(stones - spent, Info.StonAll());
 			Assert.Equal(1, Gold());
 			CloseResult();
 
