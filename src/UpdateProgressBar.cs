@@ -6,7 +6,9 @@ using UnityEngine;
 /// GameManager sets mTime to start it; it counts down on game time, drawing uProgressBar and
 /// label_uProgTimeTxt of its number, and when it runs out (or is set to 0 while running) it calls
 /// GameManager's ending of that bar (ProgressBarSpeedUp, ProgressBarKangTa, ProgressBarX2,
-/// ProgressBarGirgi, ProgressBarX5).
+/// ProgressBarGirgi, ProgressBarX5). An item bar that runs out with its auto use on
+/// (GameInfoValue.AutoSkillAtSpdUp, AutoSkillAtPwrX2, AutoSkillAtPwrX5) uses its item again instead
+/// (AttackSpeedUp, ItemAttackX2, ItemAttackX5, which end it when too few potions are left).
 /// </summary>
 public class UpdateProgressBar : MonoBehaviour
 {
@@ -40,7 +42,7 @@ public class UpdateProgressBar : MonoBehaviour
 		{
 			time = 0f;
 			running = false;
-			BarEnd();
+			BarEnd(true);
 			return;
 		}
 
@@ -51,14 +53,14 @@ public class UpdateProgressBar : MonoBehaviour
 		GameManager.gm.label_uProgTimeTxt[n].text = ((int)System.Math.Ceiling(time)).ToString();
 	}
 
-	/// <summary>The rebirth stops the running items at once.</summary>
+	/// <summary>The rebirth stops the running items at once, whatever their auto use.</summary>
 	public void RecoveryX2X5SpdUpStop()
 	{
 		if (running)
 		{
 			running = false;
 			time = 0f;
-			BarEnd();
+			BarEnd(false);
 		}
 	}
 
@@ -71,23 +73,39 @@ public class UpdateProgressBar : MonoBehaviour
 		return number;
 	}
 
-	void BarEnd()
+	void BarEnd(bool auto)
 	{
+		GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 		switch (Number())
 		{
 		case 0:
+			if (auto && info.AutoSkillAtSpdUp == 1)
+			{
+				GameManager.gm.AttackSpeedUp();
+				break;
+			}
 			GameManager.gm.ProgressBarSpeedUp();
 			break;
 		case 1:
 			GameManager.gm.ProgressBarKangTa();
 			break;
 		case 2:
+			if (auto && info.AutoSkillAtPwrX2 == 1)
+			{
+				GameManager.gm.ItemAttackX2();
+				break;
+			}
 			GameManager.gm.ProgressBarX2();
 			break;
 		case 3:
 			GameManager.gm.ProgressBarGirgi();
 			break;
 		case 4:
+			if (auto && info.AutoSkillAtPwrX5 == 1)
+			{
+				GameManager.gm.ItemAttackX5();
+				break;
+			}
 			GameManager.gm.ProgressBarX5();
 			break;
 		}

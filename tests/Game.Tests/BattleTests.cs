@@ -69,7 +69,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheX2BuffCostsTwoPotionsDoublesTapsForItsTimeAndASecondPressTogglesItsAutoUse()
+	public void TheX2BuffCostsTwoPotionsDoublesTapsForItsTimeAndASecondPressTurnsOnItsAutoUseWhilePotionsLast()
 	{
 		using (Play play = FieldTests.Field())
 		{
@@ -84,8 +84,14 @@ public class BattleTests
 			Assert.Equal(1, Info.AutoSkillAtPwrX2);
 			Assert.Equal(potions - 2, Info.PotionAll());
 
+			Play.Wait(Info.ItemAttackPowerTime);		// its bar ends: used again
+			Assert.True(GameManager.sDM.ItemAttackPowerUpX2);
+			Assert.Equal(potions - 4, Info.PotionAll());
+
+			GameDatabase.GetInstance().DictionarySetData("userData0", 3, "1");
 			Play.Wait(Info.ItemAttackPowerTime);
 			Assert.False(GameManager.sDM.ItemAttackPowerUpX2);
+			Assert.Equal(0, Info.AutoSkillAtPwrX2);
 			Assert.InRange(Tap(), min, max);
 		}
 	}
