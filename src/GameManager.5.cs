@@ -681,6 +681,8 @@ public partial class GameManager : MonoBehaviour {
                 material_boxInit = pnt.GetComponent<MaterialBoxInit>();
             if(pnt.name == "ScrollView-Panel_expendables")
                 expendInit = pnt.GetComponent<ExpendablesShopInit>();
+            if(pnt.name == "ScrollView-Panel_Making_shop")
+                mkshopInit = pnt.GetComponent<MakingShopInit>();
         }
         NGUITools.SetActive(ADSPre, false);
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Xunit;
 
 // Job 9, crafting: the aura recipes (userData12 records "owned,designs,materials…"), the design
@@ -72,23 +71,25 @@ public class CraftingTests
 		}
 	}
 
-	// The shop row asks first; its OK pays the potions and adds the design (mk_design_getcnt), then
-	// stops where it refreshes the shop's rows: GameManager.mkshopInit is never set.
+	// The shop tab's design list (GameManager.mkshopInit): a row asks first; its OK pays the
+	// potions, adds the design (mk_design_getcnt), plays the row's buy animation and redraws the
+	// rows for the potions left (mk_design_buycnt: 50, 100, ...).
 	[Fact]
-	public void BuyingADesignPaysPotionsAndAddsTheDesign()
+	public void BuyingADesignPaysPotionsAddsTheDesignAndRefreshesTheShop()
 	{
 		using (Play play = Play.NewPlayer())
 		{
 			GameDatabase db = Stocked(0, 0);
 			db.gInfoValue.PSD_Save(100, 0, 0, 0, false);
-			string thrown = null;
-			Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception) thrown = s; };
-			Play.Click(ButtonTag.BuyMakingDesign, 0, 50);
+			Play.Click(ButtonTag.ADSVideoTapOpen);
+			MakingShopInfo row = GameManager.mkshopInit.tempMkDesignMsi[0];
+			Play.Click(Play.Field<ButtonMng>(row, "bm").gameObject);
 			Assert.True(GameManager.OBJ_Notic.activeSelf);
 			Play.Click(GameManager.notic_ok_button.gameObject);
 			Assert.Equal(50, db.gInfoValue.PotionAll());
 			Assert.Equal("0,1,0,0,0,0,", Play.Data("userData12", 0));
-			Assert.Contains("GameManager.MakingMetarialBuy", thrown);
+			Assert.True(row.ani_buy.IsPlaying("lvup_eff_list"));
+			Assert.Equal(ButtonTag.None, Play.Field<ButtonMng>(GameManager.mkshopInit.tempMkDesignMsi[1], "bm").bt);
 		}
 	}
 
