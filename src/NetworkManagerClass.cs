@@ -864,7 +864,13 @@ public partial class NetworkManager : MonoBehaviour
 		System.DateTime y = System.DateTime.Parse("1970-01-01 09:00:00");
 		System.DateTime netDate = y.AddSeconds(double.Parse(utime.ToString()));
 
-		// In Intro nothing is applied, so the finger state keeps its initial values.
+		//기간 손가락 구매시: 종료 시각까지 남은 초
+		m_period_magicTotalSecond = FingerPeriodSecond(obj["memberData"].Obj["mi_magic_finger_to"].Str, netDate);
+		m_period_magicfinger = m_period_magicTotalSecond >= 0;
+		m_period_mindTotalSecond = FingerPeriodSecond(obj["memberData"].Obj["mi_mind_finger_to"].Str, netDate);
+		m_period_mindfinger = m_period_mindTotalSecond >= 0;
+
+		// In Intro nothing else is applied: the Game scene's start turns the fingers on from the flags.
 		if (SceneManager.GetActiveScene ().name == "Intro") {
 			//마법손가락은 미사용, 점 보유여부는 Intro에서 확인해야하기 때문에 모든 변수는 초기화된채로 넘어감
 			
@@ -881,6 +887,17 @@ public partial class NetworkManager : MonoBehaviour
 	}
 	
 
+
+	// The seconds from the server time to a finger period's end ("yyyy-MM-dd HH:mm:ss"); -1 when
+	// none was bought ("0000-00-00") or it has ended.
+	long FingerPeriodSecond(string to, System.DateTime netDate)
+	{
+		if(to == "0000-00-00" || System.DateTime.Parse(to) < netDate)
+		{
+			return -1;
+		}
+		return (long)(System.DateTime.Parse(to) - netDate).TotalSeconds;
+	}
 
 	#region -  -- MyTotalDataSet --
 

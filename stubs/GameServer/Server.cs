@@ -327,6 +327,8 @@ namespace GameServer
 					r["MapInfo"] = Json(p.Obj("map"));
 					break;
 				case "member:FingerPay":
+					// A finger period ("magic", "mind") runs the hours paid from now, to the second.
+					p.Member["mi_" + q["type"] + "_finger_to"] = Local(now).AddHours(long.Parse(q["hour"])).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 					break;
 				case "member:FamilyPick":
 					// One free pick per 10800 s; otherwise the seconds still to wait.

@@ -7,17 +7,23 @@ public class FingerTests
 {
 	static GameInfoValue Info { get { return GameDatabase.GetInstance().gInfoValue; } }
 
-	// A finger from the shop's potion row (ButtonInAppBuy), confirmed on its notice.
-	static void BuyWithPotions(string product)
+	// A finger from the shop's row (ButtonInAppBuy), for potions or diamonds, confirmed on its
+	// notice when the notice asks (ok).
+	static void Buy(PurchaseTypeTag type, string product, ButtonTag ok)
 	{
 		GameObject go = new GameObject("buy " + product);
 		ButtonInAppBuy buy = go.AddComponent<ButtonInAppBuy>();
-		buy.purcTypeTag = PurchaseTypeTag.G_Cash_Potion;
+		buy.purcTypeTag = type;
 		buy.productName = product;
 		Play.Click(go);
-		Assert.Equal(ButtonTag.FingerPotionBuy, GameManager.notic_ok_button.bt);
+		Assert.Equal(ok, GameManager.notic_ok_button.bt);
 		Play.Click(GameManager.notic_ok_button.gameObject);
 		Play.Wait(1f);
+	}
+
+	static void BuyWithPotions(string product)
+	{
+		Buy(PurchaseTypeTag.G_Cash_Potion, product, ButtonTag.FingerPotionBuy);
 	}
 
 	static long FrontHp() { return FieldTests.Long(GameManager.gm.now_MonsterObjMng.enemy_hp); }
@@ -37,6 +43,30 @@ public class FingerTests
 			long hp = FrontHp();
 			Play.Wait(1f);
 			Assert.True(FrontHp() < hp);
+		}
+	}
+
+	// An hour of the mind finger for 30 diamonds: the server keeps the period's end and sends it
+	// back with the member data (FingerPeriod); the finger strikes, and while the period runs the
+	// shop sells no second one (notice 472).
+	[Fact]
+	public void AMindFingerHourBoughtWithDiamondsStrikesAndNoSecondIsSoldWhileItRuns()
+	{
+		using (Play play = FieldTests.Field())
+		{
+			Info.PSD_Save(0, 0, 100, 0, false);
+			int diamonds = Info.DiamondAll();
+			Buy(PurchaseTypeTag.G_Cash_Dia, "mind1hour", ButtonTag.MindFingerDiaBuy);
+			Assert.Equal(diamonds - 30, Info.DiamondAll());
+			Assert.True(NetworkManager.Instance.m_period_mindfinger);
+			Assert.InRange(NetworkManager.Instance.m_period_mindTotalSecond, 3500, 3600);
+
+			long hp = FrontHp();
+			Play.Wait(1f);
+			Assert.True(FrontHp() < hp);
+
+			Buy(PurchaseTypeTag.G_Cash_Dia, "mind1hour", ButtonTag.TapCloseButton);
+			Assert.Equal(diamonds - 30, Info.DiamondAll());
 		}
 	}
 
