@@ -373,6 +373,15 @@ public class ButtonMng : MonoBehaviour {
 			QuestRewardShow(reward);
 			break;
 		}
+		// 일일 퀘스트: the tab shows the daily panel or the achievements
+		case ButtonTag.DayQuestTap:
+		case ButtonTag.AllQuestTap:
+			NGUITools.SetActive(GameManager.popup_questInit.gameObject, bt == ButtonTag.AllQuestTap);
+			NGUITools.SetActive(GameManager.popup_day_questInit.gameObject, bt == ButtonTag.DayQuestTap);
+			break;
+		case ButtonTag.DayQuest_Complete:
+			GameManager.popup_day_questInit.DayQuestComplete(n);
+			break;
 
 		// 보석
 		case ButtonTag.JewelryTapOpen:
@@ -551,6 +560,9 @@ public class ButtonMng : MonoBehaviour {
 			break;
 		case ButtonTag.IllustrationTapOpen:
 			gm.IllustrationTapOpen();
+			break;
+		case ButtonTag.IllustTapOpen:
+			gm.IllustTapOpen(n, false);
 			break;
 		case ButtonTag.ADSVideoTapOpen:
 			gm.ADSVideoTapOpen();

@@ -138,6 +138,12 @@ public enum ButtonTag
 	// A video button: etcString names the reward (GameManager.ShowAdsFinished).
 	ShowAd,
 	GooglaLeaderBoardSend,
+	// The quest tab's daily panel (DayQuestInit) and back to the achievements; a daily quest's claim (etcNumber).
+	DayQuestTap,
+	AllQuestTap,
+	DayQuest_Complete,
+	// A collection row (IllustrationInit): opens entry etcNumber's popup.
+	IllustTapOpen,
 }
 
 public enum CityButtonTag

@@ -994,6 +994,7 @@ public class CityManager : MonoBehaviour
             return;
         }
         int mNowCityFloor = this.mNowCityFloor;
+        this.city_bInit.CityBuildingListSet(mNowCityFloor);
         GameManager.gm.POPUP_OPEN(this.buildingCreateList);
     }
     public void CityNoFloorBuildingList()

@@ -37,8 +37,8 @@ public class CityTests
 			GameInfoValue info = Player();
 			City(CityButtonTag.CityBuildingCreateTap);
 			Assert.Equal("buildingCreateList", GameManager.popupLIST.Last().name);
-			City(CityButtonTag.CityBuildingCreateNoti, 1, 5);
-			City(CityButtonTag.CityBuildingCreate, 1, 5);
+			Play.Click(Play.Field<CityBuildingListInit>(GameManager.CityMng, "city_bInit").GetComponentsInChildren<CityButtonMng>()[4].gameObject);
+			Play.Click(Play.Field<CityButtonMng>(GameManager.CityMng, "floor_firstCreateBtn").gameObject);
 			Assert.Equal(new[] { 400, 450 }, new[] { info.PotionAll(), info.StonAll() });
 			Assert.Equal(new[] { "5", "1" }, new[] { Kept.Row(play, "city", "c_idx", "1")["c_city"], Kept.Row(play, "city", "c_idx", "1")["c_level"] });
 			Assert.True(GameManager.CityMng.city_state[1].nowCity);

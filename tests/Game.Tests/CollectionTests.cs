@@ -3,7 +3,7 @@ using Xunit;
 
 // Job 26, the collection: entries earned by the game's events (IllustType), each counted in
 // userData5 up to illust_get_cnt, marked opened in userData6, kept by the server (illustrator
-// rows) and shown in the entry's popup; the collection tab.
+// rows) and shown in the entry's popup; the collection tab lists them, a row opens its entry's popup.
 public class CollectionTests
 {
 	// The first speed buff earns entry 1 ("spdup"), once: the event again finds it opened.
@@ -24,8 +24,14 @@ public class CollectionTests
 			GameManager.gm.IllustType("spdup");
 			Assert.Equal("1", Play.Data("userData5", 1));
 
+			Play.Wait(2f);
 			Play.Click(ButtonTag.IllustrationTapOpen);
-			Assert.Contains(GameManager.illustListTap, GameManager.popup_Tap_LIST);
+			ButtonMng[] rows = GameManager.gm.illust_init.GetComponentsInChildren<ButtonMng>();
+			Assert.Equal(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("illust_get_cnt").Length - 1, rows.Length);
+			Assert.Equal("1/10", rows[1].GetComponent<UILabel>().text);
+			Play.Click(rows[3].gameObject);
+			Assert.Equal(3, GameManager.gm.illsu_tap.ill_number);
+			Assert.True(GameManager.gm.illsu_tap.gameObject.activeSelf);
 		}
 	}
 }

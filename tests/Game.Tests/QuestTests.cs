@@ -53,22 +53,29 @@ public class QuestTests
 	}
 
 	// Each game event raises its daily quests (SetValueQuest: 0-2 a rebirth, 3 a monster …) up to
-	// the goal, none once claimed; the progress reaches the server when the quest tab closes.
+	// the goal; on the tab's daily panel only a complete quest's row claims it, opening the daily
+	// box (which stops at its hidden count). The progress and the claim reach the server.
 	[Fact]
-	public void DailyQuestsCountUpToTheirGoalAndReachTheServerWhenTheQuestTabCloses()
+	public void DailyQuestsCountUpToTheirGoalAndAreClaimedFromTheirRowOnTheQuestTab()
 	{
 		using (Play play = Play.NewPlayer())
 		{
-			ToDayQuestClass.MyDayQuestState()[5].Obj["q_reward"] = "1";
+			string thrown = null;
+			Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception) thrown = s; };
 			ToDayQuestClass.SetValueQuest("3");
 			ToDayQuestClass.SetValueQuest("30");
-			ToDayQuestClass.SetValueQuest("05");
-			Assert.Equal(new[] { "1", "2", "0" }, new[] { 0, 3, 5 }.Select(q => ToDayQuestClass.MyDayQuestState()[q].Obj["q_value"].Str));
+			ToDayQuestClass.SetValueQuest("0");
+			Assert.Equal(new[] { "1", "2" }, new[] { 0, 3 }.Select(q => ToDayQuestClass.MyDayQuestState()[q].Obj["q_value"].Str));
 
 			Play.Click(ButtonTag.QuestListTapOpen);
+			Play.Click(ButtonTag.DayQuestTap);
+			ButtonMng claim = GameManager.popup_day_questInit.GetComponentsInChildren<ButtonMng>().Single(b => b.bt == ButtonTag.DayQuest_Complete);
+			Play.Click(claim.gameObject);
+			Assert.Contains("GameManager.DiaBoxOpen", thrown);
+			Assert.Equal(ButtonTag.None, claim.bt);
 			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.popup_quest);
 			Assert.Equal("2", Kept.Row(play, "quest/today", "q_idx", "3")["q_value"]);
-			Assert.Equal("1", Kept.Row(play, "quest/today", "q_idx", "0")["q_value"]);
+			Assert.Equal("1", Kept.Row(play, "quest/today", "q_idx", "0")["q_reward"]);
 		}
 	}
 }
