@@ -141,6 +141,12 @@ public enum ButtonTag
 	// The reinforcement's potion and stone toggles (GameManager.SwordPotion/StonePlusPercentCheck).
 	SwordPotionPlusPercentCheck,
 	SwordStonePlusPercentCheck,
+	// The quest tab's daily panel (DayQuestInit) and back to the achievements; a daily quest's claim (etcNumber).
+	DayQuestTap,
+	AllQuestTap,
+	DayQuest_Complete,
+	// A collection row (IllustrationInit): opens entry etcNumber's popup.
+	IllustTapOpen,
 }
 
 public enum CityButtonTag
