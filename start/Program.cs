@@ -9,11 +9,12 @@ using UnityEngine.SceneManagement;
 // the player's clicks as typed lines. After each line the labels whose text changed are printed.
 static class Program
 {
-	const string Help = "lines: click <object> | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | type <object> <text> | wait <seconds> | back | labels | quit";
+	const string Help = "lines: click <object> | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
 
 	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
-	static readonly Dictionary<ButtonTag, ButtonMng> madeButtons = new Dictionary<ButtonTag, ButtonMng>();
 	static string scene = "";
+	// The app is in the background: a click opened a link, as the phone then leaves the game.
+	static bool left;
 
 	// The first argument, if any, is the nickname a new player signs up with.
 	static void Main(string[] args)
@@ -65,8 +66,11 @@ static class Program
 		Console.WriteLine("> " + line);
 		string[] w = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
 		string rest = w.Length > 1 ? w[1].Trim() : "";
+		string command = w[0].ToLowerInvariant();
 		float seconds;
-		switch (w[0].ToLowerInvariant())
+		if (left && command != "away")
+			Away(0f);
+		switch (command)
 		{
 			case "click":
 				GameObject go = GameObject.Find(rest);
@@ -88,11 +92,25 @@ static class Program
 					label.text = nt.Length > 1 ? nt[1] : "";
 				Step(0f);
 				break;
+			case "show":
+				if (Host.Show(rest) == null)
+					Console.WriteLine("  no page named " + rest);
+				Step(0.5f);
+				break;
 			case "wait":
-				if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
-					Step(seconds);
+			case "hold":
+			case "away":
+				if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					Console.WriteLine("  " + command + " <seconds>");
+				else if (command == "away")
+					Away(seconds);
 				else
-					Console.WriteLine("  wait <seconds>");
+				{
+					// hold: a finger on the screen meanwhile (Input.GetMouseButton(0), one touch).
+					EngineLoop.ScreenHeld = command == "hold";
+					Step(seconds);
+					EngineLoop.ScreenHeld = false;
+				}
 				break;
 			case "back":
 				EngineLoop.PressKey(KeyCode.Escape);
@@ -111,31 +129,32 @@ static class Program
 		return true;
 	}
 
-	// A click on a button of that tag: one on the screen, else one made for it (as a button
-	// carrying the tag would be), with the numbers and text the code puts on such a button.
+	// A click on a button of that tag (Host.Button: one on the screen, else one made for it), with
+	// the numbers and text the code puts on such a button; a city button's are its floor, building
+	// and level.
 	static void Button(string[] a)
 	{
 		ButtonTag tag;
+		CityButtonTag cityTag;
+		if (a.Length > 0 && !(Enum.TryParse(a[0], true, out tag) && Enum.IsDefined(typeof(ButtonTag), tag))
+			&& Enum.TryParse(a[0], true, out cityTag) && Enum.IsDefined(typeof(CityButtonTag), cityTag))
+		{
+			CityButtonMng city = Host.Button(cityTag);
+			if (a.Length > 1)
+				city.city_idx = city.cIdx = int.Parse(a[1], CultureInfo.InvariantCulture);
+			if (a.Length > 2)
+				city.cCity = int.Parse(a[2], CultureInfo.InvariantCulture);
+			if (a.Length > 3)
+				city.cLevel = int.Parse(a[3], CultureInfo.InvariantCulture);
+			Click(city.gameObject);
+			return;
+		}
 		if (a.Length == 0 || !Enum.TryParse(a[0], true, out tag) || !Enum.IsDefined(typeof(ButtonTag), tag))
 		{
 			Console.WriteLine("  unknown ButtonTag " + (a.Length > 0 ? a[0] : ""));
 			return;
 		}
-		ButtonMng button = null;
-		foreach (GameObject root in EngineLoop.Roots)
-			foreach (ButtonMng b in root.GetComponentsInChildren<ButtonMng>())
-				if (button == null && b.bt == tag)
-					button = b;
-		if (button == null && !(madeButtons.TryGetValue(tag, out button) && button != null))
-		{
-			GameObject go = new GameObject("button " + tag);
-			go.SetActive(false);
-			button = go.AddComponent<ButtonMng>();
-			button.bt = tag;
-			Scenes.Fill(button);
-			go.SetActive(true);
-			madeButtons[tag] = button;
-		}
+		ButtonMng button = Host.Button(tag);
 		if (a.Length > 1)
 			button.etcNumber = int.Parse(a[1], CultureInfo.InvariantCulture);
 		if (a.Length > 2)
@@ -145,10 +164,31 @@ static class Program
 		Click(button.gameObject);
 	}
 
-	// NGUI's camera sends OnClick to the object under the finger.
+	// NGUI's camera sends OnClick to the object under the finger. A click that opens a link leaves
+	// the game for it, as the phone does, until the next line (`away` for some seconds first).
 	static void Click(GameObject go)
 	{
+		int links = Application.openedUrls.Count;
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		if (Application.openedUrls.Count > links)
+		{
+			Console.WriteLine("  opened " + Application.openedUrls[links] + ": the app is in the background");
+			EngineLoop.Pause(true);
+			left = true;
+			return;
+		}
+		Step(0.5f);
+	}
+
+	// The app in the background for that many real seconds (no game time passes), then back.
+	static void Away(float seconds)
+	{
+		if (!left)
+			EngineLoop.Pause(true);
+		System.Threading.Thread.Sleep(TimeSpan.FromSeconds(seconds));
+		left = false;
+		EngineLoop.Pause(false);
+		Console.WriteLine("  back in the app");
 		Step(0.5f);
 	}
 

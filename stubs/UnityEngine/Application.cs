@@ -122,13 +122,14 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	// No touches and no mouse; a key is down only when the host presses it (EngineLoop.PressKey).
+	// One finger in the middle of the screen (the left mouse button) while the host holds the
+	// screen (EngineLoop.ScreenHeld), else none; a key is down only when the host presses it (EngineLoop.PressKey).
 	public static class Input
 	{
-		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
+		public static int touchCount { get { return EngineLoop.ScreenHeld ? 1 : 0; } }
+		public static Touch[] touches { get { return EngineLoop.ScreenHeld ? new[] { new Touch { position = new Vector2(Screen.width / 2, Screen.height / 2), phase = TouchPhase.Stationary } } : new Touch[0]; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && EngineLoop.ScreenHeld; }
 		public static bool GetKeyDown(KeyCode key) { return EngineLoop.keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return EngineLoop.keysUp.Contains(key); }
 	}

@@ -52,6 +52,9 @@ namespace UnityEngine
 		// Input.GetKeyDown(key) is true during the next frame, Input.GetKeyUp(key) in the one after.
 		public static void PressKey(KeyCode key) { keysPressed.Add(key); }
 
+		// While true a finger holds the screen: Input.GetMouseButton(0), one touch.
+		public static bool ScreenHeld;
+
 		public static void Advance(float seconds)
 		{
 			int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
@@ -208,6 +211,7 @@ namespace UnityEngine
 			keysPressed.Clear();
 			keysDown.Clear();
 			keysUp.Clear();
+			ScreenHeld = false;
 			QuitRequested = false;
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			SceneManager.ClearHandlers();

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// What the typed lines touch on the phone's screen, for the start and the tests: the button a
+// tag names, and a page shown as NGUI's tab buttons (wired in the editor) show it.
+public static class Host
+{
+	static readonly Dictionary<Enum, Component> made = new Dictionary<Enum, Component>();
+
+	// The button on the screen carrying the tag, else one made for it (as a button carrying the tag
+	// would be) and put in the popup on top, the one such a button would sit in: its close closes it.
+	public static ButtonMng Button(ButtonTag tag) { return Button<ButtonMng>(tag, b => b.bt == tag, b => b.bt = tag); }
+
+	public static CityButtonMng Button(CityButtonTag tag) { return Button<CityButtonMng>(tag, b => b.city_bt == tag, b => b.city_bt = tag); }
+
+	static T Button<T>(Enum tag, Predicate<T> carries, Action<T> give) where T : Component
+	{
+		Component c;
+		T button = made.TryGetValue(tag, out c) && c != null ? (T)c : null;
+		foreach (GameObject root in EngineLoop.Roots)
+			foreach (T b in root.GetComponentsInChildren<T>())
+				if (b != button && carries(b))
+					return b;
+		if (button == null)
+		{
+			GameObject go = new GameObject("button " + tag);
+			go.SetActive(false);
+			made[tag] = button = go.AddComponent<T>();
+			give(button);
+			Scenes.Fill(button);
+			go.SetActive(true);
+		}
+		List<GameObject> open = GameManager.popupLIST.Count > 0 ? GameManager.popupLIST : GameManager.popup_Tap_LIST;
+		button.transform.SetParent(open.Count > 0 ? open[open.Count - 1].transform : null, false);
+		return button;
+	}
+
+	// Shows the page of that name (an object of an open screen, shown or not) and hides the other
+	// pages beside it (its siblings with a UIPanel), as its tab button does; null if there is none.
+	public static GameObject Show(string page)
+	{
+		foreach (GameObject root in EngineLoop.Roots)
+			foreach (Transform t in root.activeSelf ? root.GetComponentsInChildren<Transform>(true) : new Transform[0])
+				if (t.name == page && t.parent != null)
+				{
+					foreach (Transform other in t.parent)
+						if (other != t && other.GetComponent<UIPanel>() != null)
+							NGUITools.SetActive(other.gameObject, false);
+					NGUITools.SetActive(t.gameObject, true);
+					return t.gameObject;
+				}
+		return null;
+	}
+}
