@@ -28,8 +28,16 @@ public static class Scenes
 	static Dictionary<string, List<string[]>> walked;
 	static readonly HashSet<string> sizing = new HashSet<string>();
 	static Dictionary<string, string> sources;
+	static string all;
 	static readonly Dictionary<Type, string> ofClass = new Dictionary<Type, string>();
 	static readonly Dictionary<string, List<string>> facts = new Dictionary<string, List<string>>();
+
+	// GameManager's popups that POPUP_CLOSE goes on by name (GameManager.4.cs:53-66): the boss
+	// time's fail popup (GameManager.8.cs:413, 18.cs:596) and its success popup (BossKillSuccessPopUp).
+	static readonly Dictionary<string, string> sceneNames = new Dictionary<string, string> {
+		{ "ETC_GAMEOBJECT[5]", "bossattacktime_fail" },
+		{ "ETC_GAMEOBJECT[" + (int)ENUM_ETC_OBJ.BossKillRebPopGame + "]", "bossattacktime_success" },
+	};
 
 	// Builds each scene SceneManager loads ("Intro", "Game"). Call again after EngineLoop.Reset.
 	public static void Hook()
@@ -103,6 +111,14 @@ public static class Scenes
 
 	static void Fill(Component c, int depth)
 	{
+		// The aura slot-change popup (MakingSelectInit.cs:226 opens it) carries MakingSlotMaxChange,
+		// which closes its own object as that popup (MakingSlotMaxChange.cs:95).
+		MakingSelectInit making = c as MakingSelectInit;
+		if (making != null && making.MSM_Change == null)
+		{
+			making.oora_SlotChangePopUp = making.oora_SlotChangePopUp ?? (GameObject)Blank(typeof(GameObject), "oora_SlotChangePopUp", c, depth);
+			Fill(making.MSM_Change = making.oora_SlotChangePopUp.AddComponent<MakingSlotMaxChange>(), depth + 1);
+		}
 		for (Type t = c.GetType(); t != null && t.Namespace != "UnityEngine" && t != typeof(object); t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (Serialized(f) && !SetToOwner(f))
@@ -116,6 +132,13 @@ public static class Scenes
 							if (slots.GetValue(i) == null)
 								slots.SetValue(Blank(f.FieldType.GetElementType(), f.Name + "[" + i + "]", c, depth), i);
 				}
+		// Floor i's button selects floor i (CityButtonMng.cs:150, CityFloorSelect(city_idx)).
+		CityManager city = c as CityManager;
+		for (int i = 0; city != null && i < city.city_bMng.Length; i++)
+		{
+			city.city_bMng[i].city_bt = CityButtonTag.CityIdx;
+			city.city_bMng[i].city_idx = i;
+		}
 	}
 
 	static bool Serialized(FieldInfo f)
@@ -165,10 +188,15 @@ public static class Scenes
 		{
 			bool reference = typeof(UnityEngine.Object).IsAssignableFrom(element);
 			int n = reference || type.IsArray ? Math.Max(ArrayLength(name, reference ? 1 : 0), LoopLength(name, owner)) : 0;
+			FieldInfo number;
+			List<int> cases = Cases(element, out number);
+			n = Math.Max(n, cases.Count);
 			IList list = type.IsArray ? Array.CreateInstance(element, n) : (IList)Activator.CreateInstance(type);
 			for (int i = 0; i < n; i++)
 			{
 				object e = reference ? Blank(element, name + "[" + i + "]", owner, depth) : element == typeof(string) ? "" : null;
+				if (i < cases.Count)
+					number.SetValue(e, cases[i]);
 				if (!type.IsArray)
 					list.Add(e);
 				else if (e != null)
@@ -177,6 +205,25 @@ public static class Scenes
 			return list;
 		}
 		return null;
+	}
+
+	// The numbers the copies of a component carry where its class switches on a serialized int of
+	// its own that no code sets (switch (sk_evoNumber) { case 8: … case 9: … }): one copy a case.
+	static List<int> Cases(Type t, out FieldInfo number)
+	{
+		number = null;
+		List<int> found = new List<int>();
+		foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		{
+			Match on = f.FieldType != typeof(int) || !Serialized(f) ? Match.Empty : Regex.Match(SourceOf(t), "switch\\s*\\(\\s*" + f.Name + "\\s*\\)\\s*\\{");
+			if (on.Success && !Regex.IsMatch(AllSources(), "\\b" + f.Name + "\\s*=[^=]"))
+			{
+				number = f;
+				foreach (Match c in Regex.Matches(SourceOf(t).Substring(on.Index, BlockEnd(SourceOf(t), on.Index + on.Length) - on.Index), "case\\s+(\\d+)\\s*:"))
+					found.Add(int.Parse(c.Groups[1].Value));
+			}
+		}
+		return found;
 	}
 
 	// A blank object for a reference of that type, made under the owner's object: a GameObject, a
@@ -197,7 +244,8 @@ public static class Scenes
 		}
 		if (typeof(Component).IsAssignableFrom(type) && HeldOnce(type))
 			return Held(type);
-		GameObject go = new GameObject(name);
+		string named;
+		GameObject go = new GameObject(owner is GameManager && sceneNames.TryGetValue(name, out named) ? named : name);
 		go.SetActive(false);
 		go.transform.SetParent(owner.transform, false);
 		UnityEngine.Object result = go;
@@ -218,7 +266,12 @@ public static class Scenes
 			if (t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && go.GetComponent(t) == null && depth + 1 <= MaxDepth)
 				Fill(go.AddComponent(t), depth + 1);
 		}
-		go.SetActive(!StartsClosed(name));
+		// GoogleIABEventListener switches ETC_GAMEOBJECT[13] on to send a paid purchase's receipt
+		// (NetworkManager.4.cs:287): it carries InappPaySender2 and starts off.
+		bool sender = owner is GameManager && name == "ETC_GAMEOBJECT[13]";
+		if (sender)
+			go.AddComponent<InappPaySender2>();
+		go.SetActive(!sender && !StartsClosed(name));
 		return result;
 	}
 
@@ -333,9 +386,29 @@ public static class Scenes
 				if (i >= 0 && (!arrayLengths.TryGetValue(m.Groups[1].Value, out old) || old < i + 1))
 					arrayLengths[m.Groups[1].Value] = i + 1;
 			}
+			// Arrays indexed by the rows of the game's tables: a map a field map (GameManager.7.cs:860 by
+			// userData1's map, named by map_name's rows after the first, GameManager.11.cs:54) and a day
+			// dungeon (GameManager.7.cs:876 by DayDg_Type, a row of the dayDg tables), a picture a page of
+			// the story's chapters (StoryToonMng.cs:104, StoryToonData.StorySpriteIdx), a label a
+			// material of the largest recipe (MakingSlotMng.cs:113, the rows of mk_<recipe> after the first).
+			arrayLengths["mapTxtList"] = arrayLengths["mapTileTxtList"] = Rows("map_name") - 1;
+			arrayLengths["map_day_dungeon"] = arrayLengths["map_tile_day_dungeon"] = Rows("dayDg_name");
+			arrayLengths["storyList"] = arrayLengths["Slot_Item_Num"] = 0;
+			arrayLengths["TextList"] = 4;	// Synopsis's slide texts: txtNum - 1 and txtNum, txtNum 1 to 3 (Synopsis.cs:90-94)
+			for (int c = 1; Rows("story_" + c) > 0; c++)
+				arrayLengths["storyList"] += Rows("story_" + c);
+			for (int r = 0; Rows("mk_" + r) > 0; r++)
+				arrayLengths["Slot_Item_Num"] = Math.Max(arrayLengths["Slot_Item_Num"], Rows("mk_" + r) - 1);
 		}
 		int n;
 		return arrayLengths.TryGetValue(name, out n) ? n : otherwise;
+	}
+
+	// The rows of one of the game's text tables, as GameInfoValue.GetTxtFileData reads them; 0 if none.
+	static int Rows(string table)
+	{
+		TextAsset t = Resources.Load<TextAsset>(table);
+		return t == null ? 0 : t.text.TrimEnd('\n').Split('\n').Length;
 	}
 
 	// The length of an array the code walks in a loop (for (int i = 0; i < n; i++) … name[i] …,
@@ -364,6 +437,15 @@ public static class Scenes
 				// A counter wrapped at n (if (atk_snd_num >= 20) atk_snd_num = 0;) indexes below n.
 				foreach (Match m in Regex.Matches(text, "if\\s*\\(\\s*(\\w+)\\s*>=\\s*((?:[\\w.]|\\(\\))+)\\s*\\)\\s*\\{?\\s*\\1\\s*=\\s*0\\s*;"))
 					spans.Add(new[] { m.Groups[1].Value, "<", m.Groups[2].Value, text });
+				// An index a method is given reads the arrays it indexes alike (CityFloorSelect(int
+				// sel_cIdx): city_state[sel_cIdx], city_floor[sel_cIdx]): they are as long as each other.
+				foreach (Match m in Regex.Matches(text, "\\b(?!for\\b|foreach\\b|if\\b|while\\b|switch\\b|using\\b|catch\\b)\\w+\\s*\\(([^()]*)\\)\\s*\\{"))
+					foreach (Match p in Regex.Matches(m.Groups[1].Value, "\\bint\\s+(\\w+)"))
+					{
+						string body = text.Substring(m.Index + m.Length, BlockEnd(text, m.Index + m.Length) - m.Index - m.Length);
+						foreach (Match other in Regex.Matches(body, "\\b(\\w+)\\s*\\[\\s*" + p.Groups[1].Value + "\\s*\\]"))
+							spans.Add(new[] { p.Groups[1].Value, "<", other.Groups[1].Value + ".Length", body });
+					}
 				foreach (string[] span in spans)
 				{
 					// A field given the loop's index (list[j].moveposNum = j) indexes arrays elsewhere
@@ -468,7 +550,33 @@ public static class Scenes
 				}
 			}
 		}
+		foreach (KeyValuePair<string, ButtonTag> tag in prefabTags)
+		{
+			string[] path = tag.Key.Split(new[] { '/' }, 2);
+			Transform prefab = GameDatabase.LoadResourcesPrefab(path[0]).transform;
+			(path.Length > 1 ? prefab.Find(path[1]) : prefab).GetComponent<ButtonMng>().bt = tag.Value;
+		}
+		// The synopsis popup (GameManager.5.cs:169) is what Synopsis is tapped on: it destroys the
+		// popup after the last slide (parentObj, Synopsis.cs:64).
+		GameObject synopsisPopup = GameDatabase.LoadResourcesPrefab("popup_synopsis");
+		if (synopsisPopup.GetComponent<Synopsis>() == null)
+		{
+			Synopsis synopsis = synopsisPopup.AddComponent<Synopsis>();
+			typeof(Synopsis).GetField("parentObj", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(synopsis, synopsisPopup);
+			Fill(synopsis, 1);
+		}
 	}
+
+	// The tags the code shows on prefab buttons: the offline reward's button carries the amount in
+	// its getObject's name (GameManager.16.cs:86), which only LongTimeReward reads; the relic sale
+	// notice's OK the relic's level (GameManager.4.cs:640), which ReliceSellSuccess reads; the day
+	// dungeon reward's close, enabled once the reward shows (GameManager.9.cs:1086), is the OK that
+	// ends the dungeon (POPUP_CLOSE's confirm, GameManager.4.cs:35).
+	static readonly Dictionary<string, ButtonTag> prefabTags = new Dictionary<string, ButtonTag> {
+		{ "popup_longtimereward", ButtonTag.LongTimeReward },
+		{ "popup_Recovery_notice/Button-ok", ButtonTag.ReliceSellSuccess },
+		{ "popup_day_dungeon_reward/Button-close", ButtonTag.CloseOkOneButton },
+	};
 
 	// A child the code looks up in a prefab's copy: by its name, or numbered (Name + From, Name +
 	// From + 1 ... as a counter steps through them, as many as the array it fills holds), with
@@ -643,7 +751,7 @@ public static class Scenes
 
 	static string AllSources()
 	{
-		return string.Join("\n", Sources().Values);
+		return all ?? (all = string.Join("\n", Sources().Values));
 	}
 
 	// The files of a class: Name.cs and its parts Name.2.cs ...

@@ -111,9 +111,10 @@ public class BattleTests
 	}
 
 	// The skill's hits land from its clip's animation events (AnimationFramEvent), which the host's
-	// blank animations do not have: the skill starts, its hits never come.
+	// blank animations do not have: the skill starts, its hits never come; at its cooldown's end
+	// (ProgressBarKangTa, RelicsSkillActive) it is ready again.
 	[Fact]
-	public void TheFirstSkillOpensAtSwordLevel10AndStartsItsCooldownButItsHitsComeFromClipEvents()
+	public void TheFirstSkillOpensAtSwordLevel10AndIsReadyAgainAfterItsCooldownButItsHitsComeFromClipEvents()
 	{
 		using (Play play = FieldTests.Field())
 		{
@@ -135,18 +136,16 @@ public class BattleTests
 
 			Play.Wait(2f);
 			Assert.Equal(hp, FrontHp());
+			Play.Wait(gm.timeSkillOne);
+			Assert.Equal(2, Info.GetQuestCount(15));	// used again by the auto skill (a new player's: on)
 		}
 	}
 
-	// The evolution panels' button, as Evolution_KangTa (slots 8, 9) and Evolution_Girgi (10, 11)
-	// set it when the price is covered.
-	static void Evolve(int slot)
+	// The button of an evolution panel of the equipment tab's skill page: Evolution_KangTa's slots
+	// 8, 9 (evo_kangta[0], [1]), Evolution_Girgi's 10, 11 (evo_girgi[0], [1]).
+	static void Evolve(string panel)
 	{
-		GameObject go = new GameObject("evolution " + slot);
-		EquipmentInfoButton button = go.AddComponent<EquipmentInfoButton>();
-		button.equipB = EquipButtonTag.SkillKangTaEvoLevelUp;
-		button.etcNumber = slot;
-		Play.Click(go);
+		Play.Click(GameObject.Find(panel + "/upBtn"));
 	}
 
 	[Fact]
@@ -156,20 +155,23 @@ public class BattleTests
 		{
 			Info.PSD_Save(0, 500, 0, 0, false);
 			int diamonds = Info.DiamondAll(), stones = Info.StonAll();
-			Evolve(8);
-			Evolve(10);
+			Play.Click(ButtonTag.EquipTapOpen);
+			Host.Show("ScrollView-equip-Panel_skill");
+			Play.Wait(0.5f);
+			Evolve("evo_kangta[0]");
+			Evolve("evo_girgi[0]");
 			Assert.Equal(new[] { "1", "1" }, new[] { Play.Data("userData4", 8), Play.Data("userData4", 10) });
 			Assert.Equal(diamonds - 200, Info.DiamondAll());
 
 			int price8 = int.Parse(Info.GetTxtFileData("equipSkill_price")[int.Parse(Play.Data("userData4", 4)) + 1]);
 			int price10 = 2 * int.Parse(Info.GetTxtFileData("equipSkill_price")[int.Parse(Play.Data("userData4", 6)) + 1]);
-			Evolve(8);
-			Evolve(10);
+			Evolve("evo_kangta[0]");
+			Evolve("evo_girgi[0]");
 			Assert.Equal(new[] { "2", "2" }, new[] { Play.Data("userData4", 8), Play.Data("userData4", 10) });
 			Assert.Equal(stones - price8 - price10, Info.StonAll());
 
 			GameDatabase.GetInstance().DictionarySetData("userData0", 4, "0");
-			Evolve(8);
+			Evolve("evo_kangta[0]");
 			Assert.Equal("2", Play.Data("userData4", 8));
 		}
 	}

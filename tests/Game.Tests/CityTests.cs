@@ -7,11 +7,11 @@ using Xunit;
 // demolishing are priced by hidden values.
 public class CityTests
 {
-	// A button of the city screen, carrying what the screen puts on it.
+	// A button of the city screen, as the start's `button` line clicks it (Host.Button), carrying
+	// the floor, building and level the screen puts on it.
 	static void City(CityButtonTag tag, int cIdx = 0, int cCity = 0, int cLevel = 0)
 	{
-		CityButtonMng b = new GameObject("city " + tag).AddComponent<CityButtonMng>();
-		b.city_bt = tag;
+		CityButtonMng b = Host.Button(tag);
 		b.city_idx = b.cIdx = cIdx;
 		b.cCity = cCity;
 		b.cLevel = cLevel;
@@ -67,10 +67,9 @@ public class CityTests
 			info.PSD_Save(450, 0, 0, 0, false);
 			City(CityButtonTag.CityBuildingCreate, 1, 13);
 			GameDatabase.GetInstance().DictionarySetData("userData0", 28, "100");
-			City(CityButtonTag.CityIdx, 1);
+			Play.Click(GameObject.Find("city_bMng[1]"));	// the first floor's button
 			City(CityButtonTag.CityBuildingUpgradeTap, 1);
-			CityButtonMng up = GameManager.CityMng.GetComponentsInChildren<CityButtonMng>(true).Single(b => b.city_bt == CityButtonTag.CityBuildingUpgrade);
-			Play.Click(up.gameObject);
+			Play.Click(Host.Button(CityButtonTag.CityBuildingUpgrade).gameObject);
 			Assert.Equal((100 - int.Parse(info.GetTxtFileData("everlasting_up_point")[1])).ToString(), Play.Data("userData0", 28));
 			Assert.Equal("2", Kept.Row(play, "city", "c_idx", "1")["c_level"]);
 			Assert.Equal("2", Play.Data("userData16", 4));

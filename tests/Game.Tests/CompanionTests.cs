@@ -21,9 +21,7 @@ public class CompanionTests
 			NetworkManager.Instance.aFamilyListSender();
 		}
 		Play.Click(ButtonTag.EquipTapOpen);
-		// The tab's companion page, as its tab button shows it.
-		NGUITools.SetActive(GameManager.uipanel_equipTap_everlasting.gameObject, false);
-		NGUITools.SetActive(GameManager.uipanel_equipTap_family.gameObject, true);
+		Host.Show("ScrollView-equip-Panel_afamily");
 		thrown = null;
 		Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception) thrown = s; };
 	}

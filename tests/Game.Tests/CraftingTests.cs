@@ -26,12 +26,13 @@ public class CraftingTests
 		{
 			GameDatabase db = Stocked(20, 100);
 			Play.Click(ButtonTag.MakingTap);
+			Play.Click(ButtonTag.MakingInfo_Choice, 0);	// the recipe: its materials checked, its button armed
 			HashSet<bool> outcomes = new HashSet<bool>();
 			int crafts = 0, made = 0;
 			while (outcomes.Count < 2 && crafts < 20)
 			{
 				int count = int.Parse(Play.Data("userData0", 23));
-				Play.Click(ButtonTag.Making_Start, 0);
+				Play.Click(Play.Field<ButtonMng>(GameManager.making_popup.m_init.making_sm, "MakingButton").gameObject);
 				crafts++;
 				bool won = int.Parse(Play.Data("userData0", 23)) == count + 1;
 				made += won ? 1 : 0;
@@ -49,10 +50,11 @@ public class CraftingTests
 		}
 	}
 
-	// A craft with no design is refused before any cost; high-grade stones (mk_ston_mate2: 1500 stones
-	// give 100, mk_ston_mate1: one ancient coin) need the stones, not the coins.
+	// A craft with no design is refused before any cost, and a recipe short of a material is not
+	// armed; high-grade stones (mk_ston_mate2: 1500 stones give 100, mk_ston_mate1: one ancient
+	// coin) need the stones, not the coins.
 	[Fact]
-	public void CraftsAreRefusedWithoutADesignAndHighStonesWithoutTheStones()
+	public void CraftsAreRefusedWithoutADesignOrMaterialsAndHighStonesWithoutTheStones()
 	{
 		using (Play play = Play.NewPlayer())
 		{
@@ -62,6 +64,9 @@ public class CraftingTests
 			Play.Click(ButtonTag.Making_Start, 0);
 			Assert.Equal(record, Play.Data("userData12", 0));
 			Assert.Equal(1000, db.gInfoValue.StonAll());
+			db.DictionarySetData("userData12", 0, "0,1,4,4,4,4,");	// a design, materials short by one
+			Play.Click(ButtonTag.MakingInfo_Choice, 0);
+			Assert.Equal(ButtonTag.None, Play.Field<ButtonMng>(GameManager.making_popup.m_init.making_sm, "MakingButton").bt);
 
 			Play.Click(ButtonTag.MakingListPanel, 3);
 			Play.Click(ButtonTag.MakingHighSton, 0);

@@ -117,9 +117,7 @@ public class DungeonTests
 				KillFrontMonster();
 			Assert.Contains(Popup("pu_day_clear_reward"), GameManager.popupLIST);
 			Assert.Equal(DataTests.Table("etc_string")[87], Play.Field<UILabel>(gm, "lab_day_clear_title_txt").text);
-			ButtonMng take = Play.Field<ButtonMng>(gm, "bm_DayDgItemReward");
-			take.bt = ButtonTag.CloseOkOneButton;	// the reward popup's OK, as the prefab sets it
-			Play.Click(take.gameObject);
+			Play.Click(Play.Field<ButtonMng>(gm, "bm_DayDgItemReward").gameObject);
 			Play.Wait(3f);
 			Assert.Equal(GameType.BasicGame, gm.gType);
 			Assert.Equal(DataTests.Table("dayDg_rwd_item_cnt")[0], info.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[0].Obj["i_cnt"].Str);
@@ -136,21 +134,19 @@ public class DungeonTests
 			Play.ClosePopups();
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			Play.Click(ButtonTag.DungeonTapOpen);
-			Play.Click(ButtonTag.DayDungeonListTap, 0);
+			Play.Click(ButtonTag.DayDungeonListTap, 4);
 			Play.Click(ButtonTag.DayDungeonIn);
 			Play.Wait(3f);
 
 			Play.Click(ButtonTag.DayDungeonFailNoti);
 			Assert.Equal(ButtonTag.DayDungeonQuit, GameManager.notic_ok_button.bt);
 			Play.Click(GameManager.notic_ok_button.gameObject);
-			GameObject failed = gm.ETC_GAMEOBJECT[5];
-			Assert.True(failed.activeSelf);
-			failed.name = "bossattacktime_fail";	// as the scene names it: POPUP_CLOSE goes on by the name
-			Play.Click(ButtonTag.CloseOkOneButton, getObject: failed);
+			Assert.True(gm.ETC_GAMEOBJECT[5].activeSelf);
+			Play.Click(ButtonTag.CloseOkOneButton);
 			Play.Wait(3f);
 			Assert.Equal(GameType.BasicGame, gm.gType);
 			Assert.Equal("0", info.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[0].Obj["i_cnt"].Str);
-			Assert.Equal(0, (int)info.DayDungeonCurrent["day0"].Obj["clear_level"].Number);
+			Assert.Equal(0, (int)info.DayDungeonCurrent["day4"].Obj["clear_level"].Number);
 
 			Play.Click(ButtonTag.DayDungeonIn);
 			Play.Wait(2f);

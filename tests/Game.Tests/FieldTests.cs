@@ -81,11 +81,10 @@ public class FieldTests
 	}
 
 	// The boss comes at the end of the map's monsters, or at once through the direct-boss button.
-	// BossKillSuccessPopUp counts the kill and pays the rebirth point; its popup's OK reaches
-	// BossSuccess only by the popup's scene name ("bossattacktime_success", POPUP_CLOSE), which
-	// the host's blank ETC_GAMEOBJECT[4] lacks.
+	// BossKillSuccessPopUp counts the kill and pays the rebirth point; its popup's OK (BossSuccess,
+	// by the popup's name) moves the field on to the next map.
 	[Fact]
-	public void TheFirstTapOnTheBossStartsA20SecondCountdownAndAKillInTimeCountsIt()
+	public void TheFirstTapOnTheBossStartsA20SecondCountdownAndAKillInTimeCountsItAndMovesOnAMap()
 	{
 		using (Play play = Field())
 		{
@@ -107,13 +106,16 @@ public class FieldTests
 			Assert.Equal(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("rebirth_boss_kill_Point")[0], Play.Data("userData0", (int)ENUM_DATA_USERDATA0.RebPoint));
 			Assert.InRange(gm.GetBossRemainderTime(), 10f, 20f);
 			Assert.Contains(gm.ETC_GAMEOBJECT[(int)ENUM_ETC_OBJ.BossKillRebPopGame], GameManager.popupLIST);
+
+			Play.Click(ButtonTag.CloseOkOneButton);
+			Assert.Equal("1", Play.Data("userData1", 1));
+			Assert.Contains(GameManager.bosskill_reward.gameObject, GameManager.popupLIST);
 		}
 	}
 
-	// As with the kill, the fail popup's OK reaches BossFail only by its scene name
-	// ("bossattacktime_fail"), which the host's blank ETC_GAMEOBJECT[5] lacks.
+	// The fail popup's OK (BossFail, by the popup's name) takes the field back to the map's start.
 	[Fact]
-	public void TheCountdownRunningOutOpensTheFailPopupAndTapsNoLongerHurtTheBoss()
+	public void TheCountdownRunningOutOpensTheFailPopupWhoseOkTakesTheFieldBackToTheMap()
 	{
 		using (Play play = Field())
 		{
@@ -127,10 +129,15 @@ public class FieldTests
 			Assert.Equal(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[110].Replace("\\n", "\n"), gm.label_SwordView[18].text);
 			Assert.Equal(-1f, gm.GetBossRemainderTime());
 
-			Play.Click(ButtonTag.CloseOkOneButton, getObject: gm.ETC_GAMEOBJECT[5]);
 			BigInteger hp = gm.now_MonsterObjMng.enemy_hp;
 			Play.Click(ButtonTag.ScreenAttack);
 			Assert.Equal(hp, gm.now_MonsterObjMng.enemy_hp);
+
+			Play.Click(ButtonTag.CloseOkOneButton);
+			Assert.NotEqual(20, gm.now_MonsterObjMng.enemy_num);
+			hp = gm.now_MonsterObjMng.enemy_hp;
+			Play.Click(ButtonTag.ScreenAttack);
+			Assert.True(gm.now_MonsterObjMng.enemy_hp < hp);
 		}
 	}
 }

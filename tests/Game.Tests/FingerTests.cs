@@ -40,10 +40,9 @@ public class FingerTests
 		}
 	}
 
-	// MagicFingerAutoStart strikes only while the screen is held (Input.GetMouseButton), which the
-	// engine stand-in never reports: the magic finger is on, its strikes do not come.
+	// MagicFingerAutoStart strikes only while the screen is held (Input.GetMouseButton).
 	[Fact]
-	public void AMagicFingerBoughtIsOnButStrikesOnlyWhileTheScreenIsHeld()
+	public void AMagicFingerBoughtStrikesOnlyWhileTheScreenIsHeld()
 	{
 		using (Play play = FieldTests.Field())
 		{
@@ -55,6 +54,9 @@ public class FingerTests
 			long hp = FrontHp();
 			Play.Wait(1f);
 			Assert.Equal(hp, FrontHp());
+			EngineLoop.ScreenHeld = true;	// as the start's `hold`
+			Play.Wait(1f);
+			Assert.True(FrontHp() < hp);
 		}
 	}
 

@@ -62,21 +62,16 @@ sealed class Play : IDisposable
 		EngineLoop.Advance(0.5f);
 	}
 
-	// A click on a button carrying the tag, with the numbers and text the code puts on it.
-	public static ButtonMng Click(ButtonTag tag, int etcNumber = 0, int etcNumber2 = 0, string etcString = "", GameObject getObject = null)
+	// A click on a button carrying the tag, as the start's `button` line does (Host.Button), with
+	// the numbers and text the code puts on it.
+	public static ButtonMng Click(ButtonTag tag, int? etcNumber = null, int? etcNumber2 = null, string etcString = null, GameObject getObject = null)
 	{
-		GameObject go = new GameObject("button " + tag);
-		go.SetActive(false);
-		ButtonMng button = go.AddComponent<ButtonMng>();
-		Scenes.Fill(button);
-		button.bt = tag;
-		button.etcNumber = etcNumber;
-		button.etcNumber2 = etcNumber2;
-		button.etcString = etcString;
-		if (getObject != null)
-			button.getObject = getObject;
-		go.SetActive(true);
-		Click(go);
+		ButtonMng button = Host.Button(tag);
+		button.etcNumber = etcNumber ?? button.etcNumber;
+		button.etcNumber2 = etcNumber2 ?? button.etcNumber2;
+		button.etcString = etcString ?? button.etcString;
+		button.getObject = getObject ?? button.getObject;
+		Click(button.gameObject);
 		return button;
 	}
 

@@ -12,6 +12,7 @@ public class QuestTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
+			Play.ClosePopups();
 			GameDatabase.GetInstance().DictionarySetData("userData11", 0, "10");
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			int potions = info.PotionAll();
@@ -24,7 +25,8 @@ public class QuestTests
 			Assert.Equal(potions + 5, info.PotionAll());
 			Assert.Equal(ButtonTag.None, row.b_mng.bt);
 
-			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.popup_quest);
+			Play.Click(ButtonTag.PopUpCloseNoAction);	// the reward, shown over the tab
+			Play.Click(ButtonTag.TapCloseButton);
 			Assert.Equal("1", Kept.Row(play, "quest", "q_idx", "0")["q_level"]);
 		}
 	}
@@ -59,6 +61,7 @@ public class QuestTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
+			Play.ClosePopups();
 			ToDayQuestClass.MyDayQuestState()[5].Obj["q_reward"] = "1";
 			ToDayQuestClass.SetValueQuest("3");
 			ToDayQuestClass.SetValueQuest("30");
@@ -66,7 +69,7 @@ public class QuestTests
 			Assert.Equal(new[] { "1", "2", "0" }, new[] { 0, 3, 5 }.Select(q => ToDayQuestClass.MyDayQuestState()[q].Obj["q_value"].Str));
 
 			Play.Click(ButtonTag.QuestListTapOpen);
-			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.popup_quest);
+			Play.Click(ButtonTag.TapCloseButton);
 			Assert.Equal("2", Kept.Row(play, "quest/today", "q_idx", "3")["q_value"]);
 			Assert.Equal("1", Kept.Row(play, "quest/today", "q_idx", "0")["q_value"]);
 		}

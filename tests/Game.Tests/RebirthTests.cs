@@ -49,9 +49,7 @@ public class RebirthTests
 			db.DictionarySetData("userData0", 1, "99");
 			db.gInfoValue.PSD_Save(0, 1000, 0, 0, false);
 			Play.Click(ButtonTag.EquipTapOpen);
-			// The equipment tab's relic page, as its tab button shows it.
-			NGUITools.SetActive(GameManager.uipanel_equipTap_everlasting.gameObject, false);
-			NGUITools.SetActive(GameManager.uipanel_equipTap_relic.gameObject, true);
+			Host.Show("ScrollView-equip-Panel_relic");
 			Play.Click(ButtonTag.RebirthRandomExtract);
 			Assert.Equal("99", Play.Data("userData0", 1));
 			Assert.All(Enumerable.Range(0, 40), i => Assert.Equal("0", Play.Data("userData3", i)));
@@ -69,9 +67,7 @@ public class RebirthTests
 			Assert.Equal("2", Kept.Row(play, "relic", "r_idx", relic.ToString())["r_level"]);
 
 			Play.Click(Button(relic, RebirthButtonTag.RebirthSell));
-			ButtonMng ok = GameManager.popupLIST.Last().GetComponentsInChildren<ButtonMng>().Single(b => b.name == "Button-ok");
-			ok.bt = ButtonTag.ReliceSellSuccess;   // the notice's OK, as the prefab tags it
-			Play.Click(ok.gameObject);
+			Play.Click(ButtonTag.ReliceSellSuccess);
 			Assert.Equal(new[] { "0", (points + db.rDataReturn.RebirthRefound(2)).ToString() }, new[] { Play.Data("userData3", relic), Play.Data("userData0", 1) });
 			Assert.Equal(1000 - int.Parse(Table("rebirth_sell_ston")[1]) - int.Parse(Table("rebirth_cnt_sell_ston")[1]), db.gInfoValue.StonAll());
 			Assert.Equal("0", Kept.Row(play, "relic", "r_idx", relic.ToString())["r_level"]);

@@ -26,7 +26,7 @@ public class SaveTests
 			GameDatabase.GetInstance().DictionarySetData("userData0", 3, "43");
 			Play.Wait(31f);
 			Assert.NotEqual("43", Saved(3));
-			Play.Click(ButtonTag.PopUpCloseNoAction, getObject: GameManager.popupLIST[0]);
+			Play.Click(ButtonTag.TapCloseButton);	// the option popup's own close
 			Play.Wait(31f);
 			Assert.Equal("43", Saved(3));
 		}
@@ -40,10 +40,10 @@ public class SaveTests
 			Play.ClosePopups();
 			GameDatabase.GetInstance().gInfoValue.PSD_Save(7, 0, 0, 0, false);
 			GameManager gm = GameManager.gm;
-			gm.SendMessage("OnApplicationPause", true);	// the player leaves the app
+			EngineLoop.Pause(true);	// the player leaves the app
 			Play.Wait(1f);
 			Assert.Equal("7", first.Server.PlayerOf(first.UserId).Member["data3"]);
-			gm.SendMessage("OnApplicationPause", false);	// and comes back
+			EngineLoop.Pause(false);	// and comes back
 			Play.Wait(1f);
 			Assert.Equal("7", Saved(3));
 			Assert.DoesNotContain(gm.ETC_GAMEOBJECT[2], GameManager.popupLIST);	// the loading screen closed after the sync
@@ -72,7 +72,7 @@ public class SaveTests
 			Application.logMessageReceived += (message, stack, type) => log.Add(message);
 			play.Server.Stop();
 			GameDatabase.GetInstance().DictionarySetData("userData0", 3, "9");
-			GameManager.gm.SendMessage("OnApplicationPause", true);	// sends the data
+			EngineLoop.Pause(true);	// sends the data
 			Play.Wait(5f);
 			Assert.Equal(2, log.FindAll(m => m.StartsWith("Fail retry {\"CMDG\":\"member\",\"CMD\":\"ProfileChange\"")).Count);	// tried three times
 			Assert.Contains("DoFail !!", log);

@@ -27,22 +27,12 @@ public class ShopTests
 		Play.Wait(1f);
 	}
 
-	// The scene's object that GoogleIABEventListener switches on after a paid purchase carries
-	// InappPaySender2, which sends the receipt to the server.
-	static void SceneReceiptSender()
-	{
-		GameObject sender = GameManager.gm.ETC_GAMEOBJECT[13];
-		sender.SetActive(false);
-		sender.AddComponent<InappPaySender2>();
-	}
-
 	[Fact]
 	public void PaidPurchaseWhoseReceiptTheServerAcceptsGrantsTheProductAndIsConsumed()
 	{
 		using (Play play = Play.NewPlayer())
 		{
 			Play.ClosePopups();
-			SceneReceiptSender();
 			int consumed = GoogleIAB.consumeRequests.Count;
 			GoogleIAB.SimulatePurchaseSucceededForTest("token", "signature");
 			play.Server.AcceptNextPurchaseForTest();
@@ -59,7 +49,6 @@ public class ShopTests
 		using (Play play = Play.NewPlayer())
 		{
 			Play.ClosePopups();
-			SceneReceiptSender();
 			int asked = GoogleIAB.purchaseRequests.Count, consumed = GoogleIAB.consumeRequests.Count;
 			Buy(PurchaseTypeTag.Cash, Diamonds110);
 			Assert.Equal(asked + 1, GoogleIAB.purchaseRequests.Count);

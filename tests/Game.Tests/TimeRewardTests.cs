@@ -48,9 +48,7 @@ public class TimeRewardTests
 			GameManager gm = StartAgainAfter(first, 3.01);
 			Assert.True(Open("popup_longtimereward"));
 			BigInteger gold = Gold();
-			GameObject popup = Play.Field<GameObject>(gm, "object_LongTimePop");
-			popup.GetComponent<ButtonMng>().bt = ButtonTag.LongTimeReward;	// as the prefab sets it
-			Play.Click(popup);
+			Play.Click(ButtonTag.LongTimeReward);
 			Assert.Equal(gold + gm.RewardBonusGold() * 3, Gold());
 			Assert.Equal("", PlayerPrefs.GetString("LongTimeReward"));
 			Assert.False(Open("popup_longtimereward"));
