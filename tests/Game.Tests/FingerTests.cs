@@ -70,10 +70,9 @@ public class FingerTests
 		}
 	}
 
-	// MagicFingerAutoStart strikes only while the screen is held (Input.GetMouseButton), which the
-	// engine stand-in never reports: the magic finger is on, its strikes do not come.
+	// MagicFingerAutoStart strikes only while the screen is held (Input.GetMouseButton).
 	[Fact]
-	public void AMagicFingerBoughtIsOnButStrikesOnlyWhileTheScreenIsHeld()
+	public void AMagicFingerBoughtStrikesOnlyWhileTheScreenIsHeld()
 	{
 		using (Play play = FieldTests.Field())
 		{
@@ -85,6 +84,9 @@ public class FingerTests
 			long hp = FrontHp();
 			Play.Wait(1f);
 			Assert.Equal(hp, FrontHp());
+			EngineLoop.ScreenHeld = true;	// as the start's `hold`
+			Play.Wait(1f);
+			Assert.True(FrontHp() < hp);
 		}
 	}
 

@@ -12,6 +12,7 @@ public class QuestTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
+			Play.ClosePopups();
 			GameDatabase.GetInstance().DictionarySetData("userData11", 0, "10");
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			int potions = info.PotionAll();
@@ -24,7 +25,8 @@ public class QuestTests
 			Assert.Equal(potions + 5, info.PotionAll());
 			Assert.Equal(ButtonTag.None, row.b_mng.bt);
 
-			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.popup_quest);
+			Play.Click(ButtonTag.PopUpCloseNoAction);	// the reward, shown over the tab
+			Play.Click(ButtonTag.TapCloseButton);
 			Assert.Equal("1", Kept.Row(play, "quest", "q_idx", "0")["q_level"]);
 		}
 	}
@@ -60,6 +62,7 @@ public class QuestTests
 	{
 		using (Play play = Play.NewPlayer())
 		{
+			Play.ClosePopups();
 			string thrown = null;
 			Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception) thrown = s; };
 			ToDayQuestClass.SetValueQuest("3");
