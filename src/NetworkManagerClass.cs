@@ -892,11 +892,12 @@ public partial class NetworkManager : MonoBehaviour
 	// none was bought ("0000-00-00") or it has ended.
 	long FingerPeriodSecond(string to, System.DateTime netDate)
 	{
-		if(to == "0000-00-00" || System.DateTime.Parse(to) < netDate)
+		if(to == "0000-00-00")
 		{
 			return -1;
 		}
-		return (long)(System.DateTime.Parse(to) - netDate).TotalSeconds;
+		long left = (long)(System.DateTime.Parse(to) - netDate).TotalSeconds;
+		return left < 0 ? -1 : left;
 	}
 
 	#region -  -- MyTotalDataSet --

@@ -136,8 +136,18 @@ static class Program
 	{
 		ButtonTag tag;
 		CityButtonTag cityTag;
-		if (a.Length > 0 && !(Enum.TryParse(a[0], true, out tag) && Enum.IsDefined(typeof(ButtonTag), tag))
-			&& Enum.TryParse(a[0], true, out cityTag) && Enum.IsDefined(typeof(CityButtonTag), cityTag))
+		if (Named(a, out tag))
+		{
+			ButtonMng button = Host.Button(tag);
+			if (a.Length > 1)
+				button.etcNumber = int.Parse(a[1], CultureInfo.InvariantCulture);
+			if (a.Length > 2)
+				button.etcNumber2 = int.Parse(a[2], CultureInfo.InvariantCulture);
+			if (a.Length > 3)
+				button.etcString = a[3];
+			Click(button.gameObject);
+		}
+		else if (Named(a, out cityTag))
 		{
 			CityButtonMng city = Host.Button(cityTag);
 			if (a.Length > 1)
@@ -147,21 +157,15 @@ static class Program
 			if (a.Length > 3)
 				city.cLevel = int.Parse(a[3], CultureInfo.InvariantCulture);
 			Click(city.gameObject);
-			return;
 		}
-		if (a.Length == 0 || !Enum.TryParse(a[0], true, out tag) || !Enum.IsDefined(typeof(ButtonTag), tag))
-		{
+		else
 			Console.WriteLine("  unknown ButtonTag " + (a.Length > 0 ? a[0] : ""));
-			return;
-		}
-		ButtonMng button = Host.Button(tag);
-		if (a.Length > 1)
-			button.etcNumber = int.Parse(a[1], CultureInfo.InvariantCulture);
-		if (a.Length > 2)
-			button.etcNumber2 = int.Parse(a[2], CultureInfo.InvariantCulture);
-		if (a.Length > 3)
-			button.etcString = a[3];
-		Click(button.gameObject);
+	}
+
+	// The tag the line's first word names, if the enum has one of that name (or number).
+	static bool Named<T>(string[] a, out T tag) where T : struct, Enum
+	{
+		return Enum.TryParse(a.Length > 0 ? a[0] : "", true, out tag) && Enum.IsDefined(typeof(T), tag);
 	}
 
 	// NGUI's camera sends OnClick to the object under the finger. A click that opens a link leaves

@@ -404,11 +404,10 @@ public static class Scenes
 		return arrayLengths.TryGetValue(name, out n) ? n : otherwise;
 	}
 
-	// The rows of one of the game's text tables, as GameInfoValue.GetTxtFileData reads them; 0 if none.
+	// The rows of one of the game's text tables, as the game reads them; 0 if none.
 	static int Rows(string table)
 	{
-		TextAsset t = Resources.Load<TextAsset>(table);
-		return t == null ? 0 : t.text.TrimEnd('\n').Split('\n').Length;
+		return GameDatabase.GetInstance().gInfoValue.GetTextFieldValueLenth(table);
 	}
 
 	// The length of an array the code walks in a loop (for (int i = 0; i < n; i++) … name[i] …,
