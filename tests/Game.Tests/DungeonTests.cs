@@ -101,7 +101,7 @@ public class DungeonTests
 
 			Play.Click(ButtonTag.DungeonTapOpen);
 			Assert.True(GameManager.tap_dg_choice.activeSelf);
-			Play.Click(ButtonTag.DayDungeonListTap, 0);
+			Play.Click(ButtonTag.DayDungeonListTap, 4);	// the fifth, whose jewel kind is the last
 			Assert.False(GameManager.tap_dg_choice.activeSelf);
 			Assert.True(GameManager.tap_dg_list.activeSelf);
 			Assert.Equal(1, GameManager.day_DglevelInit.DayDg_LvNumber);
@@ -117,11 +117,12 @@ public class DungeonTests
 				KillFrontMonster();
 			Assert.Contains(Popup("pu_day_clear_reward"), GameManager.popupLIST);
 			Assert.Equal(DataTests.Table("etc_string")[87], Play.Field<UILabel>(gm, "lab_day_clear_title_txt").text);
+			Assert.StartsWith("Lv1" + DataTests.Table("jry_idx_name")[4] + "\n", Play.Field<UILabel>(gm, "lab_day_clear_rJry").text);
 			Play.Click(Play.Field<ButtonMng>(gm, "bm_DayDgItemReward").gameObject);
 			Play.Wait(3f);
 			Assert.Equal(GameType.BasicGame, gm.gType);
-			Assert.Equal(DataTests.Table("dayDg_rwd_item_cnt")[0], info.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[0].Obj["i_cnt"].Str);
-			Assert.Equal(1, (int)info.DayDungeonCurrent["day0"].Obj["clear_level"].Number);
+			Assert.Equal(DataTests.Table("dayDg_rwd_item_cnt")[0], info.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[4].Obj["i_cnt"].Str);
+			Assert.Equal(1, (int)info.DayDungeonCurrent["day4"].Obj["clear_level"].Number);
 		}
 	}
 
@@ -134,7 +135,7 @@ public class DungeonTests
 			Play.ClosePopups();
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
 			Play.Click(ButtonTag.DungeonTapOpen);
-			Play.Click(ButtonTag.DayDungeonListTap, 4);
+			Play.Click(ButtonTag.DayDungeonListTap, 0);
 			Play.Click(ButtonTag.DayDungeonIn);
 			Play.Wait(3f);
 
@@ -146,7 +147,7 @@ public class DungeonTests
 			Play.Wait(3f);
 			Assert.Equal(GameType.BasicGame, gm.gType);
 			Assert.Equal("0", info.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[0].Obj["i_cnt"].Str);
-			Assert.Equal(0, (int)info.DayDungeonCurrent["day4"].Obj["clear_level"].Number);
+			Assert.Equal(0, (int)info.DayDungeonCurrent["day0"].Obj["clear_level"].Number);
 
 			Play.Click(ButtonTag.DayDungeonIn);
 			Play.Wait(2f);
