@@ -197,12 +197,16 @@ public class GameInfoValue
 	}
 
 	/// <summary>
-	/// Spends them and saves; send: the new counts go to the server and the spending is kept until
-	/// PSD_Fail gives it back (the request that follows it failed).
+	/// Spends them, saves and shows the counts it lowered; send: the new counts go to the server and
+	/// the spending is kept until PSD_Fail gives it back (the request that follows it failed).
 	/// </summary>
 	public void PSD_Counsume(int potion, int ston, int diamond, int highSton, bool send = false)
 	{
 		AddPSD(-potion, -ston, -diamond, -highSton);
+		if (potion > 0) GameManager.gm.MoneyViewRefresh("potion", false);
+		if (ston > 0) GameManager.gm.MoneyViewRefresh("ston", false);
+		if (diamond > 0) GameManager.gm.MoneyViewRefresh("diamond", false);
+		if (highSton > 0) GameManager.gm.MoneyViewRefresh("h1ston", false);
 		if (send)
 		{
 			pendingSpend = new int[] { potion, ston, diamond, highSton };

@@ -58,6 +58,7 @@ public class FingerTests
 			int diamonds = Info.DiamondAll();
 			Buy(PurchaseTypeTag.G_Cash_Dia, "mind1hour", ButtonTag.MindFingerDiaBuy);
 			Assert.Equal(diamonds - 30, Info.DiamondAll());
+			Assert.Equal("x" + (diamonds - 30).ToString("n0"), GameManager.gm.label_SwordView[16].text);
 			Assert.True(NetworkManager.Instance.m_period_mindfinger);
 			Assert.InRange(NetworkManager.Instance.m_period_mindTotalSecond, 3500, 3600);
 

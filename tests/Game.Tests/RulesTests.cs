@@ -59,20 +59,27 @@ public class RulesTests
 		Assert.Equal(new BigInteger(Table("hp_monster_" + last + "_4")[20]), info.GetMonsterHp("hp_monster_" + last + "_4", 20));
 	}
 
-	// Potions, stones, diamonds, high stones: slots 3, 4, 44, 26 of userData0.
+	// Potions, stones, diamonds, high stones: slots 3, 4, 44, 26 of userData0. A spend shows the
+	// counts it lowered on the game's labels, so it is made in the game.
 	[Fact]
 	public void ItemsSavedAndSpentAreKeptAndSpendingMoreGoesBelowZero()
 	{
-		GameInfoValue info = Player().gInfoValue;
-		info.PSD_Save(10, 20, 30, 40, false);
-		info.PSD_Counsume(1, 2, 3, 4);
-		Assert.Equal(new[] { 9, 18, 27, 36 }, new[] { info.PotionAll(), info.StonAll(), info.DiamondAll(), info.HighStonAll() });
+		GameInfoValue info;
+		using (Play.NewPlayer())
+		{
+			info = GameDatabase.GetInstance().gInfoValue;
+			foreach (int slot in new[] { 3, 4, 44, 26 })
+				GameDatabase.GetInstance().DictionarySetData("userData0", slot, "0");
+			info.PSD_Save(10, 20, 30, 40, false);
+			info.PSD_Counsume(1, 2, 3, 4);
+			Assert.Equal(new[] { 9, 18, 27, 36 }, new[] { info.PotionAll(), info.StonAll(), info.DiamondAll(), info.HighStonAll() });
+			info.PSD_Counsume(0, 0, 30, 0);
+			Assert.Equal(-3, info.DiamondAll());
+		}
 
 		Fresh.Relaunch();
 		info = GameDatabase.GetInstance().gInfoValue;
-		Assert.Equal(new[] { 9, 18, 27, 36 }, new[] { info.PotionAll(), info.StonAll(), info.DiamondAll(), info.HighStonAll() });
-		info.PSD_Counsume(0, 0, 30, 0);
-		Assert.Equal(-3, info.DiamondAll());
+		Assert.Equal(new[] { 9, 18, -3, 36 }, new[] { info.PotionAll(), info.StonAll(), info.DiamondAll(), info.HighStonAll() });
 	}
 
 	// Expend items 1 and 2 also come free from the city (userData21 slots 4 and 5), used when none is bought.
