@@ -5,8 +5,9 @@ using ScottGarland;
 /// <summary>
 /// One row of the family page's list (EquipmentTap_aFamilyInit): the companion at position f_pos
 /// of FamilyClass.json_sv_data_family, or for f_pos -1 the list's first row, which holds no
-/// companion. Its buttons carry f_pos (etcNumber) and f_idx (etcNumber2); the level-up button
-/// keeps its tag only while the next money level can be bought.
+/// companion. Its buttons carry f_pos (etcNumber) and f_idx (etcNumber2), and their tags: the
+/// level-up button MoneyLevelUp only while the next money level can be bought, the field button
+/// SetFieldFamily, the detail button DetailInfoView.
 /// </summary>
 public class EquipmentTap_aFamilyInfo : cUIScrollListBase
 {
@@ -34,7 +35,6 @@ public class EquipmentTap_aFamilyInfo : cUIScrollListBase
 	private ButtonMng b_detail;
 
 	public int f_pos = -1;
-	ButtonTag levelupTag = ButtonTag.None;
 
 	public void SetData(int f_pos)
 	{
@@ -54,6 +54,8 @@ public class EquipmentTap_aFamilyInfo : cUIScrollListBase
 		b_field.etcNumber2 = f_idx;
 		b_detail.etcNumber = f_pos;
 		b_detail.etcNumber2 = f_idx;
+		b_field.bt = ButtonTag.SetFieldFamily;
+		b_detail.bt = ButtonTag.DetailInfoView;
 		SetDataRefresh();
 	}
 
@@ -73,10 +75,6 @@ public class EquipmentTap_aFamilyInfo : cUIScrollListBase
 			.Append(GameManager.ConvertMoneyToString(GameDatabase.GetInstance().gInfoValue.mFamilyDmg[f_idx].ToString())).ToString();
 		NGUITools.SetActive(obj_field_on, int.Parse(f_obj["f_use"].Str) > 0);
 
-		if (levelupTag == ButtonTag.None)
-		{
-			levelupTag = b_levelup.bt;
-		}
 		bool ok = false;
 		if (level < 200)
 		{
@@ -89,7 +87,7 @@ public class EquipmentTap_aFamilyInfo : cUIScrollListBase
 			f_price.text = "MAX";
 		}
 		// MoneyLevelUp charges without checking, so the button only acts while the price is held.
-		b_levelup.bt = ok ? levelupTag : ButtonTag.None;
+		b_levelup.bt = ok ? ButtonTag.MoneyLevelUp : ButtonTag.None;
 		b_levelup_bg.spriteName = ok ? "cost_ability1" : "cost_ability_gray";
 	}
 }

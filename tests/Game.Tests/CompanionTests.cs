@@ -28,6 +28,13 @@ public class CompanionTests
 
 	static JSONObject Companion() { return FamilyClass.json_sv_data_family[0].Obj; }
 
+	// A button of the companion's own row in the page's list, pressed.
+	static void ClickRow(string button)
+	{
+		EquipmentTap_aFamilyInfo row = GameManager.equipInit_family.GetComponentsInChildren<EquipmentTap_aFamilyInfo>().First(r => r.f_pos == 0);
+		Play.Click(Play.Field<ButtonMng>(row, button).gameObject);
+	}
+
 	// A paid draw needs 1000 potions, 100 stones and a diamond (else a notice); the companion drawn
 	// is sent capped at the top power level, a hidden value, and the draw stops there unpaid.
 	[Fact]
@@ -51,9 +58,9 @@ public class CompanionTests
 		}
 	}
 
-	// A level costs mUpPrice of the level left; levelling all spends the gold level by level; the
-	// detail shows the level. Putting it on the field stops where it is sent: the top power level
-	// is a hidden value.
+	// A level costs mUpPrice of the level left; levelling all spends the gold level by level, and
+	// the row's level-up then does nothing with less gold than its price; the detail shows the
+	// level. Putting it on the field stops where it is sent: the top power level is a hidden value.
 	[Fact]
 	public void AnOwnedCompanionIsLevelledForGoldAndItsDeploymentStopsAtAHiddenValue()
 	{
@@ -61,7 +68,7 @@ public class CompanionTests
 		{
 			CompanionPage(play, true);
 			GameDatabase.GetInstance().DictionarySetData("userData0", 5, "1000");
-			Play.Click(ButtonTag.MoneyLevelUp, 0, 0);
+			ClickRow("b_levelup");
 			Assert.Equal(new[] { "2", "900" }, new[] { Companion()["f_level"].Str, Play.Data("userData0", 5) });
 			Assert.Equal(2, EncryptedPlayerPrefs.GetInt("aFamily_money_lv0"));
 
@@ -71,11 +78,13 @@ public class CompanionTests
 			for (; left >= FamilyClass.mUpPrice(level); level++)
 				left -= FamilyClass.mUpPrice(level);
 			Assert.Equal(new[] { level.ToString(), left.ToString() }, new[] { Companion()["f_level"].Str, Play.Data("userData0", 5) });
+			ClickRow("b_levelup");
+			Assert.Equal(new[] { level.ToString(), left.ToString() }, new[] { Companion()["f_level"].Str, Play.Data("userData0", 5) });
 
-			Play.Click(ButtonTag.DetailInfoView, 0, etcString: "");
+			ClickRow("b_detail");
 			Assert.Contains("Lv" + level, GameManager.popupLIST.Last().GetComponentsInChildren<UILabel>().Select(l => l.text));
 
-			Play.Click(ButtonTag.SetFieldFamily, 0);
+			ClickRow("b_field");
 			Assert.Equal("1", Companion()["f_use"].Str);
 			Assert.Contains("NetworkManager.aFamilyUpdateSender", thrown);
 			Assert.Equal("0", Kept.Row(play, "family", "f_idx", "0")["f_use"]);
