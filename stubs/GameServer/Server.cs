@@ -20,6 +20,9 @@ namespace GameServer
 		static readonly Table Dungeon = Rows(new Table("dungeon", "DungeonList", "dg_idx", "dg_enter_day dg_enter_level"), "DungeonUpdate", "", "DungeonList");
 		static readonly Table Mail = Rows(new Table("receive", "ReceiveList", "r_idx", "r_recieve r_title r_name r_insert_date r_type r_num"), "", "", "ReceiveList");
 		static readonly JsonSerializerOptions JsonOut = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+		// How long a construction takes here, in server seconds: a new building or an upgrade is sent
+		// with c_build_time "-1" (NetworkManager.CityUpdateSender) and ends this long after.
+		public const long BuildSeconds = 5;
 
 		static Server()
 		{
@@ -291,6 +294,8 @@ namespace GameServer
 					rows.Clear();
 					p.TodayDay = todayText;
 				}
+				if (cmd == "city:CityUpdate" && q.GetValueOrDefault("c_build_time") == "-1")
+					q["c_build_time"] = (now + BuildSeconds).ToString();
 				if (row.op == 'W')
 					r["result"] = row.table.Write(rows, q);
 				else if (row.op == 'D')

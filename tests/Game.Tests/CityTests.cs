@@ -27,8 +27,9 @@ public class CityTests
 		return info;
 	}
 
-	// A new player owns floor 1; a first building costs 100 potions and 50 stones. Building 5 then
-	// produces a free expendable (userData21 4), collected once its time (city_ability_4, minutes) runs.
+	// A new player owns floor 1; a first building costs 100 potions and 50 stones and is built in
+	// the server's construction time. Building 5 then produces a free expendable (userData21 4) in
+	// its time (city_ability_4, minutes); a collection pays it and the next runs as long.
 	[Fact]
 	public void ABuildingOnTheFirstFloorCostsPotionsAndStonesAndItsProductionIsCollected()
 	{
@@ -43,11 +44,22 @@ public class CityTests
 			Assert.Equal(new[] { "5", "1" }, new[] { Kept.Row(play, "city", "c_idx", "1")["c_city"], Kept.Row(play, "city", "c_idx", "1")["c_level"] });
 			Assert.True(GameManager.CityMng.city_state[1].nowCity);
 			Assert.Equal("Lv1", GameManager.CityMng.city_state[1].lab_level.text);
+			CityState floor = GameManager.CityMng.city_state[1];
+			Assert.True(floor.createBool);
+
+			long production = 60 * long.Parse(info.GetTxtFileData("city_ability_4")[0]);
+			Play.Wait(GameServer.Server.BuildSeconds + 1);
+			Assert.False(floor.createBool);
+			// "upFinish" started the production (c_time, on the game's clock, which runs ahead of the server's).
+			Assert.True(floor.mFreeProduce);
+			Assert.InRange(floor.mFreeProducedTime, production - 1, production + GameServer.Server.BuildSeconds);
+			Assert.False(floor.fp_reward_obj.activeSelf);
 
 			City(CityButtonTag.CityFreeItemGet, 1);
 			Assert.Equal("1", Play.Data("userData21", 4));
-			long next = NetworkManager.Instance.mSvTime + 60 * long.Parse(info.GetTxtFileData("city_ability_4")[0]);
-			Assert.Equal(next.ToString(), Kept.Row(play, "city", "c_idx", "1")["c_time"]);
+			Assert.Equal((NetworkManager.Instance.mSvTime + production).ToString(), Kept.Row(play, "city", "c_idx", "1")["c_time"]);
+			Assert.Equal(production, floor.mFreeProducedTime);
+			Assert.False(floor.fp_reward_obj.activeSelf);
 		}
 	}
 
