@@ -381,7 +381,7 @@ namespace GameServer
 					break;
 				case "coupon:CouponCheck":
 					// No coupons are held, so every code is one the server does not know.
-					r["result"] = -202;
+					r["result"] = -200;
 					break;
 				case "sword:ItemChooseList":
 					// One offer of each of the five jewels at level 1, changing on the hour.

@@ -28,7 +28,7 @@ public class CouponTests
 			Assert.True(coupon.activeSelf);
 			Play.Click(ButtonTag.CouponCheckSender, getObject: Typed("ABCD-1234"));
 			Play.Wait(1f);
-			Assert.Equal(Etc(486), GameManager.lab_conf_info.text);
+			Assert.Equal(Etc(23), GameManager.lab_conf_info.text);	// not valid
 			Assert.True(coupon.activeSelf);
 			Assert.Equal(0, Potions());
 		}
