@@ -14,6 +14,8 @@ public static class Host
 
 	public static CityButtonMng Button(CityButtonTag tag) { return Button<CityButtonMng>(tag, b => b.city_bt == tag, b => b.city_bt = tag); }
 
+	public static JewelryButtonMng Button(JewelryButtonTag tag) { return Button<JewelryButtonMng>(tag, b => b.jb_tag == tag, b => b.jb_tag = tag); }
+
 	static T Button<T>(Enum tag, Predicate<T> carries, Action<T> give) where T : Component
 	{
 		Component c;

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 // the player's clicks as typed lines. After each line the labels whose text changed are printed.
 static class Program
 {
-	const string Help = "lines: click <object> | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
+	const string Help = "lines: click <object> | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | button <JewelryButtonTag> [jb_idx] | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
 
 	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
 	static string scene = "";
@@ -131,11 +131,12 @@ static class Program
 
 	// A click on a button of that tag (Host.Button: one on the screen, else one made for it), with
 	// the numbers and text the code puts on such a button; a city button's are its floor, building
-	// and level.
+	// and level, a jewel button's its slot (jb_idx).
 	static void Button(string[] a)
 	{
 		ButtonTag tag;
 		CityButtonTag cityTag;
+		JewelryButtonTag jewelTag;
 		if (Named(a, out tag))
 		{
 			ButtonMng button = Host.Button(tag);
@@ -158,14 +159,25 @@ static class Program
 				city.cLevel = int.Parse(a[3], CultureInfo.InvariantCulture);
 			Click(city.gameObject);
 		}
+		else if (Named(a, out jewelTag))
+		{
+			JewelryButtonMng jewel = Host.Button(jewelTag);
+			if (a.Length > 1)
+				jewel.jb_idx = int.Parse(a[1], CultureInfo.InvariantCulture);
+			Click(jewel.gameObject);
+		}
 		else
 			Console.WriteLine("  unknown ButtonTag " + (a.Length > 0 ? a[0] : ""));
 	}
 
-	// The tag the line's first word names, if the enum has one of that name (or number).
+	// The tag the line's first word names, if the enum has one of that name (or number); a name two
+	// enums share is the later one's with the enum's name before it: JewelryButtonTag.JewelryAddHole.
 	static bool Named<T>(string[] a, out T tag) where T : struct, Enum
 	{
-		return Enum.TryParse(a.Length > 0 ? a[0] : "", true, out tag) && Enum.IsDefined(typeof(T), tag);
+		string name = a.Length > 0 ? a[0] : "";
+		if (name.StartsWith(typeof(T).Name + ".", StringComparison.OrdinalIgnoreCase))
+			name = name.Substring(typeof(T).Name.Length + 1);
+		return Enum.TryParse(name, true, out tag) && Enum.IsDefined(typeof(T), tag);
 	}
 
 	// NGUI's camera sends OnClick to the object under the finger. A click that opens a link leaves

@@ -6,10 +6,10 @@ using Xunit;
 // sockets of each sword level, ss_slotN -1 while shut), with its shop, combination and inventory.
 public class JewelTests
 {
+	// A jewel button, as the start's `button <JewelryButtonTag> [jb_idx]` clicks it (Host.Button).
 	static void Jewel(JewelryButtonTag tag, int idx = 0)
 	{
-		JewelryButtonMng b = new GameObject("jewel " + tag).AddComponent<JewelryButtonMng>();
-		b.jb_tag = tag;
+		JewelryButtonMng b = Host.Button(tag);
 		b.jb_idx = idx;
 		Play.Click(b.gameObject);
 	}
