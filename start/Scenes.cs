@@ -132,6 +132,11 @@ public static class Scenes
 							if (slots.GetValue(i) == null)
 								slots.SetValue(Blank(f.FieldType.GetElementType(), f.Name + "[" + i + "]", c, depth), i);
 				}
+		// A mail row's claim button, given the row's numbers (MailInfo.cs:199-200), opens the reward
+		// popup, whose button, given r_idx (MailReward.cs:28), sends the claim (ButtonMng.cs:545-551).
+		ButtonMng claim = c is MailInfo || c is MailReward ? (ButtonMng)c.GetType().GetField(c is MailInfo ? "bm_GetReward" : "bm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c) : null;
+		if (claim != null)
+			claim.bt = c is MailInfo ? ButtonTag.MailGetRewardPopUp : ButtonTag.MailGetRewardSender;
 		// Floor i's button selects floor i (CityButtonMng.cs:150, CityFloorSelect(city_idx)).
 		CityManager city = c as CityManager;
 		for (int i = 0; city != null && i < city.city_bMng.Length; i++)

@@ -22,9 +22,8 @@ public class MailTests
 	// The row's claim button opens the reward popup, whose button sends the claim.
 	static void Claim(MailInfo row)
 	{
-		ButtonMng bm = Play.Field<ButtonMng>(row, "bm_GetReward");
-		Play.Click(ButtonTag.MailGetRewardPopUp, bm.etcNumber, bm.etcNumber2);
-		Play.Click(ButtonTag.MailGetRewardSender, Play.Field<ButtonMng>(GameManager.gm.mailReward, "bm").etcNumber);
+		Play.Click(Play.Field<ButtonMng>(row, "bm_GetReward").gameObject);
+		Play.Click(Play.Field<ButtonMng>(GameManager.gm.mailReward, "bm").gameObject);
 		Play.Wait(1f);
 	}
 
