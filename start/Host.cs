@@ -38,6 +38,40 @@ public static class Host
 		return button;
 	}
 
+	// The active object at that path, as GameObject.Find finds it, where a name#n is the n-th (from
+	// 0) of the active objects of that name beside each other: the rows of a list are all named
+	// TemplateObject (UIDraggablePanel2), so `TemplateObject#2/rIb` is the third row's rIb.
+	public static GameObject Find(string path)
+	{
+		if (!path.Contains("#"))
+			return GameObject.Find(path);
+		string[] parts = path.Split('/');
+		foreach (GameObject root in EngineLoop.Roots)
+			foreach (Transform first in root.GetComponentsInChildren<Transform>())
+			{
+				if (first.parent == null ? first.name != parts[0] : Nth(first.parent, parts[0]) != first)
+					continue;
+				Transform t = first;
+				for (int i = 1; t != null && i < parts.Length; i++)
+					t = Nth(t, parts[i]);
+				if (t != null)
+					return t.gameObject;
+			}
+		return null;
+	}
+
+	// The active child that a name#n (the n-th of that name) or a name (the first) names.
+	static Transform Nth(Transform parent, string part)
+	{
+		string[] name = part.Split('#');
+		int n = 0;
+		if (name.Length == 1 || int.TryParse(name[1], out n))
+			foreach (Transform t in parent)
+				if (t.gameObject.activeSelf && t.name == name[0] && n-- == 0)
+					return t;
+		return null;
+	}
+
 	// Shows the page of that name (an object of an open screen, shown or not) and hides the other
 	// pages beside it (its siblings with a UIPanel), as its tab button does; null if there is none.
 	public static GameObject Show(string page)

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 // the player's clicks as typed lines. After each line the labels whose text changed are printed.
 static class Program
 {
-	const string Help = "lines: click <object> | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | button <JewelryButtonTag> [jb_idx] | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
+	const string Help = "lines: click <object> (name#n: the n-th of that name, a list's rows) | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | button <JewelryButtonTag> [jb_idx] | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
 
 	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
 	static string scene = "";
@@ -73,7 +73,7 @@ static class Program
 		switch (command)
 		{
 			case "click":
-				GameObject go = GameObject.Find(rest);
+				GameObject go = Host.Find(rest);
 				if (go == null)
 					Console.WriteLine("  no active object named " + rest);
 				else
