@@ -38,6 +38,17 @@ public static class Host
 		return button;
 	}
 
+	// NGUI's camera sends OnClick to the object under the finger, one whose collider is on: a click
+	// on an object whose collider is off (Synopsis locks its own for 2 s after a slide) hits nothing.
+	public static bool Click(GameObject go)
+	{
+		Collider box = go.GetComponent<Collider>();
+		if (box != null && !box.enabled)
+			return false;
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
 	// The active object at that path, as GameObject.Find finds it, where a name#n is the n-th (from
 	// 0) of the active objects of that name beside each other: the rows of a list are all named
 	// TemplateObject (UIDraggablePanel2), so `TemplateObject#2/rIb` is the third row's rIb.

@@ -180,12 +180,13 @@ static class Program
 		return Enum.TryParse(name, true, out tag) && Enum.IsDefined(typeof(T), tag);
 	}
 
-	// NGUI's camera sends OnClick to the object under the finger. A click that opens a link leaves
-	// the game for it, as the phone does, until the next line (`away` for some seconds first).
+	// NGUI's camera sends OnClick to the object under the finger (Host.Click). A click that opens a
+	// link leaves the game for it, as the phone does, until the next line (`away` for some seconds first).
 	static void Click(GameObject go)
 	{
 		int links = Application.openedUrls.Count;
-		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		if (!Host.Click(go))
+			Console.WriteLine("  " + go.name + "'s collider is off: the click hits nothing");
 		if (Application.openedUrls.Count > links)
 		{
 			Console.WriteLine("  opened " + Application.openedUrls[links] + ": the app is in the background");

@@ -561,12 +561,16 @@ public static class Scenes
 			(path.Length > 1 ? prefab.Find(path[1]) : prefab).GetComponent<ButtonMng>().bt = tag.Value;
 		}
 		// The synopsis popup (GameManager.5.cs:169) is what Synopsis is tapped on: it destroys the
-		// popup after the last slide (parentObj, Synopsis.cs:64).
+		// popup after the last slide (parentObj, Synopsis.cs:64). Its tap area is the popup's own
+		// collider (Box_btn), off until 2 s after it shows and after each slide (Synopsis.cs:47-49, 106-114).
 		GameObject synopsisPopup = GameDatabase.LoadResourcesPrefab("popup_synopsis");
 		if (synopsisPopup.GetComponent<Synopsis>() == null)
 		{
 			Synopsis synopsis = synopsisPopup.AddComponent<Synopsis>();
 			typeof(Synopsis).GetField("parentObj", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(synopsis, synopsisPopup);
+			BoxCollider box = synopsisPopup.AddComponent<BoxCollider>();
+			box.enabled = false;
+			typeof(Synopsis).GetField("Box_btn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(synopsis, box);
 			Fill(synopsis, 1);
 		}
 	}

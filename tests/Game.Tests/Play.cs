@@ -55,10 +55,10 @@ sealed class Play : IDisposable
 		EngineLoop.Advance(seconds);
 	}
 
-	// NGUI's camera sends OnClick to the object under the finger.
+	// NGUI's camera sends OnClick to the object under the finger, as the start does (Host.Click).
 	public static void Click(GameObject go)
 	{
-		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Host.Click(go);
 		EngineLoop.Advance(0.5f);
 	}
 

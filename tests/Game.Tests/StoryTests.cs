@@ -74,12 +74,14 @@ public class StoryTests
 			Assert.True(GameDatabase.GetInstance().gInfoValue.sinopState);
 			Synopsis synopsis = tap.GetComponent<Synopsis>();
 
+			UISprite shown = Play.Field<UISprite>(synopsis, "sprite_sinop");
 			for (int slide = 1; slide <= 3; slide++)
 			{
 				Play.Wait(2f);	// the tap area wakes 2 s after each slide
-				Assert.True(Play.Field<BoxCollider>(synopsis, "Box_btn").enabled);
 				Play.Click(tap);
-				Assert.Equal("Sinop_" + slide, Play.Field<UISprite>(synopsis, "sprite_sinop").spriteName);
+				Assert.Equal("Sinop_" + slide, shown.spriteName);
+				Play.Click(tap);	// within the 2 s its collider is off: the tap hits nothing
+				Assert.Equal("Sinop_" + slide, shown.spriteName);
 			}
 			Assert.Equal(DataTests.Table("etc_string")[451], Play.Field<UILabel>(synopsis, "lastTxt").text);
 			Play.Wait(2f);
