@@ -16,6 +16,14 @@ public static class Host
 
 	public static JewelryButtonMng Button(JewelryButtonTag tag) { return Button<JewelryButtonMng>(tag, b => b.jb_tag == tag, b => b.jb_tag = tag); }
 
+	// A shop row (ButtonInAppBuy) of that purchase type selling the product.
+	public static ButtonInAppBuy Button(PurchaseTypeTag type, string product)
+	{
+		ButtonInAppBuy row = Button<ButtonInAppBuy>(type, b => b.purcTypeTag == type && b.productName == product, b => b.purcTypeTag = type);
+		row.productName = product;
+		return row;
+	}
+
 	static T Button<T>(Enum tag, Predicate<T> carries, Action<T> give) where T : Component
 	{
 		Component c;

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 // the player's clicks as typed lines. After each line the labels whose text changed are printed.
 static class Program
 {
-	const string Help = "lines: click <object> (name#n: the n-th of that name, a list's rows) | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | button <JewelryButtonTag> [jb_idx] | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
+	const string Help = "lines: click <object> (name#n: the n-th of that name, a list's rows) | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | button <JewelryButtonTag> [jb_idx] | button <PurchaseTypeTag> <product> | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
 
 	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
 	static string scene = "";
@@ -131,12 +131,13 @@ static class Program
 
 	// A click on a button of that tag (Host.Button: one on the screen, else one made for it), with
 	// the numbers and text the code puts on such a button; a city button's are its floor, building
-	// and level, a jewel button's its slot (jb_idx).
+	// and level, a jewel button's its slot (jb_idx); a shop row's is its product.
 	static void Button(string[] a)
 	{
 		ButtonTag tag;
 		CityButtonTag cityTag;
 		JewelryButtonTag jewelTag;
+		PurchaseTypeTag purchase;
 		if (Named(a, out tag))
 		{
 			ButtonMng button = Host.Button(tag);
@@ -166,6 +167,8 @@ static class Program
 				jewel.jb_idx = int.Parse(a[1], CultureInfo.InvariantCulture);
 			Click(jewel.gameObject);
 		}
+		else if (Named(a, out purchase))
+			Click(Host.Button(purchase, a.Length > 1 ? a[1] : "").gameObject);
 		else
 			Console.WriteLine("  unknown ButtonTag " + (a.Length > 0 ? a[0] : ""));
 	}

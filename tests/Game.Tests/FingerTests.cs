@@ -11,11 +11,7 @@ public class FingerTests
 	// notice when the notice asks (ok).
 	static void Buy(PurchaseTypeTag type, string product, ButtonTag ok)
 	{
-		GameObject go = new GameObject("buy " + product);
-		ButtonInAppBuy buy = go.AddComponent<ButtonInAppBuy>();
-		buy.purcTypeTag = type;
-		buy.productName = product;
-		Play.Click(go);
+		Play.Click(type, product);
 		Assert.Equal(ok, GameManager.notic_ok_button.bt);
 		Play.Click(GameManager.notic_ok_button.gameObject);
 		Play.Wait(1f);

@@ -75,6 +75,12 @@ sealed class Play : IDisposable
 		return button;
 	}
 
+	// A click on a shop row of that type selling the product, as the start's `button` line does.
+	public static void Click(PurchaseTypeTag type, string product)
+	{
+		Click(Host.Button(type, product).gameObject);
+	}
+
 	// Closes the popups a new player meets (the tutorials), as the player does, and holds back the
 	// auto attack (GameManager.AutoAttackInvok) so that what a test counts comes from its own clicks.
 	public static void ClosePopups(bool holdAutoAttack = true)

@@ -1,5 +1,4 @@
 using Prime31;
-using UnityEngine;
 using Xunit;
 
 // Job 23, the shop: a real-money purchase (billing, then the server's receipt check), items for
@@ -10,14 +9,10 @@ public class ShopTests
 
 	static GameInfoValue Info { get { return GameDatabase.GetInstance().gInfoValue; } }
 
-	// A shop button as the shop's lists carry them.
+	// A shop row as the shop's lists carry them, pressed as the start does.
 	static void Buy(PurchaseTypeTag type, string product)
 	{
-		GameObject go = new GameObject("buy " + product);
-		ButtonInAppBuy button = go.AddComponent<ButtonInAppBuy>();
-		button.purcTypeTag = type;
-		button.productName = product;
-		Play.Click(go);
+		Play.Click(type, product);
 		Play.Wait(1f);
 	}
 
