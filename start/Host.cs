@@ -14,6 +14,16 @@ public static class Host
 
 	public static CityButtonMng Button(CityButtonTag tag) { return Button<CityButtonMng>(tag, b => b.city_bt == tag, b => b.city_bt = tag); }
 
+	public static JewelryButtonMng Button(JewelryButtonTag tag) { return Button<JewelryButtonMng>(tag, b => b.jb_tag == tag, b => b.jb_tag = tag); }
+
+	// A shop row (ButtonInAppBuy) of that purchase type selling the product.
+	public static ButtonInAppBuy Button(PurchaseTypeTag type, string product)
+	{
+		ButtonInAppBuy row = Button<ButtonInAppBuy>(type, b => b.purcTypeTag == type && b.productName == product, b => b.purcTypeTag = type);
+		row.productName = product;
+		return row;
+	}
+
 	static T Button<T>(Enum tag, Predicate<T> carries, Action<T> give) where T : Component
 	{
 		Component c;
@@ -34,6 +44,51 @@ public static class Host
 		List<GameObject> open = GameManager.popupLIST.Count > 0 ? GameManager.popupLIST : GameManager.popup_Tap_LIST;
 		button.transform.SetParent(open.Count > 0 ? open[open.Count - 1].transform : null, false);
 		return button;
+	}
+
+	// NGUI's camera sends OnClick to the object under the finger, one whose collider is on: a click
+	// on an object whose collider is off (Synopsis locks its own for 2 s after a slide) hits nothing.
+	public static bool Click(GameObject go)
+	{
+		Collider box = go.GetComponent<Collider>();
+		if (box != null && !box.enabled)
+			return false;
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	// The active object at that path, as GameObject.Find finds it, where a name#n is the n-th (from
+	// 0) of the active objects of that name beside each other: the rows of a list are all named
+	// TemplateObject (UIDraggablePanel2), so `TemplateObject#2/rIb` is the third row's rIb.
+	public static GameObject Find(string path)
+	{
+		if (!path.Contains("#"))
+			return GameObject.Find(path);
+		string[] parts = path.Split('/');
+		foreach (GameObject root in EngineLoop.Roots)
+			foreach (Transform first in root.GetComponentsInChildren<Transform>())
+			{
+				if (first.parent == null ? first.name != parts[0] : Nth(first.parent, parts[0]) != first)
+					continue;
+				Transform t = first;
+				for (int i = 1; t != null && i < parts.Length; i++)
+					t = Nth(t, parts[i]);
+				if (t != null)
+					return t.gameObject;
+			}
+		return null;
+	}
+
+	// The active child that a name#n (the n-th of that name) or a name (the first) names.
+	static Transform Nth(Transform parent, string part)
+	{
+		string[] name = part.Split('#');
+		int n = 0;
+		if (name.Length == 1 || int.TryParse(name[1], out n))
+			foreach (Transform t in parent)
+				if (t.gameObject.activeSelf && t.name == name[0] && n-- == 0)
+					return t;
+		return null;
 	}
 
 	// Shows the page of that name (an object of an open screen, shown or not) and hides the other

@@ -132,6 +132,11 @@ public static class Scenes
 							if (slots.GetValue(i) == null)
 								slots.SetValue(Blank(f.FieldType.GetElementType(), f.Name + "[" + i + "]", c, depth), i);
 				}
+		// A mail row's claim button, given the row's numbers (MailInfo.cs:199-200), opens the reward
+		// popup, whose button, given r_idx (MailReward.cs:28), sends the claim (ButtonMng.cs:545-551).
+		ButtonMng claim = c is MailInfo || c is MailReward ? (ButtonMng)c.GetType().GetField(c is MailInfo ? "bm_GetReward" : "bm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c) : null;
+		if (claim != null)
+			claim.bt = c is MailInfo ? ButtonTag.MailGetRewardPopUp : ButtonTag.MailGetRewardSender;
 		// Floor i's button selects floor i (CityButtonMng.cs:150, CityFloorSelect(city_idx)).
 		CityManager city = c as CityManager;
 		for (int i = 0; city != null && i < city.city_bMng.Length; i++)
@@ -556,12 +561,16 @@ public static class Scenes
 			(path.Length > 1 ? prefab.Find(path[1]) : prefab).GetComponent<ButtonMng>().bt = tag.Value;
 		}
 		// The synopsis popup (GameManager.5.cs:169) is what Synopsis is tapped on: it destroys the
-		// popup after the last slide (parentObj, Synopsis.cs:64).
+		// popup after the last slide (parentObj, Synopsis.cs:64). Its tap area is the popup's own
+		// collider (Box_btn), off until 2 s after it shows and after each slide (Synopsis.cs:47-49, 106-114).
 		GameObject synopsisPopup = GameDatabase.LoadResourcesPrefab("popup_synopsis");
 		if (synopsisPopup.GetComponent<Synopsis>() == null)
 		{
 			Synopsis synopsis = synopsisPopup.AddComponent<Synopsis>();
 			typeof(Synopsis).GetField("parentObj", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(synopsis, synopsisPopup);
+			BoxCollider box = synopsisPopup.AddComponent<BoxCollider>();
+			box.enabled = false;
+			typeof(Synopsis).GetField("Box_btn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(synopsis, box);
 			Fill(synopsis, 1);
 		}
 	}

@@ -55,10 +55,10 @@ sealed class Play : IDisposable
 		EngineLoop.Advance(seconds);
 	}
 
-	// NGUI's camera sends OnClick to the object under the finger.
+	// NGUI's camera sends OnClick to the object under the finger, as the start does (Host.Click).
 	public static void Click(GameObject go)
 	{
-		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Host.Click(go);
 		EngineLoop.Advance(0.5f);
 	}
 
@@ -73,6 +73,12 @@ sealed class Play : IDisposable
 		button.getObject = getObject ?? button.getObject;
 		Click(button.gameObject);
 		return button;
+	}
+
+	// A click on a shop row of that type selling the product, as the start's `button` line does.
+	public static void Click(PurchaseTypeTag type, string product)
+	{
+		Click(Host.Button(type, product).gameObject);
 	}
 
 	// Closes the popups a new player meets (the tutorials), as the player does, and holds back the
