@@ -139,6 +139,18 @@ public static class Scenes
 			city.city_bMng[i].city_bt = CityButtonTag.CityIdx;
 			city.city_bMng[i].city_idx = i;
 		}
+		// The aura panel's cells (MakingSelectInit.cs:119-126): a copy of ms_prefab, which carries
+		// MakingSelectInfo (:151), for each child of slot_bg_pnt, one a record MakingListStart checks (:172).
+		if (making != null)
+		{
+			BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+			Transform slots = (Transform)typeof(MakingSelectInit).GetField("slot_bg_pnt", own).GetValue(making);
+			GameObject cell = (GameObject)typeof(MakingSelectInit).GetField("ms_prefab", own).GetValue(making);
+			for (int i = slots.childCount; i < 4; i++)
+				new GameObject("slot_bg" + i).transform.SetParent(slots, false);
+			if (cell.GetComponent<MakingSelectInfo>() == null)
+				Fill(cell.AddComponent<MakingSelectInfo>(), depth + 1);
+		}
 	}
 
 	static bool Serialized(FieldInfo f)
@@ -149,7 +161,8 @@ public static class Scenes
 	}
 
 	// A reference the code points at its owner at run time (aInfo[i].owner = this, on a field of
-	// the owner's) is left empty: the owner sets it, a blank there would be a stray second owner.
+	// the owner's, an array, List or Dictionary of them) is left empty: the owner sets it, a blank
+	// there would be a stray second owner.
 	static bool SetToOwner(FieldInfo f)
 	{
 		if (ownerLinks == null)
@@ -162,7 +175,8 @@ public static class Scenes
 				foreach (Match m in Regex.Matches(s.Value, "(\\w+)(?:\\[[^\\]]*\\])?\\.(\\w+)\\s*=\\s*this\\s*;"))
 				{
 					FieldInfo holder = owner == null ? null : owner.GetField(m.Groups[1].Value, b);
-					Type t = holder == null ? null : holder.FieldType.IsArray ? holder.FieldType.GetElementType() : holder.FieldType;
+					Type[] args = holder == null ? null : holder.FieldType.GetGenericArguments();
+					Type t = holder == null ? null : holder.FieldType.IsArray ? holder.FieldType.GetElementType() : args.Length > 0 ? args[args.Length - 1] : holder.FieldType;
 					FieldInfo link = t == null ? null : t.GetField(m.Groups[2].Value, b);
 					if (link != null)
 						ownerLinks.Add(link.DeclaringType.FullName + "." + link.Name);
@@ -555,6 +569,10 @@ public static class Scenes
 			Transform prefab = GameDatabase.LoadResourcesPrefab(path[0]).transform;
 			(path.Length > 1 ? prefab.Find(path[1]) : prefab).GetComponent<ButtonMng>().bt = tag.Value;
 		}
+		// The auras [Poison]Oora_n, oora_ppty_apply[n] (MakingInData.cs:85-93), are the slots' aura
+		// n + 1 (:128): they carry that number (AurasNum, one-based, OoraPropertyApply.cs:42-43).
+		foreach (OoraPropertyApply aura in GameDatabase.LoadResourcesPrefab("AurasPropertyApply").GetComponentsInChildren<OoraPropertyApply>(true))
+			aura.AurasNum = int.Parse(aura.name.Substring("[Poison]Oora_".Length)) + 1;
 		// The synopsis popup (GameManager.5.cs:169) is what Synopsis is tapped on: it destroys the
 		// popup after the last slide (parentObj, Synopsis.cs:64).
 		GameObject synopsisPopup = GameDatabase.LoadResourcesPrefab("popup_synopsis");

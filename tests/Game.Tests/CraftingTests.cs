@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 // Job 9, crafting: the aura recipes (userData12 records "owned,designs,materials…"), the design
@@ -98,9 +99,9 @@ public class CraftingTests
 		}
 	}
 
-	// An owned aura goes in the first empty slot; on the field the slot's chance (mk_atvPerc, rolled
-	// each second) starts it: ten poison hits on the front monster, then it ends. The aura
-	// objects' numbers are editor values, given here as the prefab names them ([Poison]Oora_n).
+	// An owned aura, chosen from its cell, goes in the first empty slot; on the field the slot's
+	// chance (mk_atvPerc, rolled each second) starts it: ten poison hits on the front monster,
+	// then it ends.
 	[Fact]
 	public void AnEquippedAuraTriggersOnTheFieldPoisonsTenTimesAndEnds()
 	{
@@ -109,15 +110,14 @@ public class CraftingTests
 			GameDatabase.GetInstance().DictionarySetData("userData12", 0, "1,0,0,0,0,0,");
 			Play.Click(ButtonTag.MakingTap);
 			Play.Click(ButtonTag.MakingListPanel, 2);
-			GameManager.making_popup.ms_init.now_mSelectNum = 1;   // as the aura's cell click does
-			Play.Click(ButtonTag.Oora_Select);
+			MakingSelectInit panel = GameManager.making_popup.ms_init;
+			Play.Click(Play.Field<List<GameObject>>(panel, "ms_obj")[0]);
+			Play.Click(Play.Field<ButtonMng>(panel, "btn_Select").gameObject);
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("OoraSlot0"));
 			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.making_list);
 			Play.ClosePopups();
 
 			MakingInData auras = GameManager.gm.making_InDt;
-			for (int i = 0; i < 8; i++)
-				auras.op.oora_ppty_apply[i].AurasNum = i + 1;
 			for (int t = 0; t < 120 && auras.op.oora_on.Count == 0; t++)
 				Play.Wait(1f);
 			OoraPropertyApply aura = Assert.Single(auras.op.oora_on);
