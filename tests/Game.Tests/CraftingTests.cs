@@ -51,10 +51,10 @@ public class CraftingTests
 	}
 
 	// A craft with no design is refused before any cost, and a recipe short of a material is not
-	// armed; high-grade stones (mk_ston_mate2: 1500 stones give 100, mk_ston_mate1: one ancient
-	// coin) need the stones, not the coins.
+	// armed; a high-grade stone row (mk_ston_mate2: 1500 stones give 100, mk_ston_mate1: one
+	// ancient coin) arms its button only with the stones and the coins.
 	[Fact]
-	public void CraftsAreRefusedWithoutADesignOrMaterialsAndHighStonesWithoutTheStones()
+	public void CraftsAreRefusedWithoutADesignOrMaterialsAndHighStonesWithoutTheCoins()
 	{
 		using (Play play = Play.NewPlayer())
 		{
@@ -68,12 +68,18 @@ public class CraftingTests
 			Play.Click(ButtonTag.MakingInfo_Choice, 0);
 			Assert.Equal(ButtonTag.None, Play.Field<ButtonMng>(GameManager.making_popup.m_init.making_sm, "MakingButton").bt);
 
+			db.gInfoValue.PSD_Save(0, 500, 0, 0, false);
 			Play.Click(ButtonTag.MakingListPanel, 3);
-			Play.Click(ButtonTag.MakingHighSton, 0);
-			Assert.Equal(new[] { "1000", "0", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
-			db.gInfoValue.PSD_Save(0, 1000, 0, 0, false);
-			Play.Click(ButtonTag.MakingHighSton, 0);
-			Assert.Equal(new[] { "500", "100", "-1" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
+			ButtonMng make = Play.Field<ButtonMng>(Play.Field<List<MakingHihgStonInfo>>(GameManager.making_popup.mhs_init, "mk_pref")[0], "b_Mng");
+			Assert.Equal(ButtonTag.None, make.bt);
+			Play.Click(make.gameObject);
+			Assert.Equal(new[] { "1500", "0", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
+			db.DictionarySetData("userData0", 36, "1");
+			Play.ClosePopups();
+			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.making_list);
+			Play.Click(ButtonTag.MakingTap);	// the rows drawn again for the coin
+			Play.Click(make.gameObject);
+			Assert.Equal(new[] { "0", "100", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
 		}
 	}
 
