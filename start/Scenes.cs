@@ -151,7 +151,26 @@ public static class Scenes
 			if (cell.GetComponent<MakingSelectInfo>() == null)
 				Fill(cell.AddComponent<MakingSelectInfo>(), depth + 1);
 		}
+		// The costume tab's buttons carry the tag their field names (CostumeButton.cs:63-117; the
+		// hide button's the code sets, CostumeTapInfo.cs:849-862), and its list a cell a costume of
+		// the longest type (:285-333, CostumeData.CosutmeListCnt).
+		CostumeTapInfo costumes = c as CostumeTapInfo;
+		if (costumes != null)
+		{
+			BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			foreach (KeyValuePair<string, CostumeTag> tag in costumeTags)
+				((CostumeButton)typeof(CostumeTapInfo).GetField(tag.Key, fields).GetValue(c)).costumTag = tag.Value;
+			List<CostumeListInfo> cells = (List<CostumeListInfo>)typeof(CostumeTapInfo).GetField("cost_object_info", fields).GetValue(c);
+			for (int t = 0; t < costumes.constDataName.Length; t++)
+				for (int i = cells.Count; i < CostumeData.CosutmeListCnt(t); i++)
+					cells.Add((CostumeListInfo)Blank(typeof(CostumeListInfo), "cost_object_info[" + i + "]", c, depth));
+		}
 	}
+
+	static readonly Dictionary<string, CostumeTag> costumeTags = new Dictionary<string, CostumeTag> {
+		{ "cost_wear_Button", CostumeTag.Wear }, { "cost_release_Button", CostumeTag.Release },
+		{ "cost_buy1_button", CostumeTag.Buy1 }, { "cost_buy2_button", CostumeTag.Buy2 }, { "costumeOkBtn", CostumeTag.BuyOk },
+	};
 
 	static bool Serialized(FieldInfo f)
 	{
@@ -409,6 +428,15 @@ public static class Scenes
 			arrayLengths["map_day_dungeon"] = arrayLengths["map_tile_day_dungeon"] = Rows("dayDg_name");
 			arrayLengths["storyList"] = arrayLengths["Slot_Item_Num"] = 0;
 			arrayLengths["TextList"] = 4;	// Synopsis's slide texts: txtNum - 1 and txtNum, txtNum 1 to 3 (Synopsis.cs:90-94)
+			// The costume tab's type tabs, one a type (CostumeButton.cs:49 takes the type from the tab;
+			// their backgrounds, CostumeTapInfo.cs:245), its name colours, one a rating 1 to 6 as its
+			// widths (cRatingSizeX, :429-432), and its icon positions, one a costume of the type
+			// (:271-274, CostumeData.CosutmeListCnt).
+			string[] costumePos = { "c_head_pos", "c_armor_pos", "c_gloves_pos", "c_shoes_pos" };
+			arrayLengths["costButton"] = costumePos.Length;
+			arrayLengths["nameColor"] = 6;
+			for (int t = 0; t < costumePos.Length; t++)
+				arrayLengths[costumePos[t]] = CostumeData.CosutmeListCnt(t);
 			for (int c = 1; Rows("story_" + c) > 0; c++)
 				arrayLengths["storyList"] += Rows("story_" + c);
 			for (int r = 0; Rows("mk_" + r) > 0; r++)

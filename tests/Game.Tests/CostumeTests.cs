@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,19 +8,15 @@ using Xunit;
 // pieces are hidden values (costume_buy_ston/diamond/potion, read through DecodeString).
 public class CostumeTests
 {
-	// What the tab's buttons do, for the piece the list's cell selected.
-	static void Select(int piece)
+	// The tab's own list cell and buttons (CostumeTapInfo's, as the scene holds them).
+	static void Select(int cell)
 	{
-		CostumeListInfo cell = new GameObject("cell").AddComponent<CostumeListInfo>();
-		cell.number = piece;
-		Play.Click(cell.gameObject);
+		Play.Click(Play.Field<List<CostumeListInfo>>(GameManager.gm.mCostumeTapInfo, "cost_object_info")[cell].gameObject);
 	}
 
-	static void Costume(CostumeTag tag)
+	static CostumeButton Button(string field)
 	{
-		CostumeButton b = new GameObject("costume " + tag).AddComponent<CostumeButton>();
-		b.costumTag = tag;
-		Play.Click(b.gameObject);
+		return Play.Field<CostumeButton>(GameManager.gm.mCostumeTapInfo, field);
 	}
 
 	static string Use(Play play, string piece)
@@ -27,45 +24,50 @@ public class CostumeTests
 		return Kept.Rows(play, "costume").Single(r => r["c_type"] == "1" && r["c_idx"] == piece)["c_use"];
 	}
 
-	// The first visit gives hat 30; it is worn, hidden and released from its buttons.
+	// The first visit gives hat 30, listed first; it is worn and released from the tab's buttons.
+	// The hide button gets its tag once the piece's price is read (CostumeTapInfo.CostumeHide, after
+	// CostumeData.CostumeBuyTypeCnt), a hidden value, so it hides nothing.
 	[Fact]
-	public void TheFirstVisitGivesAHatThatIsWornHiddenAndReleased()
+	public void TheFirstVisitGivesAHatThatIsWornAndReleasedButNotHidden()
 	{
 		using (Play play = Play.NewPlayer())
 		{
 			Play.ClosePopups();
 			Play.Click(ButtonTag.KHCRoomListTapOpen);
 			Assert.Equal("1", Play.Data("userData17", 30));
-			Select(30);
-			Costume(CostumeTag.Wear);
+			Select(0);
+			Play.Click(Button("cost_wear_Button").gameObject);
 			Assert.Equal("30", Play.Data("userData17", 0));
 			Assert.Equal("1", Use(play, "30"));
-			Costume(CostumeTag.HideOn);
-			Assert.Equal("1", Play.Data("userData0", 31));
-			Costume(CostumeTag.Release);
+			Assert.Equal(CostumeTag.None, Button("cost_hide_Button").costumTag);
+			Play.Click(Button("cost_hide_Button").gameObject);
+			Assert.Equal("0", Play.Data("userData0", 31));
+			Play.Click(Button("cost_release_Button").gameObject);
 			Assert.Equal("0", Play.Data("userData17", 0));
 			Assert.Equal("0", Use(play, "30"));
 		}
 	}
 
-	// Selecting a piece stops where its icon is placed (c_head_pos, positions set in the editor);
-	// past it the piece's price is read (CostumeData.CostumeBuyTypeCnt), a hidden value. The gold
-	// and materials purchase then finds its check unset and buys nothing.
+	// Selecting a piece not owned (the armor tab's first cell) stops at its price
+	// (CostumeData.CostumeBuyTypeCnt), a hidden value. The gold and materials purchase then finds
+	// its check unset and buys nothing.
 	[Fact]
-	public void SelectingAPieceStopsBeforeItsPriceAndNothingIsBought()
+	public void SelectingAPieceStopsAtItsPriceAndNothingIsBought()
 	{
 		using (Play play = Play.NewPlayer())
 		{
 			Play.ClosePopups();
 			GameDatabase.GetInstance().DictionarySetData("userData0", 5, "100000000000");
 			Play.Click(ButtonTag.KHCRoomListTapOpen);
+			Play.Click(Play.Field<CostumeButton[]>(GameManager.gm.mCostumeTapInfo, "costButton")[1].gameObject);
 			string thrown = null;
 			Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception) thrown = s; };
-			Select(1);
-			Assert.Contains("CostumeTapInfo.SelectInfo", thrown);
-			Costume(CostumeTag.Buy1);
+			Select(0);
+			Assert.Contains("CostumeData.CostumeBuyTypeCnt", thrown);
+			int piece = GameManager.gm.mCostumeTapInfo.nowSelectNumber;
+			Play.Click(Button("cost_buy1_button").gameObject);
 			Assert.True(GameManager.OBJ_Notic.activeSelf);
-			Assert.Equal(new[] { "0", "100000000000" }, new[] { Play.Data("userData17", 1), Play.Data("userData0", 5) });
+			Assert.Equal(new[] { "0", "100000000000" }, new[] { Play.Data("userData18", piece), Play.Data("userData0", 5) });
 		}
 	}
 }
