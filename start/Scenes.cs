@@ -144,7 +144,38 @@ public static class Scenes
 			city.city_bMng[i].city_bt = CityButtonTag.CityIdx;
 			city.city_bMng[i].city_idx = i;
 		}
+		// The aura panel's cells (MakingSelectInit.cs:119-126): a copy of ms_prefab, which carries
+		// MakingSelectInfo (:151), for each child of slot_bg_pnt, one a record MakingListStart checks (:172).
+		if (making != null)
+		{
+			BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+			Transform slots = (Transform)typeof(MakingSelectInit).GetField("slot_bg_pnt", own).GetValue(making);
+			GameObject cell = (GameObject)typeof(MakingSelectInit).GetField("ms_prefab", own).GetValue(making);
+			for (int i = slots.childCount; i < 4; i++)
+				new GameObject("slot_bg" + i).transform.SetParent(slots, false);
+			if (cell.GetComponent<MakingSelectInfo>() == null)
+				Fill(cell.AddComponent<MakingSelectInfo>(), depth + 1);
+		}
+		// The costume tab's buttons carry the tag their field names (CostumeButton.cs:63-117; the
+		// hide button's the code sets, CostumeTapInfo.cs:849-862), and its list a cell a costume of
+		// the longest type (:285-333, CostumeData.CosutmeListCnt).
+		CostumeTapInfo costumes = c as CostumeTapInfo;
+		if (costumes != null)
+		{
+			BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			foreach (KeyValuePair<string, CostumeTag> tag in costumeTags)
+				((CostumeButton)typeof(CostumeTapInfo).GetField(tag.Key, fields).GetValue(c)).costumTag = tag.Value;
+			List<CostumeListInfo> cells = (List<CostumeListInfo>)typeof(CostumeTapInfo).GetField("cost_object_info", fields).GetValue(c);
+			for (int t = 0; t < costumes.constDataName.Length; t++)
+				for (int i = cells.Count; i < CostumeData.CosutmeListCnt(t); i++)
+					cells.Add((CostumeListInfo)Blank(typeof(CostumeListInfo), "cost_object_info[" + i + "]", c, depth));
+		}
 	}
+
+	static readonly Dictionary<string, CostumeTag> costumeTags = new Dictionary<string, CostumeTag> {
+		{ "cost_wear_Button", CostumeTag.Wear }, { "cost_release_Button", CostumeTag.Release },
+		{ "cost_buy1_button", CostumeTag.Buy1 }, { "cost_buy2_button", CostumeTag.Buy2 }, { "costumeOkBtn", CostumeTag.BuyOk },
+	};
 
 	static bool Serialized(FieldInfo f)
 	{
@@ -154,7 +185,8 @@ public static class Scenes
 	}
 
 	// A reference the code points at its owner at run time (aInfo[i].owner = this, on a field of
-	// the owner's) is left empty: the owner sets it, a blank there would be a stray second owner.
+	// the owner's, an array, List or Dictionary of them) is left empty: the owner sets it, a blank
+	// there would be a stray second owner.
 	static bool SetToOwner(FieldInfo f)
 	{
 		if (ownerLinks == null)
@@ -167,7 +199,8 @@ public static class Scenes
 				foreach (Match m in Regex.Matches(s.Value, "(\\w+)(?:\\[[^\\]]*\\])?\\.(\\w+)\\s*=\\s*this\\s*;"))
 				{
 					FieldInfo holder = owner == null ? null : owner.GetField(m.Groups[1].Value, b);
-					Type t = holder == null ? null : holder.FieldType.IsArray ? holder.FieldType.GetElementType() : holder.FieldType;
+					Type[] args = holder == null ? null : holder.FieldType.GetGenericArguments();
+					Type t = holder == null ? null : holder.FieldType.IsArray ? holder.FieldType.GetElementType() : args.Length > 0 ? args[args.Length - 1] : holder.FieldType;
 					FieldInfo link = t == null ? null : t.GetField(m.Groups[2].Value, b);
 					if (link != null)
 						ownerLinks.Add(link.DeclaringType.FullName + "." + link.Name);
@@ -400,6 +433,15 @@ public static class Scenes
 			arrayLengths["map_day_dungeon"] = arrayLengths["map_tile_day_dungeon"] = Rows("dayDg_name");
 			arrayLengths["storyList"] = arrayLengths["Slot_Item_Num"] = 0;
 			arrayLengths["TextList"] = 4;	// Synopsis's slide texts: txtNum - 1 and txtNum, txtNum 1 to 3 (Synopsis.cs:90-94)
+			// The costume tab's type tabs, one a type (CostumeButton.cs:49 takes the type from the tab;
+			// their backgrounds, CostumeTapInfo.cs:245), its name colours, one a rating 1 to 6 as its
+			// widths (cRatingSizeX, :429-432), and its icon positions, one a costume of the type
+			// (:271-274, CostumeData.CosutmeListCnt).
+			string[] costumePos = { "c_head_pos", "c_armor_pos", "c_gloves_pos", "c_shoes_pos" };
+			arrayLengths["costButton"] = costumePos.Length;
+			arrayLengths["nameColor"] = 6;
+			for (int t = 0; t < costumePos.Length; t++)
+				arrayLengths[costumePos[t]] = CostumeData.CosutmeListCnt(t);
 			for (int c = 1; Rows("story_" + c) > 0; c++)
 				arrayLengths["storyList"] += Rows("story_" + c);
 			for (int r = 0; Rows("mk_" + r) > 0; r++)
@@ -560,6 +602,10 @@ public static class Scenes
 			Transform prefab = GameDatabase.LoadResourcesPrefab(path[0]).transform;
 			(path.Length > 1 ? prefab.Find(path[1]) : prefab).GetComponent<ButtonMng>().bt = tag.Value;
 		}
+		// The auras [Poison]Oora_n, oora_ppty_apply[n] (MakingInData.cs:85-93), are the slots' aura
+		// n + 1 (:128): they carry that number (AurasNum, one-based, OoraPropertyApply.cs:42-43).
+		foreach (OoraPropertyApply aura in GameDatabase.LoadResourcesPrefab("AurasPropertyApply").GetComponentsInChildren<OoraPropertyApply>(true))
+			aura.AurasNum = int.Parse(aura.name.Substring("[Poison]Oora_".Length)) + 1;
 		// The synopsis popup (GameManager.5.cs:169) is what Synopsis is tapped on: it destroys the
 		// popup after the last slide (parentObj, Synopsis.cs:64). Its tap area is the popup's own
 		// collider (Box_btn), off until 2 s after it shows and after each slide (Synopsis.cs:47-49, 106-114).

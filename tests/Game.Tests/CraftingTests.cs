@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 // Job 9, crafting: the aura recipes (userData12 records "owned,designs,materials…"), the design
@@ -50,10 +51,10 @@ public class CraftingTests
 	}
 
 	// A craft with no design is refused before any cost, and a recipe short of a material is not
-	// armed; high-grade stones (mk_ston_mate2: 1500 stones give 100, mk_ston_mate1: one ancient
-	// coin) need the stones, not the coins.
+	// armed; a high-grade stone row (mk_ston_mate2: 1500 stones give 100, mk_ston_mate1: one
+	// ancient coin) arms its button only with the stones and the coins.
 	[Fact]
-	public void CraftsAreRefusedWithoutADesignOrMaterialsAndHighStonesWithoutTheStones()
+	public void CraftsAreRefusedWithoutADesignOrMaterialsAndHighStonesWithoutTheCoins()
 	{
 		using (Play play = Play.NewPlayer())
 		{
@@ -67,12 +68,18 @@ public class CraftingTests
 			Play.Click(ButtonTag.MakingInfo_Choice, 0);
 			Assert.Equal(ButtonTag.None, Play.Field<ButtonMng>(GameManager.making_popup.m_init.making_sm, "MakingButton").bt);
 
+			db.gInfoValue.PSD_Save(0, 500, 0, 0, false);
 			Play.Click(ButtonTag.MakingListPanel, 3);
-			Play.Click(ButtonTag.MakingHighSton, 0);
-			Assert.Equal(new[] { "1000", "0", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
-			db.gInfoValue.PSD_Save(0, 1000, 0, 0, false);
-			Play.Click(ButtonTag.MakingHighSton, 0);
-			Assert.Equal(new[] { "500", "100", "-1" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
+			ButtonMng make = Play.Field<ButtonMng>(Play.Field<List<MakingHihgStonInfo>>(GameManager.making_popup.mhs_init, "mk_pref")[0], "b_Mng");
+			Assert.Equal(ButtonTag.None, make.bt);
+			Play.Click(make.gameObject);
+			Assert.Equal(new[] { "1500", "0", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
+			db.DictionarySetData("userData0", 36, "1");
+			Play.ClosePopups();
+			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.making_list);
+			Play.Click(ButtonTag.MakingTap);	// the rows drawn again for the coin
+			Play.Click(make.gameObject);
+			Assert.Equal(new[] { "0", "100", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
 		}
 	}
 
@@ -98,9 +105,9 @@ public class CraftingTests
 		}
 	}
 
-	// An owned aura goes in the first empty slot; on the field the slot's chance (mk_atvPerc, rolled
-	// each second) starts it: ten poison hits on the front monster, then it ends. The aura
-	// objects' numbers are editor values, given here as the prefab names them ([Poison]Oora_n).
+	// An owned aura, chosen from its cell, goes in the first empty slot; on the field the slot's
+	// chance (mk_atvPerc, rolled each second) starts it: ten poison hits on the front monster,
+	// then it ends.
 	[Fact]
 	public void AnEquippedAuraTriggersOnTheFieldPoisonsTenTimesAndEnds()
 	{
@@ -109,15 +116,14 @@ public class CraftingTests
 			GameDatabase.GetInstance().DictionarySetData("userData12", 0, "1,0,0,0,0,0,");
 			Play.Click(ButtonTag.MakingTap);
 			Play.Click(ButtonTag.MakingListPanel, 2);
-			GameManager.making_popup.ms_init.now_mSelectNum = 1;   // as the aura's cell click does
-			Play.Click(ButtonTag.Oora_Select);
+			MakingSelectInit panel = GameManager.making_popup.ms_init;
+			Play.Click(Play.Field<List<GameObject>>(panel, "ms_obj")[0]);
+			Play.Click(Play.Field<ButtonMng>(panel, "btn_Select").gameObject);
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("OoraSlot0"));
 			Play.Click(ButtonTag.TapCloseButton, getObject: GameManager.making_list);
 			Play.ClosePopups();
 
 			MakingInData auras = GameManager.gm.making_InDt;
-			for (int i = 0; i < 8; i++)
-				auras.op.oora_ppty_apply[i].AurasNum = i + 1;
 			for (int t = 0; t < 120 && auras.op.oora_on.Count == 0; t++)
 				Play.Wait(1f);
 			OoraPropertyApply aura = Assert.Single(auras.op.oora_on);
