@@ -125,18 +125,18 @@ public static class Scenes
 				{
 					object v = f.GetValue(c);
 					Array slots = v as Array;
+					Enum tag;
 					if (v == null && (v = Value(f.FieldType, f.Name, c, depth)) != null)
 						f.SetValue(c, v);
 					else if (slots != null && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetElementType()))
 						for (int i = 0; i < slots.Length; i++)
 							if (slots.GetValue(i) == null)
 								slots.SetValue(Blank(f.FieldType.GetElementType(), f.Name + "[" + i + "]", c, depth), i);
+					if (v != null && fieldTags.TryGetValue(t.Name + "." + f.Name, out tag))
+						foreach (FieldInfo carries in v.GetType().GetFields())
+							if (carries.FieldType == tag.GetType())
+								carries.SetValue(v, tag);
 				}
-		// A mail row's claim button, given the row's numbers (MailInfo.cs:199-200), opens the reward
-		// popup, whose button, given r_idx (MailReward.cs:28), sends the claim (ButtonMng.cs:545-551).
-		ButtonMng claim = c is MailInfo || c is MailReward ? (ButtonMng)c.GetType().GetField(c is MailInfo ? "bm_GetReward" : "bm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c) : null;
-		if (claim != null)
-			claim.bt = c is MailInfo ? ButtonTag.MailGetRewardPopUp : ButtonTag.MailGetRewardSender;
 		// Floor i's button selects floor i (CityButtonMng.cs:150, CityFloorSelect(city_idx)).
 		CityManager city = c as CityManager;
 		for (int i = 0; city != null && i < city.city_bMng.Length; i++)
@@ -156,25 +156,28 @@ public static class Scenes
 			if (cell.GetComponent<MakingSelectInfo>() == null)
 				Fill(cell.AddComponent<MakingSelectInfo>(), depth + 1);
 		}
-		// The costume tab's buttons carry the tag their field names (CostumeButton.cs:63-117; the
-		// hide button's the code sets, CostumeTapInfo.cs:849-862), and its list a cell a costume of
-		// the longest type (:285-333, CostumeData.CosutmeListCnt).
+		// The costume tab's list holds a cell a costume of the longest type (CostumeTapInfo.cs:285-333,
+		// CostumeData.CosutmeListCnt).
 		CostumeTapInfo costumes = c as CostumeTapInfo;
 		if (costumes != null)
 		{
-			BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			foreach (KeyValuePair<string, CostumeTag> tag in costumeTags)
-				((CostumeButton)typeof(CostumeTapInfo).GetField(tag.Key, fields).GetValue(c)).costumTag = tag.Value;
-			List<CostumeListInfo> cells = (List<CostumeListInfo>)typeof(CostumeTapInfo).GetField("cost_object_info", fields).GetValue(c);
+			List<CostumeListInfo> cells = (List<CostumeListInfo>)typeof(CostumeTapInfo).GetField("cost_object_info", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c);
 			for (int t = 0; t < costumes.constDataName.Length; t++)
 				for (int i = cells.Count; i < CostumeData.CosutmeListCnt(t); i++)
 					cells.Add((CostumeListInfo)Blank(typeof(CostumeListInfo), "cost_object_info[" + i + "]", c, depth));
 		}
 	}
 
-	static readonly Dictionary<string, CostumeTag> costumeTags = new Dictionary<string, CostumeTag> {
-		{ "cost_wear_Button", CostumeTag.Wear }, { "cost_release_Button", CostumeTag.Release },
-		{ "cost_buy1_button", CostumeTag.Buy1 }, { "cost_buy2_button", CostumeTag.Buy2 }, { "costumeOkBtn", CostumeTag.BuyOk },
+	// The tags the code shows on the buttons a component holds (Class.field): a mail row's claim
+	// button, given the row's numbers (MailInfo.cs:199-200), opens the reward popup, whose button,
+	// given r_idx (MailReward.cs:28), sends the claim (ButtonMng.cs:545-551); the costume tab's
+	// buttons carry the tag their field names (CostumeButton.cs:63-117; the hide button's the code
+	// sets, CostumeTapInfo.cs:849-862).
+	static readonly Dictionary<string, Enum> fieldTags = new Dictionary<string, Enum> {
+		{ "MailInfo.bm_GetReward", ButtonTag.MailGetRewardPopUp }, { "MailReward.bm", ButtonTag.MailGetRewardSender },
+		{ "CostumeTapInfo.cost_wear_Button", CostumeTag.Wear }, { "CostumeTapInfo.cost_release_Button", CostumeTag.Release },
+		{ "CostumeTapInfo.cost_buy1_button", CostumeTag.Buy1 }, { "CostumeTapInfo.cost_buy2_button", CostumeTag.Buy2 },
+		{ "CostumeTapInfo.costumeOkBtn", CostumeTag.BuyOk },
 	};
 
 	static bool Serialized(FieldInfo f)
