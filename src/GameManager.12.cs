@@ -680,6 +680,10 @@ public partial class GameManager : MonoBehaviour
                 GameDatabase.GetInstance().DictionarySetData("userData5", number, "1");
             }
 
+            // Setting userData6 to "1" is what the "== \"0\"" checks in IllustType use to skip
+            // entries already opened.
+            GameDatabase.GetInstance().DictionarySetData("userData6", number, "1");
+
             int pDate1 = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData5", number));
             int pDate2 = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData6", number));
             int pDate3 = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData15", number));
@@ -701,10 +705,6 @@ public partial class GameManager : MonoBehaviour
             }
 
             Star_google_Achievement(ratFULL);
-
-            // Setting userData6 to "1" is what the "== \"0\"" checks in IllustType use to skip
-            // entries already opened.
-            GameDatabase.GetInstance().DictionarySetData("userData6", number, "1");
 
             GameDatabase.GetInstance().gInfoValue.SetQuestCountAdd(17);
 

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 // the player's clicks as typed lines. After each line the labels whose text changed are printed.
 static class Program
 {
-	const string Help = "lines: click <object> (name#n: the n-th of that name, a list's rows) | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | button <JewelryButtonTag> [jb_idx] | button <PurchaseTypeTag> <product> | show <page> | type <object> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
+	const string Help = "lines: click <object> (name#n: the n-th of that name, a list's rows) | button <ButtonTag> [etcNumber [etcNumber2 [etcString]]] | button <CityButtonTag> [floor [building [level]]] | button <JewelryButtonTag> [jb_idx] | button <PurchaseTypeTag> <product> | show <page> | type <object or ButtonTag> <text> | wait <seconds> | hold <seconds> | away <seconds> | back | labels | quit";
 
 	static readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
 	static string scene = "";
@@ -84,7 +84,8 @@ static class Program
 				break;
 			case "type":
 				string[] nt = rest.Split(' ', 2);
-				GameObject field = GameObject.Find(nt[0]);
+				ButtonTag sender;
+				GameObject field = Host.Find(nt[0]) ?? (Named(nt, out sender) ? Host.Button(sender).getObject : null);
 				UILabel label = field == null ? null : field.GetComponent<UILabel>();
 				if (label == null)
 					Console.WriteLine("  no active label named " + nt[0]);

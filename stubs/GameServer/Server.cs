@@ -307,8 +307,17 @@ namespace GameServer
 			switch (cmd)
 			{
 				case "member:ProfileChange":
-				case "member:IntroducerInsert":
 					Merge(p.Member, q);
+					break;
+				case "member:IntroducerInsert":
+					// A referral code is kept once (-85 after), and only another player's nickname (-86 else).
+					string code = q.GetValueOrDefault("m_introducer", "");
+					if (p.Member.GetValueOrDefault("m_introducer", "") != "")
+						r["result"] = -85;
+					else if (code == "" || !players.Values.Any(o => o != p && o.Member.GetValueOrDefault("mi_name") == code))
+						r["result"] = -86;
+					else
+						p.Member["m_introducer"] = code;
 					break;
 				case "member:SkillUpdate":
 					Merge(p.Obj("skill"), q);

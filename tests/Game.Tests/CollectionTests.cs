@@ -34,4 +34,23 @@ public class CollectionTests
 			Assert.True(GameManager.gm.illsu_tap.gameObject.activeSelf);
 		}
 	}
+
+	// The server keeps the entry as opened (i_receive), which the next sign-in loads into userData6:
+	// after it the speed buff does not earn the entry again.
+	[Fact]
+	public void AnEntryEarnedIsNotEarnedAgainAfterSigningInAgain()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			Play.ClosePopups();
+			GameDatabase.GetInstance().gInfoValue.PSD_Save(10, 0, 0, 0, false);
+			Play.Click(ButtonTag.ItemAttackSpdUp);
+			Fresh.Relaunch();
+			new Play(play.Server, play.UserId).Enter();
+			Play.ClosePopups();
+			Play.Click(ButtonTag.ItemAttackSpdUp);
+			Assert.Equal(new[] { "1", "1" }, new[] { Play.Data("userData5", 1), Play.Data("userData6", 1) });
+			Assert.Equal("1", Kept.Row(play, "illustrator", "i_idx", "1")["i_num"]);
+		}
+	}
 }

@@ -7,12 +7,13 @@ public class CouponTests
 {
 	static string Etc(int line) { return DataTests.Table("etc_string")[line]; }
 
-	// The popup's text field, as typed.
-	static GameObject Typed(string text)
+	// The code typed into the field the sending button reads (its getObject), as the start's
+	// `type <ButtonTag> <code>` does, then that button pressed.
+	static void Send(ButtonTag sender, string code)
 	{
-		GameObject field = new GameObject("lab_field");
-		field.AddComponent<UILabel>().text = text;
-		return field;
+		Host.Button(sender).getObject.GetComponent<UILabel>().text = code;
+		Play.Click(sender);
+		Play.Wait(1f);
 	}
 
 	static int Potions() { return GameDatabase.GetInstance().gInfoValue.PotionAll(); }
@@ -26,34 +27,57 @@ public class CouponTests
 			Play.Click(ButtonTag.CuponTapOpen);
 			GameObject coupon = Play.Field<GameObject>(GameManager.gm, "obj_Cupon");
 			Assert.True(coupon.activeSelf);
-			Play.Click(ButtonTag.CouponCheckSender, getObject: Typed("ABCD-1234"));
-			Play.Wait(1f);
+			Send(ButtonTag.CouponCheckSender, "ABCD-1234");
 			Assert.Equal(Etc(23), GameManager.lab_conf_info.text);	// not valid
 			Assert.True(coupon.activeSelf);
 			Assert.Equal(0, Potions());
 		}
 	}
 
+	// The server keeps a code once, and only another player's nickname: after a restart (which
+	// forgets the game's own "entered" flag) the server refuses a second code (notice 8).
 	[Fact]
-	public void ReferralCodeIsKeptByTheServerAndASecondOneIsRefused()
+	public void ReferralCodeIsAnotherPlayersNicknameKeptOnceEvenAfterARestart()
 	{
-		using (Play play = Play.NewPlayer())
+		using (Play first = Play.NewPlayer("Friend"))
 		{
+			Fresh.Launch();
+			Play play = new Play(first.Server, "second");
+			play.Enter("Second");
 			Play.ClosePopups();
 			Play.Click(ButtonTag.RecommenderPopUp);
 			GameObject popup = Play.Field<GameObject>(GameManager.gm, "obj_Recommender");
 			Assert.True(popup.activeSelf);
-			Play.Click(ButtonTag.IntroducerSender, getObject: Typed("Friend"));
-			Play.Wait(1f);
+			Send(ButtonTag.IntroducerSender, "Friend");
 			Assert.Equal("Friend", play.Server.PlayerOf(play.UserId).Member["m_introducer"]);
 			Assert.Equal(Etc(25), GameManager.lab_conf_info.text);
 			Assert.False(popup.activeSelf);
 
+			Fresh.Relaunch();
+			new Play(first.Server, "second").Enter();
+			Play.ClosePopups();
 			Play.Click(ButtonTag.RecommenderPopUp);
-			Play.Click(ButtonTag.IntroducerSender, getObject: Typed("Other"));
-			Play.Wait(1f);
+			Send(ButtonTag.IntroducerSender, "Friend");
 			Assert.Equal(Etc(8), GameManager.lab_conf_info.text);
 			Assert.Equal("Friend", play.Server.PlayerOf(play.UserId).Member["m_introducer"]);
+		}
+	}
+
+	// A code that is no other player's nickname is refused (notice 9): an empty one, the player's own.
+	[Fact]
+	public void ReferralCodeThatIsNoOtherPlayersNicknameIsRefused()
+	{
+		using (Play play = Play.NewPlayer("Tester"))
+		{
+			Play.ClosePopups();
+			Play.Click(ButtonTag.RecommenderPopUp);
+			Send(ButtonTag.IntroducerSender, "");
+			Assert.Equal(Etc(9), GameManager.lab_conf_info.text);
+			Play.Click(ButtonTag.PopUpCloseNoAction);	// the notice's OK
+			Send(ButtonTag.IntroducerSender, "Tester");
+			Assert.Equal(Etc(9), GameManager.lab_conf_info.text);
+			Assert.Equal("", play.Server.PlayerOf(play.UserId).Member["m_introducer"]);
+			Assert.True(Play.Field<GameObject>(GameManager.gm, "obj_Recommender").activeSelf);
 		}
 	}
 

@@ -59,7 +59,7 @@ public class RankTests
 			AtMeters(60);
 			int shown = Social.leaderboardUICount;
 			scores = Social.reportedScores.Count;
-			GameManager.gm.GooglaLeaderBoardSend(true);	// as the leaderboard button would (it has no ButtonMng tag)
+			Play.Click(ButtonTag.GooglaLeaderBoardSend);
 			Play.Wait(2f);
 			Assert.Equal(new System.Collections.Generic.KeyValuePair<string, long>(boards[0], 60), Social.reportedScores[scores]);
 			Assert.Equal(shown + 1, Social.leaderboardUICount);

@@ -26,6 +26,7 @@ public class StoryTests
 			StoryToonMng story = Story();
 			Assert.True(story.gameObject.activeSelf);
 			Assert.Equal(pages[0], Text(story, "nowStoryText"));
+			Assert.Equal("New story", Text(story, "text1"));
 			Play.Click(ButtonTag.PopUpCloseNoAction);	// the collection's new entry, shown over it
 
 			for (int page = 1; page < pages.Length; page++)
@@ -58,6 +59,7 @@ public class StoryTests
 			Play.Click(ButtonTag.OptionMeterStoryChoiceView, 200);
 			StoryToonMng story = Story();
 			Assert.True(story.OptionOpen);
+			Assert.Equal("Story replay", Text(story, "text1"));
 			Assert.Equal(DataTests.Table("story_1")[0], Text(story, "nowStoryText"));
 			Play.Click(ButtonTag.Story_Skip);
 			Assert.True(story == null);	// closed and unloaded
