@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // What the typed lines touch on the phone's screen, for the start and the tests: the button a
-// tag names, and a page shown as NGUI's tab buttons (wired in the editor) show it.
+// tag names, a page shown as NGUI's tab buttons (wired in the editor) show it, and the app's end.
 public static class Host
 {
 	static readonly Dictionary<Enum, Component> made = new Dictionary<Enum, Component>();
@@ -106,5 +106,15 @@ public static class Host
 					return t.gameObject;
 				}
 		return null;
+	}
+
+	// The phone ends the app: it puts it in the background first (unless it is there), and what
+	// OnApplicationPause sends the server reaches it in a frame, before OnApplicationQuit.
+	public static void Quit(bool inBackground = false)
+	{
+		if (!inBackground)
+			EngineLoop.Pause(true);
+		EngineLoop.Frame();
+		EngineLoop.Quit();
 	}
 }

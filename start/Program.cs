@@ -39,7 +39,7 @@ static class Program
 			if (line.Length > 0 && !line.StartsWith("#") && !Run(line))
 				break;
 		}
-		EngineLoop.Quit();
+		Host.Quit(left);
 	}
 
 	// The Intro until the Game scene (a minute of game time at most), answering its popups as a

@@ -384,12 +384,12 @@ public static class Scenes
 		{
 			opened = new Dictionary<string, bool>();
 			string all = AllSources();
-			string target = "(?:[\\w.]*?\\.)?(\\w+)(?:\\[([^\\]]*)\\])?(?:\\.gameObject)?";
-			foreach (Match m in Regex.Matches(all, "SetActive\\(\\s*" + target + "\\s*,\\s*true\\s*\\)"))
+			string target = "(?:[\\w.]*?\\.)?(\\w+)(?:\\s*\\[([^\\]]*)\\])?(?:\\.gameObject)?";
+			foreach (Match m in Regex.Matches(all, "SetActive\\s*\\(\\s*" + target + "\\s*,\\s*true\\s*\\)"))
 				Opened(m, false);
-			foreach (Match m in Regex.Matches(all, "(\\w+)(?:\\[([^\\]]*)\\])?(?:\\.gameObject)?\\.SetActive\\(\\s*true\\s*\\)"))
+			foreach (Match m in Regex.Matches(all, "(\\w+)(?:\\s*\\[([^\\]]*)\\])?(?:\\.gameObject)?\\.SetActive\\s*\\(\\s*true\\s*\\)"))
 				Opened(m, false);
-			foreach (Match m in Regex.Matches(all, "POPUP_\\w*OPEN\\(\\s*" + target + "\\s*[,)]"))
+			foreach (Match m in Regex.Matches(all, "POPUP_\\w*OPEN\\s*\\(\\s*" + target + "\\s*[,)]"))
 				Opened(m, true);
 		}
 		bool byPopupOpen;

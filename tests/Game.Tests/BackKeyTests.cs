@@ -35,6 +35,29 @@ public class BackKeyTests
 		}
 	}
 
+	// A returning player's start leaves the loading screen (ETC_GAMEOBJECT[2]), which holds the key
+	// while it shows, closed; another device (no save on it) shows the tutorial again, closed first.
+	[Fact]
+	public void TheBackKeyWorksForAReturningPlayerOnTheSameDeviceOrANewOne()
+	{
+		using (Play first = FieldTests.Field())
+		{
+			Fresh.Relaunch();
+			new Play(first.Server, first.UserId).Enter();
+			Play.Click(ButtonTag.HelpOpen);
+			Back();
+			Assert.Empty(GameManager.popupLIST);
+
+			Fresh.Launch();
+			new Play(first.Server, first.UserId).Enter();
+			Assert.True(Open("popup_tutorial(Clone)"));
+			Back();
+			Assert.Empty(GameManager.popupLIST);
+			Back();
+			Assert.True(Open("popup_appQuit(Clone)"));
+		}
+	}
+
 	[Fact]
 	public void TheBackKeyWaitsWhileANoticeShowsAndClosesAnOpenTabBeforeAskingToQuit()
 	{

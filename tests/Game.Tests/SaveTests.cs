@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Boomlagoon.JSON;
+using ScottGarland;
 using UnityEngine;
 using Xunit;
 
@@ -47,17 +48,22 @@ public class SaveTests
 			Play.Wait(1f);
 			Assert.Equal("7", Saved(3));
 			Assert.DoesNotContain(gm.ETC_GAMEOBJECT[2], GameManager.popupLIST);	// the loading screen closed after the sync
-			GameDatabase.GetInstance().DictionarySetData("userData0", 3, "8");
-			gm.SendMessage("OnApplicationQuit");
-			Assert.Equal("8", Saved(3));
+
+			TimeRewardTests.StartAgainAfter(first, 2.01);
+			Play.Click(ButtonTag.LongTimeReward);	// the offline gold, claimed just before the quit
+			BigInteger gold = TimeRewardTests.Gold();
+			Host.Quit();	// in the background first, as the start quits: the data goes to the server
+			Assert.Equal(gold.ToString(), Saved(5));
+			Assert.Equal(gold.ToString(), first.Server.PlayerOf(first.UserId).Member["data5"]);
 			Assert.NotEqual("", PlayerPrefs.GetString("LongTimeReward"));
 
 			Fresh.Relaunch();
 			new Play(first.Server, first.UserId).Enter();
-			Assert.Equal(7, Potions());	// the server's data goes over the device's
+			Assert.True(TimeRewardTests.Gold() >= gold);	// what was claimed before the quit, and the kills since
 
 			Fresh.Launch();	// another device: what the server kept
 			new Play(first.Server, first.UserId).Enter();
+			Assert.True(TimeRewardTests.Gold() >= gold);
 			Assert.Equal(7, Potions());
 		}
 	}

@@ -7,14 +7,14 @@ using Xunit;
 // timed gift's countdown and the review reward at 80 m.
 public class TimeRewardTests
 {
-	static BigInteger Gold() { return new BigInteger(Play.Data("userData0", 5)); }
+	internal static BigInteger Gold() { return new BigInteger(Play.Data("userData0", 5)); }
 	static int[] Items() { GameInfoValue i = GameDatabase.GetInstance().gInfoValue; return new[] { i.PotionAll(), i.StonAll(), i.DiamondAll() }; }
 	static bool Open(string popup) { return GameManager.popupLIST.Exists(p => p.name == popup + "(Clone)"); }
 
-	// The player quits, and the next start is `hours` later.
-	static GameManager StartAgainAfter(Play first, double hours)
+	// The player quits (as the start quits), and the next start is `hours` later.
+	internal static GameManager StartAgainAfter(Play first, double hours)
 	{
-		GameManager.gm.SendMessage("OnApplicationQuit");
+		Host.Quit();
 		long quit = long.Parse(PlayerPrefs.GetString("LongTimeReward"));
 		PlayerPrefs.SetString("LongTimeReward", (quit - (long)(hours * 3600)).ToString());
 		Fresh.Relaunch();
