@@ -137,12 +137,17 @@ public static class Scenes
 							if (carries.FieldType == tag.GetType())
 								carries.SetValue(v, tag);
 				}
-		// Floor i's button selects floor i (CityButtonMng.cs:150, CityFloorSelect(city_idx)).
+		// Floor i's button selects floor i (CityButtonMng.cs:150, CityFloorSelect(city_idx)); its
+		// production's icon, shown once it is ready (CityState.cs:211), collects floor i's (:159-190).
 		CityManager city = c as CityManager;
 		for (int i = 0; city != null && i < city.city_bMng.Length; i++)
 		{
 			city.city_bMng[i].city_bt = CityButtonTag.CityIdx;
 			city.city_bMng[i].city_idx = i;
+			GameObject icon = city.city_bMng[i].GetComponent<CityState>().fp_reward_obj;
+			CityButtonMng get = icon.GetComponent<CityButtonMng>() ?? icon.AddComponent<CityButtonMng>();
+			get.city_bt = CityButtonTag.CityFreeItemGet;
+			get.city_idx = i;
 		}
 		// The aura panel's cells (MakingSelectInit.cs:119-126): a copy of ms_prefab, which carries
 		// MakingSelectInfo (:151), for each child of slot_bg_pnt, one a record MakingListStart checks (:172).
@@ -443,6 +448,9 @@ public static class Scenes
 			string[] costumePos = { "c_head_pos", "c_armor_pos", "c_gloves_pos", "c_shoes_pos" };
 			arrayLengths["costButton"] = costumePos.Length;
 			arrayLengths["nameColor"] = 6;
+			// The jewels' effect colours, one a kind (GameManager.11.cs:1053, the tables jewelry_<kind>).
+			for (int k = 0; Rows("jewelry_" + k) > 0; k++)
+				arrayLengths["main_eff_jry_color"] = k + 1;
 			for (int t = 0; t < costumePos.Length; t++)
 				arrayLengths[costumePos[t]] = CostumeData.CosutmeListCnt(t);
 			for (int c = 1; Rows("story_" + c) > 0; c++)
@@ -621,6 +629,18 @@ public static class Scenes
 			box.enabled = false;
 			typeof(Synopsis).GetField("Box_btn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(synopsis, box);
 			Fill(synopsis, 1);
+		}
+		// The treasure drop (GameManager.5.cs:735) carries its flights, one a count (RewardPSG's
+		// startNumber: 0 potions, 1 stones, 2 gold); the gold one's end hides the drop (rootTrn).
+		Transform drop = GameDatabase.LoadResourcesPrefab("object_drop_psg").transform;
+		for (int i = drop.GetComponentsInChildren<RewardPSG>(true).Length; i < 3; i++)
+		{
+			GameObject go = new GameObject("RewardPSG" + i);
+			go.transform.SetParent(drop, false);
+			RewardPSG flight = go.AddComponent<RewardPSG>();
+			typeof(RewardPSG).GetField("startNumber", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(flight, i);
+			typeof(RewardPSG).GetField("rootTrn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(flight, i == 2 ? drop : null);
+			Fill(flight, 1);
 		}
 	}
 

@@ -29,7 +29,7 @@ public class CityTests
 
 	// A new player owns floor 1; a first building costs 100 potions and 50 stones and is built in
 	// the server's construction time. Building 5 then produces a free expendable (userData21 4) in
-	// its time (city_ability_4, minutes); a collection pays it and the next runs as long.
+	// its time (city_ability_4, minutes); its icon then shows, and a click on it pays it and the next runs as long.
 	[Fact]
 	public void ABuildingOnTheFirstFloorCostsPotionsAndStonesAndItsProductionIsCollected()
 	{
@@ -55,10 +55,13 @@ public class CityTests
 			Assert.InRange(floor.mFreeProducedTime, production - 1, production + GameServer.Server.BuildSeconds);
 			Assert.False(floor.fp_reward_obj.activeSelf);
 
-			City(CityButtonTag.CityFreeItemGet, 1);
+			Play.Wait(floor.mFreeProducedTime + 1);
+			Assert.True(floor.fp_reward_obj.activeSelf);
+			long now = NetworkManager.Instance.mSvTime;
+			Play.Click(floor.fp_reward_obj);
 			Assert.Equal("1", Play.Data("userData21", 4));
-			Assert.Equal((NetworkManager.Instance.mSvTime + production).ToString(), Kept.Row(play, "city", "c_idx", "1")["c_time"]);
-			Assert.Equal(production, floor.mFreeProducedTime);
+			Assert.InRange(long.Parse(Kept.Row(play, "city", "c_idx", "1")["c_time"]), now + production, now + production + 1);
+			Assert.InRange(floor.mFreeProducedTime, production - 1, production);
 			Assert.False(floor.fp_reward_obj.activeSelf);
 		}
 	}

@@ -31,7 +31,7 @@ public class JewelTests
 
 	// An offer of the shop (jry_buy_price by level) is bought for diamonds after its notice; the
 	// jewel goes to the inventory and the server. A socket of the sword opens for diamonds
-	// (jry_slot_price), the jewel is set into it and taken off again.
+	// (jry_slot_price), the jewel is set into it (the main view shows its effect) and taken off again.
 	[Fact]
 	public void AJewelIsBoughtSetIntoAnOpenedSocketAndTakenOff()
 	{
@@ -61,6 +61,7 @@ public class JewelTests
 			Jewel(JewelryButtonTag.JewelrySelect);
 			Jewel(JewelryButtonTag.SwordJewelryWearing);
 			Socket1(sword, "2", "1");
+			Assert.True(Play.Field<ParticleAnimator[]>(GameManager.gm, "main_eff_sword_jry_list")[0].gameObject.activeSelf);
 			Assert.Equal("0", Count(2, 0));
 			Assert.Equal("2", Kept.Row(play, "nsword", "ss_level", sword.ToString())["ss_slot1"]);
 

@@ -99,6 +99,16 @@ public class RewardTests
 			Play.Wait(0.5f);
 			Assert.Equal(gold + bonus * int.Parse(DataTests.Table("treasure_gold")[grade]), Gold());
 			Assert.False(gm.treasure_popup1[0].activeSelf);
+
+			// A payout shows one of three drops, which its gold flight hides again (RewardPSG): boxes go on paying.
+			for (int i = 0; i < 2; i++)
+			{
+				gold = Gold();
+				NGUITools.SetActive(field, true);
+				Play.Click(field);
+				Play.Click(ButtonTag.CloseOkOneButton, getObject: gm.treasure_popup1[0]);
+				Assert.Equal(gold + bonus * int.Parse(DataTests.Table("treasure_gold")[0]), Gold());
+			}
 		}
 	}
 }
