@@ -55,7 +55,9 @@ public class CityTests
 			Assert.InRange(floor.mFreeProducedTime, production - 1, production + GameServer.Server.BuildSeconds);
 			Assert.False(floor.fp_reward_obj.activeSelf);
 
+			EngineLoop.FrameTime = 1f;	// the hour in frames of a second
 			Play.Wait(floor.mFreeProducedTime + 1);
+			EngineLoop.FrameTime = 1f / 60f;
 			Assert.True(floor.fp_reward_obj.activeSelf);
 			long now = NetworkManager.Instance.mSvTime;
 			Play.Click(floor.fp_reward_obj);
