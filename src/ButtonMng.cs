@@ -628,6 +628,9 @@ public class ButtonMng : MonoBehaviour {
 		case ButtonTag.Optimization:
 			gm.Optimization();
 			break;
+		case ButtonTag.OptionMeterStoryChoiceViewOpen:
+			gm.MeterStoryOpen(0, true);
+			break;
 		case ButtonTag.OptionMeterStoryChoiceView:
 			gm.OptionMeterStoryChoiceView(n);
 			break;

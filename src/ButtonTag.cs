@@ -147,6 +147,8 @@ public enum ButtonTag
 	DayQuest_Complete,
 	// A collection row (IllustrationInit): opens entry etcNumber's popup.
 	IllustTapOpen,
+	// The options' story list (GameManager.MeterStoryOpen): its rows replay a chapter (OptionMeterStoryChoiceView).
+	OptionMeterStoryChoiceViewOpen,
 }
 
 public enum CityButtonTag

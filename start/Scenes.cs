@@ -389,7 +389,7 @@ public static class Scenes
 		{
 			opened = new Dictionary<string, bool>();
 			string all = AllSources();
-			string target = "(?:[\\w.]*?\\.)?(\\w+)(?:\\s*\\[([^\\]]*)\\])?(?:\\.gameObject)?";
+			string target = "(?:[\\w.]*?\\.)?(?!gameObject\\b)(\\w+)(?:\\s*\\[([^\\]]*)\\])?(?:\\.gameObject)?";
 			foreach (Match m in Regex.Matches(all, "SetActive\\s*\\(\\s*" + target + "\\s*,\\s*true\\s*\\)"))
 				Opened(m, false);
 			foreach (Match m in Regex.Matches(all, "(\\w+)(?:\\s*\\[([^\\]]*)\\])?(?:\\.gameObject)?\\.SetActive\\s*\\(\\s*true\\s*\\)"))
@@ -641,6 +641,19 @@ public static class Scenes
 			typeof(RewardPSG).GetField("startNumber", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(flight, i);
 			typeof(RewardPSG).GetField("rootTrn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(flight, i == 2 ? drop : null);
 			Fill(flight, 1);
+		}
+		// The options' story list (GameManager.9.cs:842) holds a row a chapter, whose button replays
+		// it by the distance it opens at (OptionMeterStoryChoiceView, StoryToonData.StoryMeterCheck).
+		Transform chapters = GameDatabase.LoadResourcesPrefab("popup_story_choice_view").transform;
+		int[] meters = StoryToonData.GetInstance().StoryMeterCheck;
+		for (int i = chapters.GetComponentsInChildren<ButtonMng>(true).Length; i < meters.Length; i++)
+		{
+			GameObject go = new GameObject("chapter" + (i + 1));
+			go.transform.SetParent(chapters, false);
+			ButtonMng row = go.AddComponent<ButtonMng>();
+			row.bt = ButtonTag.OptionMeterStoryChoiceView;
+			row.etcNumber = meters[i];
+			Fill(row, 1);
 		}
 	}
 

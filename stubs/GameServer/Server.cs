@@ -393,8 +393,13 @@ namespace GameServer
 					r["result"] = -200;
 					break;
 				case "sword:ItemChooseList":
-					// One offer of each of the five jewels at level 1, changing on the hour.
-					JsonObject offer = new JsonObject { ["ic_change_time"] = (now - now % 3600 + 3600).ToString() };
+					// One offer of each of the five jewels at level 1. The change time is kept: type 2
+					// (the paid refresh) starts a new hour now, type 1 (sign-in, free change, the
+					// timer's end) answers the kept one until it has passed.
+					Dictionary<string, string> list = p.Obj("item_choose_list");
+					if (q.GetValueOrDefault("type") == "2" || long.Parse(list.GetValueOrDefault("ic_change_time", "0")) <= now)
+						list["ic_change_time"] = (now + 3600).ToString();
+					JsonObject offer = new JsonObject { ["ic_change_time"] = list["ic_change_time"] };
 					for (int i = 1; i <= 5; i++)
 					{
 						offer["ic_idx" + i] = (i - 1).ToString();

@@ -30,8 +30,9 @@ public class JewelTests
 	}
 
 	// An offer of the shop (jry_buy_price by level) is bought for diamonds after its notice; the
-	// jewel goes to the inventory and the server. A socket of the sword opens for diamonds
-	// (jry_slot_price), the jewel is set into it (the main view shows its effect) and taken off again.
+	// jewel goes to the inventory and the server, and the offer is back after the paid refresh. A
+	// socket of the sword opens for diamonds (jry_slot_price), the jewel is set into it (the main
+	// view shows its effect) and taken off again.
 	[Fact]
 	public void AJewelIsBoughtSetIntoAnOpenedSocketAndTakenOff()
 	{
@@ -39,7 +40,7 @@ public class JewelTests
 		{
 			Play.ClosePopups();
 			GameInfoValue info = GameDatabase.GetInstance().gInfoValue;
-			info.PSD_Save(0, 0, 1000, 0, false);
+			info.PSD_Save(0, 150, 1000, 0, false);
 			Play.Click(ButtonTag.JewelryTapOpen);
 			Jewel(JewelryButtonTag.JewelryTapPurchase);
 			Row(GameManager.jryPurchaseInit, 2, 0);
@@ -48,6 +49,12 @@ public class JewelTests
 			int dia = 1000 - int.Parse(info.JewelryBuyCount(0));
 			Assert.Equal(dia, info.DiamondAll());
 			Assert.Equal("1", Count(2, 0));
+			Boomlagoon.JSON.JSONObject offer = info.JewelryBuyData["Jewelry_Data"].Obj["JewelryBuy"].Obj["jewelryBuyList2"].Obj;
+			Assert.Equal(-1, offer["j_idx"].Number);
+			Jewel(JewelryButtonTag.JewelryStonRefresh);	// a new list for 100 stones, after its notice
+			Play.Click(GameManager.notic_ok_button.gameObject);
+			Assert.Equal(50, info.StonAll());
+			Assert.Equal(2, offer["j_idx"].Number);
 
 			int sword = GameManager.Jry_Sword_Init.SelectSwordNumber;
 			Jewel(JewelryButtonTag.JewelryAddHoleDia);

@@ -14,6 +14,8 @@ public class StartTests
 			Assert.Equal("Tester", LoginData.getInstance().mNickname);
 			Assert.Equal("Tester", play.Server.PlayerOf(NetworkManager.Instance.UserId()).Member["mi_name"]);
 			Assert.Equal("1", Play.Data("userData0", 0));
+			Assert.Null(GameObject.Find("mailReward"));	// popups the code opens start closed
+			Assert.Null(GameObject.Find("illsu_tap"));
 		}
 	}
 
@@ -27,6 +29,9 @@ public class StartTests
 
 			Fresh.Launch();
 			Play again = new Play(first.Server, first.UserId);
+			Scenes.Hook();
+			EngineLoop.StartScene("Intro");
+			Assert.Null(GameObject.Find("pop_signUp"));	// not asked to sign up again
 			again.Enter();
 			Assert.Equal("Tester", LoginData.getInstance().mNickname);
 			Assert.Equal("7", GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[2].Obj["i_cnt"].Str);

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 25, the story: the synopsis a new player taps through, the comic chapter that opens at its
-// distance (kept as seen when closed), and its replay from the options.
+// distance (kept as seen when closed), and its replay from the options' chapter list.
 public class StoryTests
 {
 	const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
@@ -53,10 +53,12 @@ public class StoryTests
 		{
 			Play.ClosePopups();
 			PlayerPrefs.SetInt("storyOpenChapter", 1);
-			Play.Click(ButtonTag.OptionMeterStoryChoiceView, 500);
-			Assert.Empty(GameManager.popupLIST);
+			Play.Click(ButtonTag.OptionMeterStoryChoiceViewOpen);
+			GameObject list = GameObject.Find("popup_story_choice_view(Clone)");
+			Play.Click(list.transform.Find("chapter2").gameObject);	// 500 m, not seen yet
+			Assert.Equal(new[] { list }, GameManager.popupLIST);
 
-			Play.Click(ButtonTag.OptionMeterStoryChoiceView, 200);
+			Play.Click(list.transform.Find("chapter1").gameObject);
 			StoryToonMng story = Story();
 			Assert.True(story.OptionOpen);
 			Assert.Equal("Story replay", Text(story, "text1"));
