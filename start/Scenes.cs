@@ -194,7 +194,8 @@ public static class Scenes
 
 	// A reference the code points at its owner at run time (aInfo[i].owner = this, on a field of
 	// the owner's, an array, List or Dictionary of them) is left empty: the owner sets it, a blank
-	// there would be a stray second owner.
+	// there would be a stray second owner. So is one it takes from a copy it makes
+	// (illust_init = t.GetComponentInChildren<IllustrationInit>(), GameManager.14.cs:590).
 	static bool SetToOwner(FieldInfo f)
 	{
 		if (ownerLinks == null)
@@ -212,6 +213,12 @@ public static class Scenes
 					FieldInfo link = t == null ? null : t.GetField(m.Groups[2].Value, b);
 					if (link != null)
 						ownerLinks.Add(link.DeclaringType.FullName + "." + link.Name);
+				}
+				foreach (Match m in Regex.Matches(s.Value, "(?<![\\w.])(\\w+)\\s*=\\s*\\w+\\.GetComponentInChildren<\\w+>\\(\\)\\s*;"))
+				{
+					FieldInfo taken = owner == null ? null : owner.GetField(m.Groups[1].Value, b);
+					if (taken != null)
+						ownerLinks.Add(taken.DeclaringType.FullName + "." + taken.Name);
 				}
 			}
 		}

@@ -54,6 +54,26 @@ public class FieldTests
 		}
 	}
 
+	// At 10 m the first tab unlocks (GameManager.unLockMeter): the notice, made then, shows that tab.
+	[Fact]
+	public void TheFirstTabUnlockNoticeShowsTheTabThatOpened()
+	{
+		using (Play play = Field())
+		{
+			SwordLevel(70);
+			for (int i = 0; i < 30 && NetworkManager.Instance.mi_meter < 10; i++)
+			{
+				Play.Click(ButtonTag.ScreenAttack);
+				Play.Wait(1f);
+			}
+			TapUnLockNotice notice = Play.Field<TapUnLockNotice>(GameManager.gm, "tapUnLockNoti");
+			Assert.Contains(notice.gameObject, GameManager.popupLIST);
+			Transform[] parts = notice.GetComponentsInChildren<Transform>();
+			Assert.Contains(parts, t => t.name == "tap0");
+			Assert.DoesNotContain(parts, t => t.name == "tap1");
+		}
+	}
+
 	[Fact]
 	public void TheAutoAttackStrikesTheFrontMonsterOnItsOwn()
 	{

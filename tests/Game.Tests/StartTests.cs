@@ -16,6 +16,7 @@ public class StartTests
 			Assert.Equal("1", Play.Data("userData0", 0));
 			Assert.Null(GameObject.Find("mailReward"));	// popups the code opens start closed
 			Assert.Null(GameObject.Find("illsu_tap"));
+			Assert.Null(Object.FindObjectOfType<IllustrationInit>());	// the collection's rows come with its tab
 		}
 	}
 
