@@ -152,11 +152,11 @@ public class CityAbility
         {
             switch (next_cLevel)
             {
-                case 4:
+                case 7:
                     // Only the stage boundaries cost diamonds; a 10-level building charges them at
-                    // next levels 4 and 8.
+                    // next levels 7 and 10.
                     return int.Parse(GameDatabase.DecodeShakeString("wATM"));
-                case 8:
+                case 10:
                     return int.Parse(GameDatabase.DecodeShakeString("wAjM"));
             }
         }
