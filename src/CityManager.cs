@@ -1389,9 +1389,9 @@ public class CityManager : MonoBehaviour
         int[] array = new int[2];
         for (int i = 0; i < cLevel; i++)
         {
-            // Every pass reads the price of cLevel - 1, not of i, so the refund is cLevel times
-            // the last upgrade price; a -1 entry means that currency is not used and is skipped.
-            int[] array2 = CityAbility.getInstance().CityUpgradePrice(cCity, cLevel - 1);
+            // Each pass adds the upgrade price of level i; a -1 entry means that currency is not
+            // used and is skipped.
+            int[] array2 = CityAbility.getInstance().CityUpgradePrice(cCity, i);
             if (array2[0] != -1)
             {
                 array[0] += array2[0];
