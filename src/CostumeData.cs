@@ -336,7 +336,7 @@ public static class CostumeData
                             rAbilityValue[a - 1] = JAry_Costume[i].Obj[key].Str;
                         }
                     }
-                    break;
+                    return rAbilityValue;
                 }
             }
         }
