@@ -73,8 +73,8 @@ public class EverlastingStatsInit : MonoBehaviour {
     }
 
     /// <summary>
-    /// The first enable only sets init. Later enables rebuild the list and refresh every row. Init
-    /// also sets init, so if called first, the first enable rebuilds too.
+    /// The first enable only takes the panel and sets init. Later enables rebuild the list and
+    /// refresh every row. Init also sets init, so if called first, the first enable rebuilds too.
     /// </summary>
     void OnEnable()
     {
@@ -86,6 +86,7 @@ public class EverlastingStatsInit : MonoBehaviour {
             EquipTapEverlastingRefresh();
         }
         else {
+            uPnel = GetComponent<UIPanel>();
             init = true;
         }
     }
