@@ -376,15 +376,11 @@ public partial class GameManager : MonoBehaviour
 			int rand = UnityEngine.Random.Range(0, list.Count);
 			int num = list[rand];
 
-			for (int i = 0; i < tempNowFourMonster.Count; i++)
+			if (!tempNowFourMonster.Contains(num))
 			{
-				if (tempNowFourMonster[i] != num)
+				if (noNum != num)
 				{
-					if (noNum != num)
-					{
-						result = num;
-						break;
-					}
+					result = num;
 				}
 			}
 			list.RemoveAt(rand);
