@@ -1105,7 +1105,7 @@ public partial class GameManager : MonoBehaviour {
                 }
                 break;
         }
-        return addAll;
+        return addAll + addPoint;
     }
 
 
