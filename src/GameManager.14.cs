@@ -137,6 +137,10 @@ public partial class GameManager : MonoBehaviour {
 			// the label still shows the full number.
 			BigInteger nowV = (BigInteger)nHp / 1000000000;
 			BigInteger dmaxV = dHp / 1000000000;
+			while (nowV >= long.MaxValue || dmaxV >= long.MaxValue) {
+				nowV = nowV / 1000000000;
+				dmaxV = dmaxV / 1000000000;
+			}
 
 			double after = long.Parse(nowV.ToString()) * 0.1f;
 			// If the maximum health drops below 1,000,000,000 after the division, dmc is 0 and the
