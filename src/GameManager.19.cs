@@ -288,13 +288,16 @@ public partial class GameManager : MonoBehaviour {
 		NetworkManager.Instance.mi_jry_box--;
 		NetworkManager.Instance.UserInfoSender();
 		// Keys 0..Count-1 of the shared dictionary are overwritten in place. Keys past jOpen.Count
-		// from an earlier, larger open are left in, and the display loop shows them too.
+		// from an earlier, larger open are removed, so the display loop shows only this open.
 		for(int n=0; n<jOpen.Count; n++){
 			if(!NetworkManager.Instance.returnNewJewelry().ContainsKey(n)){
 				NetworkManager.Instance.returnNewJewelry().Add(n, jOpen[n]);
 			} else {
 				NetworkManager.Instance.returnNewJewelry()[n] = jOpen[n];
 			}
+		}
+		for(int m=jOpen.Count; NetworkManager.Instance.returnNewJewelry().ContainsKey(m); m++){
+			NetworkManager.Instance.returnNewJewelry().Remove(m);
 		}
 		StartCoroutine(JryBoxOpenResult(NetworkManager.Instance.returnNewJewelry()));
 	}
