@@ -811,8 +811,8 @@ public partial class GameManager : MonoBehaviour {
 			// Each bonus is taken from the running total, so they compound. For example, 100
 			// doubles to 200; a crit damage of 0.5 makes it 300; a jewel value of 0.5 then makes
 			// it 450.
-			damage += BigIntBigDamage(damage, IntFloat(GameDatabase.GetInstance().gInfoValue.mCriticalDmg));
-			damage += BigIntBigDamage(damage, IntFloat(GameDatabase.GetInstance().gInfoValue.Jewelry4_Ability()));
+			damage = BigIntBigDamage(damage, IntFloat(GameDatabase.GetInstance().gInfoValue.mCriticalDmg));
+			damage = BigIntBigDamage(damage, IntFloat(GameDatabase.GetInstance().gInfoValue.Jewelry4_Ability()));
 			jock = true;
 
 			if (GameDatabase.GetInstance().gInfoValue.Option_Sound == 0) {

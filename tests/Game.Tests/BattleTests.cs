@@ -96,6 +96,20 @@ public class BattleTests
 		}
 	}
 
+	// A critical hit (mCritical, a percent chance) doubles the tap, then adds its damage share
+	// (mCriticalDmg) once: 0.5 gives 2.5 to 3 times a plain tap.
+	[Fact]
+	public void ACriticalHitDoublesTheTapAndAddsItsDamageShareOnce()
+	{
+		using (Play play = FieldTests.Field())
+		{
+			long min = Info.GetSwordMinDmg(0), max = Info.GetSwordMaxDmg(0);
+			Info.mCritical = 100f;
+			Info.mCriticalDmg = 0.5f;
+			Assert.InRange(Tap(), 2 * min, 3 * max);
+		}
+	}
+
 	// X2 takes 2 potions, X5 5, the speed buff 1; X2 multiplies by 4 from power level 100.
 	[Fact]
 	public void ABuffNeedsItsPotionsAndTheX2MultipliesBy4FromPowerLevel100()
