@@ -162,6 +162,7 @@ public class MakingHihgStonInit : MonoBehaviour {
 		}
 		GameManager.gm.MoneyViewRefresh("ston", false);
 		BasicStonRef();
+		MakingHighResultStonRef();
 			AncientRef();
 		ListSetData();
 

@@ -80,6 +80,7 @@ public class CraftingTests
 			Play.Click(ButtonTag.MakingTap);	// the rows drawn again for the coin
 			Play.Click(make.gameObject);
 			Assert.Equal(new[] { "0", "100", "0" }, new[] { Play.Data("userData0", 4), Play.Data("userData0", 26), Play.Data("userData0", 36) });
+			Assert.Equal("x100", Play.Field<UILabel>(GameManager.making_popup.mhs_init, "HighSton_AllCnt").text);
 		}
 	}
 
