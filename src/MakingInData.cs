@@ -371,9 +371,9 @@ public class MakingInData : MonoBehaviour {
 			int resultValue = 0;
 			resultValue = nowDicValue - consumCnt;
 			
-			// The server is updated only when the result is positive, but the local value is
-			// always stored, even if it is zero or negative.
-			if(resultValue > 0) {
+			// The server is updated when the result is zero or more, but the local value is
+			// always stored, even if it is negative.
+			if(resultValue >= 0) {
 				NetworkManager.Instance.FieldItemUpdateSender(dicKey, resultValue);
 			}
 			GameDatabase.GetInstance().DictionarySetData("userData13", dicKey , resultValue.ToString());
@@ -399,9 +399,10 @@ public class MakingInData : MonoBehaviour {
 		if(auradataSerkey == -1)
 			return;
 		
-		// Only keys 1..3 have a lower record at key-1. Its field [0] is set from field [2] of the
-		// record just saved, so MakingSuccessItemIn must run first to fill dataArr_set.
-		if(auradataSerkey >0 && auradataSerkey < 4) {
+		// Only keys that do not start a group have a lower record at key-1. Its field [0] is set
+		// from field [2] of the record just saved, so MakingSuccessItemIn must run first to fill
+		// dataArr_set.
+		if(auradataSerkey >0 && !MakingBasicRating(auradataSerkey)) {
 			data_get = GameDatabase.GetInstance().LoadMakingDicData((int)auradataSerkey-1);
 			dataArr_get = GameDatabase.GetInstance().MakingStringChangeArray(data_get);
 			dataArr_get[0] = dataArr_set[2];//이전의 상위 오라 k1로 클리어
@@ -410,9 +411,9 @@ public class MakingInData : MonoBehaviour {
 			string savedData = GameDatabase.GetInstance().LoadMakingDicData((int)auradataSerkey-1);
 			NetworkManager.Instance.AuroraInsertSender((int)auradataSerkey-1, savedData, 2);
 			
-			auradataSerkey = -1;
-			
 			OoraCountZeroCheck(auradataSerkey);
+			
+			auradataSerkey = -1;
 			
 		} else {
 			return;
