@@ -85,14 +85,13 @@ public class MakingInit : MonoBehaviour {
   {
     if(arrMaking.Count > 0)
     {
-      // Assumes arrMaking[0..3] were bound. Indices 0..3 are design keys, so those entries can
-      // still be null after owned designs are moved to the front.
+      // Walks the first four bound rows and looks each one up in arrMaking by its design key.
       for(int i = 0; i < 4; i++)
       {
-        if(making_sm.idx == i)
-          arrMaking[i].item_bg[0].spriteName = "POP-up-copy_45";
+        if(making_sm.idx == arrNum[i])
+          arrMaking[arrNum[i]].item_bg[0].spriteName = "POP-up-copy_45";
         else
-          arrMaking[i].item_bg[0].spriteName = "POP-up-copy_34";
+          arrMaking[arrNum[i]].item_bg[0].spriteName = "POP-up-copy_34";
       }
     }
   }
