@@ -740,7 +740,14 @@ public partial class NetworkManager : MonoBehaviour {
         q_isreward = isreward;
         q_qLevel = qLevel;
 
-        NetworkBase network = NetworkBase.create(QuestInsertRecv, this);
+        NetworkBase network = NetworkBase.create((JSONObject res) =>
+        {
+            q_qIdx = qIdx;
+            q_qVal = qVal;
+            q_isreward = isreward;
+            q_qLevel = qLevel;
+            QuestInsertRecv(res);
+        }, this);
         JSONObject obj = new JSONObject();
         obj.Add("CMDG", "quest");
         obj.Add("CMD", "QuestInsert");
@@ -765,8 +772,8 @@ public partial class NetworkManager : MonoBehaviour {
         {
             if (return_value == 0)
             {
-                // A result of 0 falls back to an update with the q_ fields, not with this
-                // response's data. Every QuestInsertSender call overwrites those fields, and they
+                // A result of 0 falls back to an update with the q_ fields, which the sender's
+                // callback has just set to this request's values, and they
                 // are cleared after the resend. RecvCnt runs on both branches, so the failed
                 // insert is still counted off; the fallback update adds its own InsertCount and
                 // RecvCnt pair.
