@@ -682,7 +682,7 @@ public partial class NetworkManager : MonoBehaviour {
               for (int m = 0; m < getDayItemObj_Count; m++) {
                 int checkidx = (int)GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[m].Obj["i_idx"].Number;
                 if (checkidx == rlIdx) {
-                  GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[rlIdx].Obj["i_cnt"] = rlNum;
+                  GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[m].Obj["i_cnt"] = rlNum;
                 }
               }
             }
