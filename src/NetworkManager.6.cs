@@ -154,7 +154,7 @@ public partial class NetworkManager : MonoBehaviour {
 
     /// <summary>
     /// new_jrySwordInsert counts outstanding sword updates. The costume list is requested only once
-    /// the count drops to zero or below. A failed result leaves the count unchanged.
+    /// the count drops to zero or below. A failed result also lowers the count.
     /// </summary>
     public void NewJewelrySwordUpdateRecv(JSONObject obj)
     {
@@ -172,6 +172,12 @@ public partial class NetworkManager : MonoBehaviour {
         }
         else
         {
+            new_jrySwordInsert--;
+
+            if (new_jrySwordInsert <= 0)
+            {
+                CostumeListSender();
+            }
         }
     }
     #endregion
@@ -535,12 +541,13 @@ public partial class NetworkManager : MonoBehaviour {
                         }
                     }
                 }
-                // RecvCnt is called only on success. A failed reply leaves InsertCount raised.
+                // RecvCnt is also called for a failed reply, so InsertCount is lowered either way.
                 RecvCnt(MethodBase.GetCurrentMethod().Name);
             }
         }
         else
         {
+            RecvCnt(MethodBase.GetCurrentMethod().Name);
         }
     }
     #endregion
@@ -633,6 +640,7 @@ public partial class NetworkManager : MonoBehaviour {
         }
         else
         {
+            RecvCnt(MethodBase.GetCurrentMethod().Name);
         }
     }
     #endregion
