@@ -704,7 +704,7 @@ public partial class NetworkManager : MonoBehaviour {
     {
 
         // Only one insert may be in flight. The flag is cleared when the follow-up CityListRecv
-        // runs in Game, or directly in CityInsertRecv in Intro.
+        // runs in Game, or directly in CityInsertRecv in Intro or on a failed reply.
         if (CitySenderState)
         {
             return;
@@ -763,7 +763,7 @@ public partial class NetworkManager : MonoBehaviour {
         }
         else
         {
-
+            CitySenderState = false;
             GameDatabase.GetInstance().gInfoValue.PSD_Fail();
         }
     }
@@ -1168,7 +1168,7 @@ public partial class NetworkManager : MonoBehaviour {
         }
 
         // Each dungeon-entry request adds one to the count. Member data is reloaded only after the
-        // last reply succeeds. A failed reply never lowers the count.
+        // last reply succeeds. A failed reply lowers the count as well.
         c2DeleteRecvCnt++;
 
         NetworkBase nb = NetworkBase.create(City2DeleteDgInCountCounsumRecv, this);
@@ -1198,6 +1198,7 @@ public partial class NetworkManager : MonoBehaviour {
         }
         else
         {
+            c2DeleteRecvCnt--;
             GameManager.gm.LoadingClose();
         }
     }
