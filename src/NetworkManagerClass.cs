@@ -1005,8 +1005,8 @@ public partial class NetworkManager : MonoBehaviour
 			
 			mi_jry_box = int.Parse(obj["memberData"].Obj["mi_box_num"].Str);
 			mi_dia_box = int.Parse(obj["memberData"].Obj["mi_dia_box"].Str);
-			mi_mat_box_c = int.Parse(obj["memberData"].Obj["mi_mat_box_a"].Str);
-			mi_mat_box_b = int.Parse(obj["memberData"].Obj["mi_mat_box_a"].Str);
+			mi_mat_box_c = int.Parse(obj["memberData"].Obj["mi_mat_box_c"].Str);
+			mi_mat_box_b = int.Parse(obj["memberData"].Obj["mi_mat_box_b"].Str);
 			mi_mat_box_a = int.Parse(obj["memberData"].Obj["mi_mat_box_a"].Str);
 			mi_mat_box_s = int.Parse(obj["memberData"].Obj["mi_mat_box_s"].Str);
 			mi_mat_box_ss = int.Parse(obj["memberData"].Obj["mi_mat_box_ss"].Str);

@@ -48,6 +48,22 @@ public class MailTests
 		}
 	}
 
+	// Material boxes are kept by grade: the next start on another device reads each grade back.
+	[Fact]
+	public void ClaimedMaterialBoxesAreKeptByGradeOnAnotherDevice()
+	{
+		using (Play play = Play.NewPlayer())
+		{
+			Mail(play, "7", "mbox_0,mbox_1,mbox_2", "3,2,1");
+			Play.Click(ButtonTag.MailTapOpen);
+			Claim(Rows()[0]);
+			Fresh.Launch();
+			new Play(play.Server, play.UserId).Enter();
+			NetworkManager n = NetworkManager.Instance;
+			Assert.Equal(new[] { 3, 2, 1 }, new[] { n.mi_mat_box_c, n.mi_mat_box_b, n.mi_mat_box_a });
+		}
+	}
+
 	// A mail the server no longer holds is answered -1: nothing is given and it stays. A jewel that
 	// finds no free stack (jry_invenLv * 7) stops the claim before it is sent (notice 133).
 	[Fact]
