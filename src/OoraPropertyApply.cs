@@ -124,8 +124,11 @@ public class OoraPropertyApply : MonoBehaviour, System.IComparable<OoraPropertyA
 			yield return new WaitForSeconds(0.1f);
 
 			BigInteger _criDmg = AttackDps.DpsAuroraDamage();
-			GameManager.gm.now_MonsterObjMng.enemy_hp -= _criDmg;
-			GameManager.gm.SetMonsterHp(GameManager.gm.now_MonsterObjMng.enemy_hp, GameManager.gm.now_MonsterObjMng.defalt_hp);
+			if(GameManager.gm.now_MonsterObjMng != null)
+			{
+				GameManager.gm.now_MonsterObjMng.enemy_hp -= _criDmg;
+				GameManager.gm.SetMonsterHp(GameManager.gm.now_MonsterObjMng.enemy_hp, GameManager.gm.now_MonsterObjMng.defalt_hp);
+			}
 			if(GameManager.gm.ETC_GAMEOBJECT[25].activeSelf)
 			{
 
