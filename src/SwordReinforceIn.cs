@@ -352,14 +352,16 @@ public class SwordReinforceIn : MonoBehaviour {
 			}
 		}
 		else if (mStonOnOff == 2) { // 2차
-			// Mode 2 checks the slot 26 count against both costs, so the normal-stone fallback
-			// here uses the high-stone count, not slot 4.
+			// Mode 2 checks the slot 26 count against the high-stone cost; the normal-stone
+			// fallback checks slot 4 and saves the mode it settles on.
 			mMoney = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 26));
 			if (mMoney < PotionStonValue[2]) {
+				mMoney = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 4));
 				if (mMoney < PotionStonValue[1]) {
 					mStonOnOff = 0;
 				}else{
 					mStonOnOff = 1;
+					GameDatabase.GetInstance().DictionarySetData("userData0", 6, 1.ToString());
 				}
 			}else{
 				mStonOnOff = 2;
