@@ -36,6 +36,9 @@ public class GPGSMng : Singleton<GPGSMng>
 
 	void Awake()
 	{
+		// The tables and saves write decimals with '.', so numbers are read the same on a device whose
+		// language writes them with ','.
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		GoogleCloudMessagingManager.registrationSucceededEvent += PushRegistered;
 	}
 
