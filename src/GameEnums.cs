@@ -1,17 +1,17 @@
 // Indexes and numbers the code casts to int. Where other code reads the same thing with a plain
 // number, the value is that number; the rest follow their declaration order.
 
-// Slots of "userData0" (its plain-number readers are in GameManager.7, .8, .15, .17 and others).
+// Slots of "userData0" (its plain-number readers are in GameManager.PetsAndAutoAttack, .Attack, .Rebirth, .Purchases and others).
 public enum ENUM_DATA_USERDATA0
 {
 	SwordLevel = 0,
 	RebPoint = 1,			// relic shop currency, RebirthInfo/RelicDeleteRecv read slot 1
-	PocketItem = 3,			// potions, GameManager.17 adds bought potions to slot 3
+	PocketItem = 3,			// potions, GameManager.Purchases adds bought potions to slot 3
 	Stone = 4,
 	mDefaltCount = 7,		// pet pocket counts: zeroed with slot 9 (pet level) on rebirth,
 	mBossCount = 8,			// as userData8/userData9 (their pocket lists) are cleared
-	BossKill = 21,			// GameManager.8 indexes rebirth_boss_kill_Point with slot 21
-	BossDungeonInMeter = 43,	// GameManager.8 loads bd_inMeter from slot 43
+	BossKill = 21,			// GameManager.Attack indexes rebirth_boss_kill_Point with slot 21
+	BossDungeonInMeter = 43,	// GameManager.Attack loads bd_inMeter from slot 43
 }
 
 public enum ENUM_ETC_OBJ
@@ -26,8 +26,8 @@ public enum ENUM_ETC_OBJ
 /// <summary>Same ETC_GAMEOBJECT array as ENUM_ETC_OBJ.</summary>
 public enum EtcObject
 {
-	BossdungeonPauseBtn = 11,	// closing popup_BossDungeonReward hides ETC_GAMEOBJECT[11] (GameManager.4)
-	BossdungeonEntryBtn = 12,	// boss dungeon entry shows/hides ETC_GAMEOBJECT[12] (GameManager.3)
+	BossdungeonPauseBtn = 11,	// closing popup_BossDungeonReward hides ETC_GAMEOBJECT[11] (GameManager.PopupsAndCrafting)
+	BossdungeonEntryBtn = 12,	// boss dungeon entry shows/hides ETC_GAMEOBJECT[12] (GameManager.GameTypes)
 }
 
 public enum ENUM_ETC_ANI
@@ -38,15 +38,15 @@ public enum ENUM_ETC_ANI
 /// <summary>ETC_SPRITE indexes.</summary>
 public enum EtcSprite
 {
-	SwordReinforceBg = 2,		// ETC_SPRITE[2] "main-copy2_05" (GameManager.3, .8)
-	LongSwordNotice = 3,		// EquipTapOpen clears ETC_SPRITE[3] with etc_sprEffect[3] (GameManager.14)
+	SwordReinforceBg = 2,		// ETC_SPRITE[2] "main-copy2_05" (GameManager.GameTypes, .Attack)
+	LongSwordNotice = 3,		// EquipTapOpen clears ETC_SPRITE[3] with etc_sprEffect[3] (GameManager.SkillsAndBuffs)
 }
 
 /// <summary>etc_sprEffect indexes.</summary>
 public enum EquipmentEffect
 {
 	LongSword = 3,			// EquipTapOpen
-	CityTime = 10,			// CityFreeProdCompleteNotice, with city_Time_Notice (GameManager.3)
+	CityTime = 10,			// CityFreeProdCompleteNotice, with city_Time_Notice (GameManager.GameTypes)
 	CityBTime = 11,			// CityNotiCancel clears 10 and 11 with both notices
 }
 
@@ -89,7 +89,7 @@ public enum ENUM_COSTUME
 	Non = 0,
 }
 
-/// <summary>Monster numbers: hp row 19 is the treasure box (GameManager.8), 20 the boss.</summary>
+/// <summary>Monster numbers: hp row 19 is the treasure box (GameManager.Attack), 20 the boss.</summary>
 public enum ENUM_MONSTER_NUM
 {
 	MimeLorig1 = 19,
@@ -102,7 +102,7 @@ public enum ENUM_PET_COUNT
 	BossCollectionFail,
 }
 
-/// <summary>Relic numbers of rDataReturn.GetRelicsBoolCheck; relic 2 brings boss pets (GameManager.7).</summary>
+/// <summary>Relic numbers of rDataReturn.GetRelicsBoolCheck; relic 2 brings boss pets (GameManager.PetsAndAutoAttack).</summary>
 public enum ENUM_RELIC_NAME
 {
 	PetBossEffect = 2,
@@ -117,14 +117,14 @@ public enum ClearMapList
 
 /// <summary>
 /// Index of gInfoValue.JuvenInfo(): [0] type, [1] and [4] the diamond reward are shown by
-/// GameManager.11/.15, so the threshold is the first other index.
+/// GameManager.BossAndTabUnlocks/.Rebirth, so the threshold is the first other index.
 /// </summary>
 public enum ChracterOption
 {
 	Th = 2,
 }
 
-/// <summary>Slots of "userData0" under their save numbers (NetworkManager.2 sends slot i as "data" + i).</summary>
+/// <summary>Slots of "userData0" under their save numbers (NetworkManager.UserData sends slot i as "data" + i).</summary>
 public static class GameEnum
 {
 	public enum data0
@@ -153,8 +153,8 @@ public static class GameEnum
 
 // GameDatabase.GI and GameDatabase.UD are "userData0": SwordLevel is read from slot 0, the pet
 // level from 9 (PetSizeUpgrade), the touch-damage level from 2 (DamagePlusUpgrade), the boss
-// dungeon rotation, monster number and monster hp from 40, 41, 42 (GameManager.8), and the
-// bought magic/mind finger flags from 15, 16 with 17, 18 (MagicFingerUseState, NetworkManager.2).
+// dungeon rotation, monster number and monster hp from 40, 41, 42 (GameManager.Attack), and the
+// bought magic/mind finger flags from 15, 16 with 17, 18 (MagicFingerUseState, NetworkManager.UserData).
 // GameDatabase.EI is "userData4", whose slots 0 to 3 are the equipment levels.
 public enum UserDataIntValue
 {

@@ -32,9 +32,9 @@ public enum InAppExpendState_0
 }
 
 /// <summary>
-/// ON is 0: ExpendItemRefresh shows an item as "ON" when (int)ia_expend == 0 (GameManager.11).
+/// ON is 0: ExpendItemRefresh shows an item as "ON" when (int)ia_expend == 0 (GameManager.BossAndTabUnlocks).
 /// IN_USE is ON: InAppExpendActiveButton sets ON when the item starts, and the reinforce code
-/// reads IN_USE to spend it (GameManager.13, .17).
+/// reads IN_USE to spend it (GameManager.StonesAndSkillBars, .Purchases).
 /// </summary>
 public enum InAppExpendState_1
 {

@@ -1,4 +1,4 @@
-/// <summary>Index of bottom_skOnOff: [0] AutoSkillAtPwrX2, [1] AutoSkillAtPwrX5, [2] AutoSkillAtSpdUp (GameManager.6).</summary>
+/// <summary>Index of bottom_skOnOff: [0] AutoSkillAtPwrX2, [1] AutoSkillAtPwrX5, [2] AutoSkillAtSpdUp (GameManager.EquipmentAndOptions).</summary>
 public enum AutoSkill
 {
 	Power2x = 0,
@@ -27,7 +27,7 @@ public enum SoundOption
 	Muted = 1,
 }
 
-/// <summary>PlayerPrefs "option_push"; 0 cancels the finger pushes (GameManager.18).</summary>
+/// <summary>PlayerPrefs "option_push"; 0 cancels the finger pushes (GameManager.RanksAndDayDungeon).</summary>
 public enum PushOption
 {
 	UnPush = 0,
@@ -36,7 +36,7 @@ public enum PushOption
 
 /// <summary>
 /// LocalNotification ids: MagicFingerLocalPush sends id 1, MindFingerLocalPush id 2
-/// (GameManager.18); MagicMindFinger follows.
+/// (GameManager.RanksAndDayDungeon); MagicMindFinger follows.
 /// </summary>
 public enum PopUpTimerType
 {

@@ -9,7 +9,7 @@ public class TapUnLockNotice : MonoBehaviour
 	public int openTapNumber;
 
 	// The first copy is shown as it is made, before GameManager hides the parts and sets
-	// openTapNumber (GameManager.11.cs:564-587); Start runs after that.
+	// openTapNumber (GameManager.BossAndTabUnlocks.cs:560-583); Start runs after that.
 	void Start()
 	{
 		OnEnable();

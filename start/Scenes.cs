@@ -32,8 +32,8 @@ public static class Scenes
 	static readonly Dictionary<Type, string> ofClass = new Dictionary<Type, string>();
 	static readonly Dictionary<string, List<string>> facts = new Dictionary<string, List<string>>();
 
-	// GameManager's popups that POPUP_CLOSE goes on by name (GameManager.4.cs:53-66): the boss
-	// time's fail popup (GameManager.8.cs:413, 18.cs:596) and its success popup (BossKillSuccessPopUp).
+	// GameManager's popups that POPUP_CLOSE goes on by name (GameManager.PopupsAndCrafting.cs:53-66): the boss
+	// time's fail popup (GameManager.Attack.cs:413, RanksAndDayDungeon.cs:596) and its success popup (BossKillSuccessPopUp).
 	static readonly Dictionary<string, string> sceneNames = new Dictionary<string, string> {
 		{ "ETC_GAMEOBJECT[5]", "bossattacktime_fail" },
 		{ "ETC_GAMEOBJECT[" + (int)ENUM_ETC_OBJ.BossKillRebPopGame + "]", "bossattacktime_success" },
@@ -195,7 +195,7 @@ public static class Scenes
 	// A reference the code points at its owner at run time (aInfo[i].owner = this, on a field of
 	// the owner's, an array, List or Dictionary of them) is left empty: the owner sets it, a blank
 	// there would be a stray second owner. So is one it takes from a copy it makes
-	// (illust_init = t.GetComponentInChildren<IllustrationInit>(), GameManager.14.cs:590).
+	// (illust_init = t.GetComponentInChildren<IllustrationInit>(), GameManager.SkillsAndBuffs.cs:594).
 	static bool SetToOwner(FieldInfo f)
 	{
 		if (ownerLinks == null)
@@ -320,7 +320,7 @@ public static class Scenes
 				Fill(go.AddComponent(t), depth + 1);
 		}
 		// GoogleIABEventListener switches ETC_GAMEOBJECT[13] on to send a paid purchase's receipt
-		// (NetworkManager.4.cs:287): it carries InappPaySender2 and starts off.
+		// (NetworkManager.ShopMapIllustrations.cs:287): it carries InappPaySender2 and starts off.
 		bool sender = owner is GameManager && name == "ETC_GAMEOBJECT[13]";
 		if (sender)
 			go.AddComponent<InappPaySender2>();
@@ -439,9 +439,9 @@ public static class Scenes
 				if (i >= 0 && (!arrayLengths.TryGetValue(m.Groups[1].Value, out old) || old < i + 1))
 					arrayLengths[m.Groups[1].Value] = i + 1;
 			}
-			// Arrays indexed by the rows of the game's tables: a map a field map (GameManager.7.cs:860 by
-			// userData1's map, named by map_name's rows after the first, GameManager.11.cs:54) and a day
-			// dungeon (GameManager.7.cs:876 by DayDg_Type, a row of the dayDg tables), a picture a page of
+			// Arrays indexed by the rows of the game's tables: a map a field map (GameManager.PetsAndAutoAttack.cs:860 by
+			// userData1's map, named by map_name's rows after the first, GameManager.BossAndTabUnlocks.cs:54) and a day
+			// dungeon (GameManager.PetsAndAutoAttack.cs:876 by DayDg_Type, a row of the dayDg tables), a picture a page of
 			// the story's chapters (StoryToonMng.cs:104, StoryToonData.StorySpriteIdx), a label a
 			// material of the largest recipe (MakingSlotMng.cs:113, the rows of mk_<recipe> after the first).
 			arrayLengths["mapTxtList"] = arrayLengths["mapTileTxtList"] = Rows("map_name") - 1;
@@ -455,7 +455,7 @@ public static class Scenes
 			string[] costumePos = { "c_head_pos", "c_armor_pos", "c_gloves_pos", "c_shoes_pos" };
 			arrayLengths["costButton"] = costumePos.Length;
 			arrayLengths["nameColor"] = 6;
-			// The jewels' effect colours, one a kind (GameManager.11.cs:1053, the tables jewelry_<kind>).
+			// The jewels' effect colours, one a kind (GameManager.BossAndTabUnlocks.cs:1049, the tables jewelry_<kind>).
 			for (int k = 0; Rows("jewelry_" + k) > 0; k++)
 				arrayLengths["main_eff_jry_color"] = k + 1;
 			for (int t = 0; t < costumePos.Length; t++)
@@ -624,7 +624,7 @@ public static class Scenes
 		// n + 1 (:128): they carry that number (AurasNum, one-based, OoraPropertyApply.cs:42-43).
 		foreach (OoraPropertyApply aura in GameDatabase.LoadResourcesPrefab("AurasPropertyApply").GetComponentsInChildren<OoraPropertyApply>(true))
 			aura.AurasNum = int.Parse(aura.name.Substring("[Poison]Oora_".Length)) + 1;
-		// The synopsis popup (GameManager.5.cs:169) is what Synopsis is tapped on: it destroys the
+		// The synopsis popup (GameManager.SceneObjects.cs:169) is what Synopsis is tapped on: it destroys the
 		// popup after the last slide (parentObj, Synopsis.cs:64). Its tap area is the popup's own
 		// collider (Box_btn), off until 2 s after it shows and after each slide (Synopsis.cs:47-49, 106-114).
 		GameObject synopsisPopup = GameDatabase.LoadResourcesPrefab("popup_synopsis");
@@ -637,7 +637,7 @@ public static class Scenes
 			typeof(Synopsis).GetField("Box_btn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(synopsis, box);
 			Fill(synopsis, 1);
 		}
-		// The treasure drop (GameManager.5.cs:735) carries its flights, one a count (RewardPSG's
+		// The treasure drop (GameManager.SceneObjects.cs:735) carries its flights, one a count (RewardPSG's
 		// startNumber: 0 potions, 1 stones, 2 gold); the gold one's end hides the drop (rootTrn).
 		Transform drop = GameDatabase.LoadResourcesPrefab("object_drop_psg").transform;
 		for (int i = drop.GetComponentsInChildren<RewardPSG>(true).Length; i < 3; i++)
@@ -649,7 +649,7 @@ public static class Scenes
 			typeof(RewardPSG).GetField("rootTrn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(flight, i == 2 ? drop : null);
 			Fill(flight, 1);
 		}
-		// The options' story list (GameManager.9.cs:842) holds a row a chapter, whose button replays
+		// The options' story list (GameManager.DropsAndDayDungeonEnd.cs:842) holds a row a chapter, whose button replays
 		// it by the distance it opens at (OptionMeterStoryChoiceView, StoryToonData.StoryMeterCheck).
 		Transform chapters = GameDatabase.LoadResourcesPrefab("popup_story_choice_view").transform;
 		int[] meters = StoryToonData.GetInstance().StoryMeterCheck;
@@ -665,10 +665,10 @@ public static class Scenes
 	}
 
 	// The tags the code shows on prefab buttons: the offline reward's button carries the amount in
-	// its getObject's name (GameManager.16.cs:86), which only LongTimeReward reads; the relic sale
-	// notice's OK the relic's level (GameManager.4.cs:640), which ReliceSellSuccess reads; the day
-	// dungeon reward's close, enabled once the reward shows (GameManager.9.cs:1086), is the OK that
-	// ends the dungeon (POPUP_CLOSE's confirm, GameManager.4.cs:35).
+	// its getObject's name (GameManager.TimeRewardAndShop.cs:86), which only LongTimeReward reads; the relic sale
+	// notice's OK the relic's level (GameManager.PopupsAndCrafting.cs:640), which ReliceSellSuccess reads; the day
+	// dungeon reward's close, enabled once the reward shows (GameManager.DropsAndDayDungeonEnd.cs:1086), is the OK that
+	// ends the dungeon (POPUP_CLOSE's confirm, GameManager.PopupsAndCrafting.cs:35).
 	static readonly Dictionary<string, ButtonTag> prefabTags = new Dictionary<string, ButtonTag> {
 		{ "popup_longtimereward", ButtonTag.LongTimeReward },
 		{ "popup_Recovery_notice/Button-ok", ButtonTag.ReliceSellSuccess },
@@ -851,7 +851,7 @@ public static class Scenes
 		return all ?? (all = string.Join("\n", Sources().Values));
 	}
 
-	// The files of a class: Name.cs and its parts Name.2.cs ...
+	// The files of a class: Name.cs and its parts Name.Part.cs.
 	static string SourceOf(Type t)
 	{
 		string text;
@@ -859,7 +859,7 @@ public static class Scenes
 		{
 			text = "";
 			foreach (KeyValuePair<string, string> s in Sources())
-				if (s.Key == t.Name + ".cs" || (s.Key.StartsWith(t.Name + ".") && Regex.IsMatch(s.Key.Substring(t.Name.Length), "^\\.\\d+\\.cs$")))
+				if (s.Key == t.Name + ".cs" || (s.Key.StartsWith(t.Name + ".") && Regex.IsMatch(s.Key.Substring(t.Name.Length), "^\\.\\w+\\.cs$")))
 					text += s.Value + "\n";
 			ofClass[t] = text;
 		}
