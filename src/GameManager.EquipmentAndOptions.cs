@@ -241,7 +241,7 @@ public partial class GameManager : MonoBehaviour
         {
             // The most recent touch is used for the effect; the 20 effect slots are reused in a
             // ring, and a slot whose animation is still running is skipped rather than restarted.
-            Touch tch = Input.GetTouch((int)(Input.touchCount - 1));
+            Touch tch = Input.GetTouch(Input.touchCount - 1);
             Vector2 take;
             take = calcurateTargetPos(tch.position);
 
@@ -950,8 +950,8 @@ public partial class GameManager : MonoBehaviour
         while (i < numberOfStars)
         {
             mTimeReward--;
-            int rwd_minute = (int)((mTimeReward % (60 * 60)) / 60);
-            int rwd_second = (int)(mTimeReward % 60);
+            int rwd_minute = (mTimeReward % (60 * 60)) / 60;
+            int rwd_second = mTimeReward % 60;
 
             label_timeReward.text = string.Format("{0:00}:{1:00}", rwd_minute, rwd_second);
             yield return new WaitForSeconds(1f);

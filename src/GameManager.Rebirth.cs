@@ -75,7 +75,7 @@ public partial class GameManager : MonoBehaviour
         StringBuilderRemove();
         rbt_reward_deco_nt[0].text = sb.Append(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[147]).Append(" : ").Append(defaPoint).ToString();
 
-        long meterPoiny = long.Parse(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("meter_point")[(int)meters].ToString());
+        long meterPoiny = long.Parse(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("meter_point")[meters].ToString());
         StringBuilderRemove();
         rbt_reward_deco_nt[1].text = sb.Append(mapMeterValue).Append("meter : ").Append(meterPoiny).Append("p").ToString();
 
@@ -645,7 +645,7 @@ public partial class GameManager : MonoBehaviour
         StringBuilderRemove();
         string script = sb.Append("hp_monster_").Append(cityInfo[0]).Append("_").Append(cityInfo[1]).ToString();
 
-        ScottGarland.BigInteger hpa = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(script, (int)cityInfo[2]);
+        ScottGarland.BigInteger hpa = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(script, cityInfo[2]);
 
         userData1s.Add(cityInfo[0].ToString());
         userData1s.Add(cityInfo[1].ToString());
@@ -662,7 +662,7 @@ public partial class GameManager : MonoBehaviour
         List<string> userData2s = new List<string>();
         // This rebuilds userData2 from the city level up to 18 inclusive. For example, starting at
         // 1 gives 18 entries, "1" to "18".
-        for (int i = (int)cityInfo[2]; i <= 18;)
+        for (int i = cityInfo[2]; i <= 18;)
         {
             userData2s.Add(i.ToString());
             i++;

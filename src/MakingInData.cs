@@ -110,7 +110,7 @@ public class MakingInData : MonoBehaviour {
 			OoraSlotName[i] = slotName;
 			// Slot contents persist as an aura number, where 0 means an empty slot. Values are
 			// 1-based, so OoraActive subtracts 1 to index oora_ppty_apply.
-			NowSlotOoraNum[i] =(int)EncryptedPlayerPrefs.GetInt(slotName);
+			NowSlotOoraNum[i] =EncryptedPlayerPrefs.GetInt(slotName);
 		}
 	}
 	public void OoraActive()
@@ -126,9 +126,9 @@ public class MakingInData : MonoBehaviour {
 		int mk_per = Random.Range(0, 100);
 		for(int i=0; i<NowSlotOoraNum.Length; i++) {
 			int actNum = NowSlotOoraNum[i]-1;
-			if(actNum>-1 && mk_per <(int) op.oora_percent[i]) {
+			if(actNum>-1 && mk_per < op.oora_percent[i]) {
 				if(!op.oora_ppty_apply[actNum].gameObject.activeSelf) {
-					op.oora_ppty_apply[actNum].onNum = (int)actNum;
+					op.oora_ppty_apply[actNum].onNum = actNum;
 					op.oora_on.Add(op.oora_ppty_apply[actNum]);
 					NGUITools.SetActive(op.oora_ppty_apply[actNum].gameObject, true);
 					OoraOnActive();
@@ -179,9 +179,9 @@ public class MakingInData : MonoBehaviour {
 	public void OoraSlotMaxChange(int selSlot) {
 		// The selected slot must hold an aura (value at least 1). An empty slot gives index -1
 		// here.
-		int ooraNum = (int)GameManager.gm.making_InDt.NowSlotOoraNum[selSlot]-1;
+		int ooraNum = GameManager.gm.making_InDt.NowSlotOoraNum[selSlot]-1;
 		GameManager.gm.making_InDt.op.oora_ppty_apply[ooraNum].mAtnCnt = 10;
-		int selNum = (int)GameManager.making_popup.ms_init.now_mSelectNum;
+		int selNum = GameManager.making_popup.ms_init.now_mSelectNum;
 		for(int i=0; i<GameDatabase.GetInstance().gInfoValue.MaxOoraSelect; i++) {
 			GameManager.making_popup.ms_init.MSM_Change.button_OoraSlot[i].bt = ButtonTag.None;
 		}
@@ -190,7 +190,7 @@ public class MakingInData : MonoBehaviour {
 	}
 
 	int OoraActivePercent(int o_num) {
-		return op.oora_percent[(int)o_num];
+		return op.oora_percent[o_num];
 	}
 
 	public int[] OoraSelect()
@@ -262,7 +262,7 @@ public class MakingInData : MonoBehaviour {
 			GameDatabase.GetInstance().DictionarySetData("userData13", dicKey , (nowDicValue-saveCnt).ToString());
 			long getNum = long.Parse(GameDatabase.GetInstance().DictionaryGetData("userData13",dicKey));
 
-			if(getNum <= (long)0) {
+			if(getNum <= 0) {
 				GameDatabase.GetInstance().DictionarySetData("userData13", dicKey , "0");
 			}
 		}
@@ -274,12 +274,12 @@ public class MakingInData : MonoBehaviour {
 	/// shown in the list.
 	/// </summary>
 	public void MakingDesignDropIn (int mkDesignNum, int saveCnt) {// 제작에서 소모
-		string loadingData = GameDatabase.GetInstance().LoadMakingDicData((int)mkDesignNum);
+		string loadingData = GameDatabase.GetInstance().LoadMakingDicData(mkDesignNum);
 		string[] dataArr_get = GameDatabase.GetInstance().MakingStringChangeArray(loadingData);
 		int keepData = int.Parse(dataArr_get[1]);
 		
 		dataArr_get[1] = (keepData+saveCnt).ToString();
-		GameDatabase.GetInstance().SaveMakingDataArr(dataArr_get, (int)mkDesignNum);
+		GameDatabase.GetInstance().SaveMakingDataArr(dataArr_get, mkDesignNum);
 	}
 
 	public string MakingItemDropType(int mk_ItemNum, string type) {
@@ -385,12 +385,12 @@ public class MakingInData : MonoBehaviour {
 	/// can update the previous tier.
 	/// </summary>
 	public void MakingSuccessItemIn(string[] arrStr , int serKey) {
-		GameDatabase.GetInstance().SaveMakingDataArr(arrStr, (int)serKey);
+		GameDatabase.GetInstance().SaveMakingDataArr(arrStr, serKey);
 		
-		data_set = GameDatabase.GetInstance().LoadMakingDicData((int)serKey);
+		data_set = GameDatabase.GetInstance().LoadMakingDicData(serKey);
 		dataArr_set = GameDatabase.GetInstance().MakingStringChangeArray(data_set);
-		NetworkManager.Instance.AuroraInsertSender((int)serKey, data_set, 1);
-		auradataSerkey = (int)serKey;
+		NetworkManager.Instance.AuroraInsertSender(serKey, data_set, 1);
+		auradataSerkey = serKey;
 		
 		GameManager.gm.LoadingClose();
 	}
@@ -403,13 +403,13 @@ public class MakingInData : MonoBehaviour {
 		// from field [2] of the record just saved, so MakingSuccessItemIn must run first to fill
 		// dataArr_set.
 		if(auradataSerkey >0 && !MakingBasicRating(auradataSerkey)) {
-			data_get = GameDatabase.GetInstance().LoadMakingDicData((int)auradataSerkey-1);
+			data_get = GameDatabase.GetInstance().LoadMakingDicData(auradataSerkey-1);
 			dataArr_get = GameDatabase.GetInstance().MakingStringChangeArray(data_get);
 			dataArr_get[0] = dataArr_set[2];//이전의 상위 오라 k1로 클리어
 			
 			GameDatabase.GetInstance().SaveMakingDataArr(dataArr_get,auradataSerkey-1);
-			string savedData = GameDatabase.GetInstance().LoadMakingDicData((int)auradataSerkey-1);
-			NetworkManager.Instance.AuroraInsertSender((int)auradataSerkey-1, savedData, 2);
+			string savedData = GameDatabase.GetInstance().LoadMakingDicData(auradataSerkey-1);
+			NetworkManager.Instance.AuroraInsertSender(auradataSerkey-1, savedData, 2);
 			
 			OoraCountZeroCheck(auradataSerkey);
 			
