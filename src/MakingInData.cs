@@ -252,8 +252,7 @@ public class MakingInData : MonoBehaviour {
 	public void MakingItemDropIn (int mkItemNum, int saveCnt, int inOut) {// 제작던전에 들어갔을때 소모
 		int dicKey = mkItemNum-1;
 		
-		int nowDicValue = 0;
-		nowDicValue = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData13",dicKey));
+		int nowDicValue = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData13",dicKey));
 
 		if(inOut == 1) {
 			GameDatabase.GetInstance().DictionarySetData("userData13", dicKey , (nowDicValue+saveCnt).ToString());
@@ -368,8 +367,7 @@ public class MakingInData : MonoBehaviour {
 		
 		if(dicKey != -1) {
 			int nowDicValue = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData13",dicKey));
-			int resultValue = 0;
-			resultValue = nowDicValue - consumCnt;
+			int resultValue = nowDicValue - consumCnt;
 			
 			// The server is updated when the result is zero or more, but the local value is
 			// always stored, even if it is negative.

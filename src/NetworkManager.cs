@@ -236,9 +236,7 @@ public partial class NetworkManager : MonoBehaviour {
 
 	public string UserId()
 	{
-		string gid = string.Empty;
-		gid = Social.localUser.id;
-		return gid;
+		return Social.localUser.id;
 	}
 
 	public string DeviceId()
