@@ -356,35 +356,35 @@ public partial class GameManager : MonoBehaviour
 	{
 		switch (number) {
 		case 0:
-			GameObject asd0 = (GameObject)Instantiate(
+			GameObject consumePopup0 = (GameObject)Instantiate(
 				GameDatabase.LoadResourcesPrefab("popup_inapp_buy_consume_0"));
-			asd0.transform.parent = swordUIBoxPopUpParent.transform;
-			PrefabCreatePRSDefalt(asd0);
-			InAppPopUp_expend0 = asd0.GetComponent<ConsumeBuyList>();
+			consumePopup0.transform.parent = swordUIBoxPopUpParent.transform;
+			PrefabCreatePRSDefalt(consumePopup0);
+			InAppPopUp_expend0 = consumePopup0.GetComponent<ConsumeBuyList>();
 			POPUP_OPEN(InAppPopUp_expend0.gameObject);
 			break;
 		case 1:
-			GameObject asd1 = (GameObject)Instantiate(
+			GameObject consumePopup1 = (GameObject)Instantiate(
 				GameDatabase.LoadResourcesPrefab("popup_inapp_buy_consume_1"));
-			asd1.transform.parent = swordUIBoxPopUpParent.transform;
-			PrefabCreatePRSDefalt(asd1);
-			InAppPopUp_expend1 = asd1.GetComponent<ConsumeBuyList>();
+			consumePopup1.transform.parent = swordUIBoxPopUpParent.transform;
+			PrefabCreatePRSDefalt(consumePopup1);
+			InAppPopUp_expend1 = consumePopup1.GetComponent<ConsumeBuyList>();
 			POPUP_OPEN(InAppPopUp_expend1.gameObject);
 			break;
 		case 2:
-			GameObject asd2 = (GameObject)Instantiate(
+			GameObject consumePopup2 = (GameObject)Instantiate(
 				GameDatabase.LoadResourcesPrefab("popup_inapp_buy_consume_2"));
-			asd2.transform.parent = swordUIBoxPopUpParent.transform;
-			PrefabCreatePRSDefalt(asd2);
-			InAppPopUp_expend2 = asd2.GetComponent<ConsumeBuyList>();
+			consumePopup2.transform.parent = swordUIBoxPopUpParent.transform;
+			PrefabCreatePRSDefalt(consumePopup2);
+			InAppPopUp_expend2 = consumePopup2.GetComponent<ConsumeBuyList>();
 			POPUP_OPEN(InAppPopUp_expend2.gameObject);
 			break;
 		case 3:
-			GameObject asd3 = (GameObject)Instantiate(
+			GameObject consumePopup3 = (GameObject)Instantiate(
 				GameDatabase.LoadResourcesPrefab("popup_inapp_buy_consume_3"));
-			asd3.transform.parent = swordUIBoxPopUpParent.transform;
-			PrefabCreatePRSDefalt(asd3);
-			InAppPopUp_expend3 = asd3.GetComponent<ConsumeBuyList>();
+			consumePopup3.transform.parent = swordUIBoxPopUpParent.transform;
+			PrefabCreatePRSDefalt(consumePopup3);
+			InAppPopUp_expend3 = consumePopup3.GetComponent<ConsumeBuyList>();
 			POPUP_OPEN(InAppPopUp_expend3.gameObject);
 			break;
 		}
@@ -398,11 +398,11 @@ public partial class GameManager : MonoBehaviour
 		// The emergency pack popup shows at most once per 60 seconds; within that window the
 		// regular diamond shop opens instead.
 		if(EmerBool==false){
-			GameObject asd = (GameObject)Instantiate(GameDatabase.LoadResourcesPrefab("popup_emergency_dia250_inapp"));
-			asd.transform.parent = swordUIBoxPopUpParent.transform;
-			PrefabCreatePRSDefalt(asd);
-			POPUP_OPEN(asd);
-			EmergencyDiaPack = asd;
+			GameObject emergencyPopup = (GameObject)Instantiate(GameDatabase.LoadResourcesPrefab("popup_emergency_dia250_inapp"));
+			emergencyPopup.transform.parent = swordUIBoxPopUpParent.transform;
+			PrefabCreatePRSDefalt(emergencyPopup);
+			POPUP_OPEN(emergencyPopup);
+			EmergencyDiaPack = emergencyPopup;
 			EmerBool = true;
 			StartCoroutine(EmergencyDiaPackBool());
 		}else{
