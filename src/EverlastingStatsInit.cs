@@ -73,20 +73,19 @@ public class EverlastingStatsInit : MonoBehaviour {
     }
 
     /// <summary>
-    /// The first enable only takes the panel and sets init. Later enables rebuild the list and
+    /// Every enable takes the panel. The first only sets init; later enables rebuild the list and
     /// refresh every row. Init also sets init, so if called first, the first enable rebuilds too.
     /// </summary>
     void OnEnable()
     {
+        uPnel = GetComponent<UIPanel>();
         if (init)
         {
-            uPnel = GetComponent<UIPanel>();
             Init();
             et_everlOpenBool = true;
             EquipTapEverlastingRefresh();
         }
         else {
-            uPnel = GetComponent<UIPanel>();
             init = true;
         }
     }
