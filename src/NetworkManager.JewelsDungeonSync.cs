@@ -158,26 +158,11 @@ public partial class NetworkManager : MonoBehaviour {
     /// </summary>
     public void NewJewelrySwordUpdateRecv(JSONObject obj)
     {
+        new_jrySwordInsert--;
 
-        int res = (int)obj["result"].Number;
-
-        if (res == 1)
+        if (new_jrySwordInsert <= 0)
         {
-            new_jrySwordInsert--;
-
-            if (new_jrySwordInsert <= 0)
-            {
-                CostumeListSender();
-            }
-        }
-        else
-        {
-            new_jrySwordInsert--;
-
-            if (new_jrySwordInsert <= 0)
-            {
-                CostumeListSender();
-            }
+            CostumeListSender();
         }
     }
     #endregion
