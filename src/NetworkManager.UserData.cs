@@ -735,11 +735,6 @@ public partial class NetworkManager : MonoBehaviour {
     //-----------------------------------------
     public void QuestInsertSender(int qIdx, string qVal, int isreward, int qLevel)
     {
-        q_qIdx = qIdx;
-        q_qVal = qVal;
-        q_isreward = isreward;
-        q_qLevel = qLevel;
-
         NetworkBase network = NetworkBase.create((JSONObject res) =>
         {
             q_qIdx = qIdx;
