@@ -45,7 +45,7 @@ public class FamilyMng : MonoBehaviour {
         mSpr.MakePixelPerfect();
 
         // The base attack interval is read from mAt_obj's name, which must parse as a float.
-        mAttack_bTime = float.Parse(mAt_obj.name, System.Globalization.CultureInfo.InvariantCulture);
+        mAttack_bTime = float.Parse(mAt_obj.name);
     }
 
     bool frist;
