@@ -218,7 +218,8 @@ public partial class NetworkManager : MonoBehaviour {
         }
         else
         {
-            
+            // A failed list goes on as an empty one, so the loading chain is not left waiting.
+            OldJewelryListSender();
         }
     }
 

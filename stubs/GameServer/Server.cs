@@ -58,6 +58,7 @@ namespace GameServer
 		readonly Dictionary<string, Player> sessions = new Dictionary<string, Player>();
 		HttpListener listener;
 		bool acceptNext;
+		string failing;
 
 		public string Url { get; private set; }
 
@@ -133,6 +134,13 @@ namespace GameServer
 		public void AcceptNextPurchaseForTest()
 		{
 			lock (players) acceptNext = true;
+		}
+
+		// Only a test's own call makes the server answer that command ("CMDG:CMD") with an error
+		// (result -1) from then on.
+		public void FailForTest(string cmd)
+		{
+			lock (players) failing = cmd;
 		}
 
 		void Loop()
@@ -246,6 +254,11 @@ namespace GameServer
 			q.TryGetValue("m_id", out string id);
 			string cmd = q.GetValueOrDefault("CMDG") + (sub != null ? "/" + sub : "") + ":" + q.GetValueOrDefault("CMD");
 			Player p;
+			if (cmd == failing)
+			{
+				r["result"] = -1;
+				return r;
+			}
 
 			switch (cmd)
 			{

@@ -20,6 +20,20 @@ public class StartTests
 		}
 	}
 
+	// A new player's old jewel list (NetworkManager.JewelryListSender) answered with an error goes
+	// on with the loading as an empty one does.
+	[Fact]
+	public void NewPlayerEntersTheGameWhenTheOldJewelListFails()
+	{
+		Fresh.Launch();
+		using (Play play = new Play())
+		{
+			play.Server.FailForTest("sword:ItemList");
+			play.Enter();
+			Assert.Equal(130, NewJewelryDataBase.nJewelryData_Sword.Length);	// the sword sockets, the next step
+		}
+	}
+
 	[Fact]
 	public void ReturningPlayerOnANewDeviceGetsBackWhatTheServerKept()
 	{
