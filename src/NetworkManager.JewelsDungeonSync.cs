@@ -212,15 +212,15 @@ public partial class NetworkManager : MonoBehaviour {
             {
                 OldJewelryData = jInfo;
             }
-           
-            // The next request in the chain is sent whether or not the list had entries.
-            OldJewelryListSender();
         }
         else
         {
-            // A failed list goes on as an empty one, so the loading chain is not left waiting.
-            OldJewelryListSender();
+            
         }
+
+        // The next request in the chain is sent whether or not the list had entries, and after a
+        // failed list as after an empty one, so the loading chain is not left waiting.
+        OldJewelryListSender();
     }
 
     #region JEWELRY_BUY_LIST
